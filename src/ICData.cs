@@ -1,0 +1,17 @@
+using Interface;
+
+
+namespace DalteLin
+{
+    class ICData : ICBase
+    {
+        /// <summary>
+        /// Adds no behaviour of its own; get and set come from ICBase.
+        /// </summary>
+        public ICData(IfaceObj[] ICObjects) :
+            base(ICObjects)
+        {
+            
+        }
+    }
+}
