@@ -1,6 +1,6 @@
 using System;
 
-using Interface;
+using static DalteLin.Interface;
 
 namespace DalteLin
 {
@@ -20,7 +20,7 @@ namespace DalteLin
             if (id_object == 0 || id_object >= ICObjects.Length || item_index >= 255)
                 return null;
 
-            if (id_object == (byte)IPaddress.id_Fst_Rbt_IPaddress)
+            if (id_object == (byte)ADR_Table_Iface.GET_SINGLE_TABLE)
             {
                 byte[] data = new byte[4];
                 // An empty object gives four zero bytes, not null.
@@ -41,9 +41,9 @@ namespace DalteLin
 
             byte[] tmp = ICObjects[id_object].AsBytes;
 
-            switch ((IPaddress)id_object)
+            switch ((ADR_Table_Iface)id_object)
             {
-                case IPaddress.id_Fst_Rbt_IPaddress:
+                case ADR_Table_Iface.GET_SINGLE_TABLE:
                     // Only the first 4 bytes of data are written, at offset item * 4.
                     if (item >= 255) return;
 

@@ -1,4 +1,4 @@
-using Interface;
+using static DalteLin.Interface;
 
 namespace DalteLin
 {

@@ -261,6 +261,13 @@ namespace DalteLin
             ICFiles = 0x14,
             IClasses_Len = 0x15
         }
+
+        public static class ANIL_IFACE_TYPE
+        {
+            public const byte GSM = (byte)IClasses.ICGsm, RS485 = (byte)IClasses.ICRS485, ETHERNET = (byte)IClasses.ICEthernet;
+        }
+        public enum TableType { TABLE_PLC = 0x02, TABLE_GSM = 0x03 }
+        public enum BLOCK_IDENTIFIER { ETHERNET = 0x06 }
         #endregion
 
         #region Frame Bytes Structure enumeration
@@ -613,8 +620,42 @@ namespace DalteLin
             XLSX = 7,
             PDF = 8,
             OTHER = 9,
-            LENGTH = 10
+            LENGTH = 10,
+            all = 0xFF,
+            other = OTHER
         }
+
+        public enum Object
+        {
+            fl_cell_Items = 48,
+            fl_item_props = 49,
+            file_download_ctrl = 51,
+            file_wr_rd_sector = 52,
+            file_delete = 53,
+            drive_info = 54
+        }
+
+        public enum Command { MSG_ANSWER = 0xC0 }
+        public enum Subsystem { FILE_MANAGER = 0x14 }
+        public enum PackageType { ASK = 0x01, DATA = 0x02 }
+
+        public enum FileManType
+        {
+            FMGR_MSG_SET_PATH = 48,
+            FMGR_MSG_GET_ITEM_INFO = 49,
+            FMGR_MSG_SET_FILE = 50,
+            FMGR_MSG_SET_FW = 51,
+            FMGR_MSG_DOWNLOAD_FILE = 52,
+            FMGR_MSG_UPLOAD_FILE = 53,
+            FMGR_MSG_GET_DRIVE_INFO = 54
+        }
+
+        public static class PacketType
+        {
+            public const byte SET_ACCESS_LEVEL_SEQUENCE = (byte)IMethods.ISet, GET_SN_SIGNATURE = (byte)IMethods.IGet, SINGLE_PACKET = (byte)IMethods.ISet;
+        }
+
+        public enum UpdateDataType { Error = 65535, Invalid = 65534 }
         #endregion
 
         #region RS-485 Bitrate enumeration
@@ -652,6 +693,8 @@ namespace DalteLin
             IF_COM = 0,
             IF_TCP = 1
         }
+
+        public enum ConnectionType { TCP = 1 }
 
         #endregion
 
@@ -1662,7 +1705,7 @@ namespace DalteLin
         public event Action<SessionType, Int32, bool> BlockControls;
 
         //формирование пакета запроса
-        public void SendCmd(byte id_serice, byte id_class, byte id_object, byte id_method, byte[] data_to_write, bool optoPort )
+        public void SendCmd(byte id_serice, byte id_class, byte id_object, byte id_method, byte[] data_to_write = null, bool optoPort = false)
         {
             byte[] optoPortInit = { 0xff, 0xff, 0xff, 0xff, 0xF1, 0x00, 0x45, 0xb4 };
             switch (id_serice)

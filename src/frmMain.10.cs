@@ -132,7 +132,7 @@ namespace DalteLin
 			// 0x0005.
 			for (int i = 0; i < 14; i++)
 			{
-				if ((currentItem.Attributes & (1 << i)) != 0)
+				if (((int)currentItem.Attributes & (1 << i)) != 0)
 				{
 					num = (ushort)(num | (ushort)(1 << i));
 				}

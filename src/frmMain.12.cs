@@ -7,12 +7,10 @@ using System.Runtime.Serialization.Json;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 
-using LIBUSB_CS;
 using DamienG.Security.Cryptography;
 using System.Management;
 using Microsoft.Win32;
 using System.Net.Sockets;
-using Excel = Microsoft.Office.Interop.Excel;
 using System.Runtime.CompilerServices;
 
 namespace DalteLin
@@ -24,6 +22,16 @@ public static string g_Mode = "GSM";
 private static int menu_strip_shift = 100;
 private static bool developer_level = false;
 private static bool GetGsmAddress = false;
+private AppCFG m_application;
+// Choice menus of the GSM, RS-485 and Ethernet grids, created by the constructor.
+private ContextMenuStrip GSMModes;
+private ContextMenuStrip GSMServer;
+private ContextMenuStrip RS485BitRates;
+private ContextMenuStrip EthernetDHCP;
+// Device clock as last read (device_time_show, device_date_show) and the 100 ms ticks since.
+private dt dt_device;
+private DateTime dt_Vellalix;
+private int time_counter = 0;
 public enum AppCFG
 {
     DalteLin = 0,

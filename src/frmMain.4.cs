@@ -4,7 +4,7 @@ using System.Media;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing;
-using Interface;
+using static DalteLin.Interface;
 using System.Data;
 using System.Reflection;
 using static DalteLin.Properties.Settings;

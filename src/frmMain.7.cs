@@ -9,19 +9,10 @@ using DalteLin.Properties;
 
 namespace DalteLin {
     public partial class frmMain : Form {
-        enum AppCFG {
-            Unknown = 0,
-            GSMModem,
-            HostNet,
-            HostNet_BKUP,
-            Ethernet,
-            Host,
-            BKUP
-        };
-
         /// <summary>
         /// Результат обновления устройства при массовом обновлении
         /// </summary>
+        private Action<int, bool> dc;
         private event Action<int, bool> UpdateFinish {
             // Handlers are stored in dc. send_binary_file invokes dc directly with the device
             // number and the result.
@@ -48,8 +39,8 @@ namespace DalteLin {
         private bool IsEthernet_save_enable() {
             // The DHCP value from the form is stored first, so the checks below see the current
             // mode.
-            device_interface.GetETHERNETClass().set(Sybenor.Iface.ETHERNET.VALUE_DHCP_MODE, get_dhcp());
-            IfaceObj[] objs_list = device_interface.get_objects((ushort)Interface.BLOCK_IDENTIFIER.ETHERNET);
+            device_interface.GetETHERNETClass().set((byte)ETH.ETH_DHCP, get_dhcp());
+            IfaceObj[] objs_list = device_interface.get_objects((byte)Interface.BLOCK_IDENTIFIER.ETHERNET);
             bool save_enable = true;
             foreach (IfaceObj obj in objs_list) {
                 if (obj.Id == 0) continue;
@@ -72,7 +63,7 @@ namespace DalteLin {
                 }
                 // Only the DHCP mode and objects 9, 12 and 16 may be left empty. The first failing
                 // field stops the check and is the only one reported.
-                if ((val.Length == 0) & (obj.Id != Sybenor.Iface.ETHERNET.VALUE_DHCP_MODE)
+                if ((val.Length == 0) & (obj.Id != (byte)ETH.ETH_DHCP)
                                       & (obj.Id != 9)
                                       & (obj.Id != 12)
                                       & (obj.Id != 16)) {
@@ -103,7 +94,7 @@ namespace DalteLin {
                 else {
                     // The row index is the table slot. The value is stored as 4 bytes in machine
                     // byte order.
-                    device_interface.GetATBLClass().set(Sybenor.Iface.ATBL.VALUE_TABLE_ARRAY, BitConverter.GetBytes(value), e.RowIndex);
+                    device_interface.GetATBLClass().set((byte)ADR_Table_Iface.GET_SINGLE_TABLE, BitConverter.GetBytes(value), e.RowIndex);
                     gridAddressTable.Rows[e.RowIndex].Cells[1].Style.BackColor = Color.White;
                 }
             }
@@ -113,7 +104,7 @@ namespace DalteLin {
         }
 
         /// <summary>
-        /// Заполнить адресную таблицу данными из объекта ATBL.VALUE_TABLE_ARRAY
+        /// Заполнить адресную таблицу данными из объекта ADR_Table_Iface.GET_SINGLE_TABLE
         /// </summary>
         /// <param name="object_value"></param>
         private void gridAddressTable_Set(byte[] object_value) {
@@ -148,7 +139,7 @@ namespace DalteLin {
                     // ASRR_ENABLE - запросить в устройстве признак доступности объекта
                     device_interface.SendCmd(0xC0, 0x01, 0x01, 0x01, null, chkOpticPort.Visible && chkOpticPort.Checked);
                     // Очитска объекта таблица адресов 
-                    device_interface.GetATBLClass().clear(Sybenor.Iface.ATBL.VALUE_TABLE_ARRAY);
+                    device_interface.GetATBLClass().clear((byte)ADR_Table_Iface.GET_SINGLE_TABLE);
                     // Запросим данные адресных таблиц
                     for (int i = 1; i <= 255; i++) {
                         byte[] rf_frame = new byte[1];
@@ -199,7 +190,7 @@ namespace DalteLin {
                             device_interface.SendCmd(0xC0, 0x0D, 0x01, 0x03, null, chkOpticPort.Visible && chkOpticPort.Checked);
                             // Отправить строки
                             for (int i = 1; i <= 255; i++) {
-                                byte[] rf_frame = device_interface.GetATBLClass().get(Sybenor.Iface.ATBL.VALUE_TABLE_ARRAY, i - 1);
+                                byte[] rf_frame = device_interface.GetATBLClass().get((byte)ADR_Table_Iface.GET_SINGLE_TABLE, i - 1);
                                 // An all-zero row means empty and is not sent.
                                 if ((rf_frame[0] == 0) && (rf_frame[1] == 0) && (rf_frame[2] == 0) && (rf_frame[3] == 0)) continue;
                                 byte[] byVal = new byte[5];
@@ -223,7 +214,7 @@ namespace DalteLin {
                             device_interface.SendCmd(0xC0, 0x0D, 0x01, 0x03, null, chkOpticPort.Visible && chkOpticPort.Checked);
                             // Отправить строки
                             for (int i = 1; i <= 255; i++) {
-                                byte[] rf_frame = device_interface.GetATBLClass().get(Sybenor.Iface.ATBL.VALUE_TABLE_ARRAY, i - 1);
+                                byte[] rf_frame = device_interface.GetATBLClass().get((byte)ADR_Table_Iface.GET_SINGLE_TABLE, i - 1);
                                 if ((rf_frame[0] == 0) && (rf_frame[1] == 0) && (rf_frame[2] == 0) && (rf_frame[3] == 0)) continue;
                                 byte[] byVal = new byte[5];
                                 byVal[0] = (byte)i;                 // адрес строки
@@ -253,7 +244,7 @@ namespace DalteLin {
         private void btnATBLClearTable_Click(object sender, EventArgs e) {
             // This clears only the local object. The device keeps its table until the write
             // command is sent.
-            device_interface.GetATBLClass().clear(Sybenor.Iface.ATBL.VALUE_TABLE_ARRAY);
+            device_interface.GetATBLClass().clear((byte)ADR_Table_Iface.GET_SINGLE_TABLE);
         }
 
         /// <summary>
@@ -295,6 +286,9 @@ namespace DalteLin {
             // By default the last entry is selected, so the block size comes from the device.
             udnDataBlockSize.SelectedIndex = udnDataBlockSize.Items.Count - 1;
         }
+
+        private byte[] binary_file_data;
+        private byte[] info_file_data;
 
         private void btnOpenBinaryFile_Click(object sender, EventArgs e) {
             if (OpenFWUpdateFileDialog.ShowDialog() != DialogResult.OK) return;
@@ -528,6 +522,8 @@ namespace DalteLin {
                 MessageBox.Show(exc.Message, sw_name, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
         }
+
+        private bool restart_was_send = false;
 
         // Устройство передало запрошенный блок данных для файла образа прошивки
         private void send_binary_file(byte[] data) {

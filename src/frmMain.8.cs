@@ -18,6 +18,11 @@ namespace DalteLin
 {
 	public partial class frmMain : Form
 	{
+		private enum upd_state { S_READY, S_UPD_PROCESS, S_END_SUCCESS, S_END_FAIL, S_SKIP }
+		private enum upd_colID { NUMBER, IP_ADDRESS, PORT, SERIAL, STATE, RUN }
+		private int current_update_device = 0;
+		private bool group_update_flag = false;
+
 		private void btnOpenListUpdate_Click(object sender, EventArgs e)
 		{
 			char[] separator = new char[] { ';' };
@@ -346,7 +351,7 @@ namespace DalteLin
 			}
 		}
 
-		private void create_set_path_queue(string set_path, bool IsSend)
+		private void create_set_path_queue(string set_path, bool isEnabled)
 		{
 			// Path frame: a 2-byte little-endian length followed by the ASCII characters. For
 			// "C:\" the frame is 03 00 43 3A 5C. The length counts characters, which equals ASCII
@@ -361,7 +366,7 @@ namespace DalteLin
 										(byte)Interface.PackageType.DATA, 
 										full_size_path, 
 										(chkOpticPort.Visible && chkOpticPort.Checked));
-			if(IsSend)
+			if(isEnabled)
 			{
 				progress_bar_init(device_interface.GetQueueCount());
 				device_interface.SendNext();
@@ -400,7 +405,7 @@ namespace DalteLin
 			device_interface.SendNext();
 		}
 
-		private void create_set_file_name_queue(string name, bool IsSend)
+		private void create_set_file_name_queue(string name, bool isEnabled)
 		{
 			byte[] name_list_size = BitConverter.GetBytes((UInt16)name.Length);
 			byte[] jointList = new byte[name.Length + name_list_size.Length];
@@ -412,14 +417,14 @@ namespace DalteLin
 										(byte)Interface.PackageType.DATA,
 										jointList,
 										(chkOpticPort.Visible && chkOpticPort.Checked));
-			if (IsSend)
+			if (isEnabled)
 			{
 				progress_bar_init(device_interface.GetQueueCount());
 				device_interface.SendNext();
 			}
 		}
 		
-		private void create_drive_info_queue(bool IsSend)
+		private void create_drive_info_queue(bool b)
 		{
 			// Size field 1 followed by one zero parameter byte.
 			byte[] param = new byte[] { 1, 0, 0 };
@@ -429,7 +434,7 @@ namespace DalteLin
 										(byte)Interface.PackageType.ASK,
 										param,
 										(chkOpticPort.Visible && chkOpticPort.Checked));
-			if (IsSend)
+			if (b)
 			{
 				progress_bar_init(device_interface.GetQueueCount());
 				device_interface.SendNext();
@@ -860,11 +865,11 @@ namespace DalteLin
 		/// Runs on the UI thread because create_set_path_queue reads controls and updates the
 		/// progress bar.
 		/// </summary>
-		private void list_refresh(bool success)
+		private void list_refresh(bool b)
 		{
 			this.Invoke((MethodInvoker)delegate
 			{
-				if (success)
+				if (b)
 				{
 					create_set_path_queue(cboFolderPath.Text, true);
 				}

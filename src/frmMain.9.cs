@@ -7,12 +7,13 @@ using System.Reflection;
 using System.Collections.Generic;
 using System.Linq;
 using DalteLin.Properties;
-using INTRFC;
 
 namespace DalteLin
 {
     public partial class frmMain : Form
     {
+        private System.Collections.Specialized.StringCollection folderCol;
+
         //*************************************************************
         //Âûïîëíåíèå äåéñòâèé ñ êîìïîíåíòàìè è ìåíþ
         //*************************************************************

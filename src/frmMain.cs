@@ -350,7 +350,7 @@ namespace DalteLin
             {
                 bytes = new byte[4];
                 Array.Copy(bytes, 0, addr, (row - 1) * 4, 4);
-                device_interface.GetATBLClass().set(Interface.ANIL_ATBL_TYPE.SEGMENTS, bytes);
+                device_interface.GetATBLClass().set((byte)ADR_Table_Iface.GET_SINGLE_TABLE, bytes);
             }
 
             #endregion

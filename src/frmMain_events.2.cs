@@ -35,7 +35,7 @@ namespace DalteLin
 
                 // The field is staged in the shared data object, so the write command below can
                 // send it from there.
-                Interface.data data_obj = device_interface.GetDATAClass();
+                ICData data_obj = device_interface.GetDATAClass();
 
                 data_obj.set(2, Encoding.ASCII.GetBytes(this.txtPCBSerial.Text));
 
@@ -106,7 +106,7 @@ namespace DalteLin
             {
                 if (!(connect_parameters_valid())) return;
 
-                Interface.data data_obj = device_interface.GetDATAClass();
+                ICData data_obj = device_interface.GetDATAClass();
 
                 // Field 3 is later required by IsDATA_save_enable to be filled to its full length,
                 // so the 15-character check above keeps both paths consistent.
@@ -168,7 +168,7 @@ namespace DalteLin
             {
                 if (!(connect_parameters_valid())) return;
 
-                Interface.data data_obj = device_interface.GetDATAClass();
+                ICData data_obj = device_interface.GetDATAClass();
 
                 // The model text is encoded as ASCII, so non-ASCII characters become '?' bytes.
                 data_obj.set(4, Encoding.ASCII.GetBytes(this.txtDeviceModel.Text));
@@ -236,7 +236,7 @@ namespace DalteLin
                 // The password field id is 10 plus the selected level index. For example, index 0
                 // writes field 10 and index 2 writes field 12. The same id is used as the field
                 // number of the write command below.
-                Interface.data data_obj = device_interface.GetDATAClass();
+                ICData data_obj = device_interface.GetDATAClass();
 
                 data_obj.set(password_id, new_password);
 
@@ -283,7 +283,7 @@ namespace DalteLin
         {
             // The current form values are copied into field 5 before validation, so the check sees
             // what would be written.
-            Interface.data data_obj = device_interface.GetDATAClass();
+            ICData data_obj = device_interface.GetDATAClass();
             data_obj.set(5, get_device_config());
 
             IfaceObj[] arr = device_interface.get_objects(1);
@@ -671,7 +671,7 @@ namespace DalteLin
 
                 if (connect_to_device(cboServerIP.Text, cboServerPort.Text, "00000" + cboDeviceSerialNumber.Text.Substring(5, 10), txtPassword.Text, Interface.SessionType.SINGLE_SESSION))
                 {
-                    Interface.rtc RTCObj = device_interface.GetRTCClass();
+                    ICRTC RTCObj = device_interface.GetRTCClass();
                     //Взять текущие дату и время
                     RTCObj.set(2, get_current_date());
                     RTCObj.set(1, get_current_time());

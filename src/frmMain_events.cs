@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using System.Net;
 using System.Net.NetworkInformation;
 using System.Text;
-using static Interface;
+using static DalteLin.Interface;
 
 namespace DalteLin
 {
