@@ -374,13 +374,13 @@ namespace DalteLin
                             rtfLog.Select(0, rtfLog.GetFirstCharIndexFromLine(2));
                             rtfLog.SelectedText = "\n";
                         }
-                        // Placing the caret at the end turns the SelectedRtf replacement into an
-                        // append.
+                        // Placing the caret at the end and writing before the closing brace of the
+                        // (empty) selection's RTF turns the SelectedRtf replacement into an append.
                         rtfLog.SelectionStart = rtfLog.Text.Length;
                         // A bare "\r\n" is written without a timestamp, so it works as a blank
                         // separator line.
-                        if (data_to_rtf.Equals("\r\n")) rtfLog.SelectedRtf = rtfLog.SelectedRtf.Replace(@"}", @data_to_rtf + @"\par}");
-                        else rtfLog.SelectedRtf = rtfLog.SelectedRtf.Replace(@"}", LogColorTable + @time_log + @data_to_rtf + @"\par}");
+                        if (data_to_rtf.Equals("\r\n")) rtfLog.SelectedRtf = rtfLog.SelectedRtf.Remove(rtfLog.SelectedRtf.LastIndexOf('}')) + @data_to_rtf + @"\par}";
+                        else rtfLog.SelectedRtf = rtfLog.SelectedRtf.Remove(rtfLog.SelectedRtf.LastIndexOf('}')) + LogColorTable + @time_log + @data_to_rtf + @"\par}";
                         rtfLog.ScrollToCaret();
                     }));
                 }
@@ -393,8 +393,8 @@ namespace DalteLin
                         rtfLog.SelectedText = "\n";
                     }
                     rtfLog.SelectionStart = rtfLog.Text.Length;
-                    if (data_to_rtf.Equals("\r\n")) rtfLog.SelectedRtf = rtfLog.SelectedRtf.Replace(@"}", @data_to_rtf + @"\par}");
-                    else rtfLog.SelectedRtf = rtfLog.SelectedRtf.Replace(@"}", LogColorTable + @time_log + @data_to_rtf + @"\par}");
+                    if (data_to_rtf.Equals("\r\n")) rtfLog.SelectedRtf = rtfLog.SelectedRtf.Remove(rtfLog.SelectedRtf.LastIndexOf('}')) + @data_to_rtf + @"\par}";
+                    else rtfLog.SelectedRtf = rtfLog.SelectedRtf.Remove(rtfLog.SelectedRtf.LastIndexOf('}')) + LogColorTable + @time_log + @data_to_rtf + @"\par}";
                     rtfLog.ScrollToCaret();
                 }
             }
@@ -554,9 +554,11 @@ namespace DalteLin
             // The selection is moved away so the mirrored cell does not stay in edit or
             // highlighted.
             gridRouteTable.CurrentCell = gridRouteTable[0, 0];
-            // The updated route bytes are stored under data id 6 after each change.
-            device_interface.GetDATAClass().set(6, get_device_route());
             gridRouteTable.CellValueChanged += new DataGridViewCellEventHandler(this.gridRouteTable_CellValueChanged);
+            // The updated route bytes are stored under data id 6 after each change. Storing them
+            // raises the object's Change, whose gridRouteTable_Set detaches and attaches this
+            // handler again, so it must come after the handler is attached back.
+            device_interface.GetDATAClass().set(6, get_device_route());
         }
 
         /// <summary>
