@@ -27,6 +27,7 @@ namespace DalteLin.Tests
         public void MainFormHasItsTabPages()
         {
             string[] pages = null;
+            Session.ResetStatics();
             RunSta(() =>
             {
                 using (frmMain form = new frmMain(new string[0]))
