@@ -125,6 +125,20 @@ namespace DalteLin.Tests
             });
         }
 
+        /// <summary>Waits for a file dialog, types path into its file name box and presses Open or Save.</summary>
+        public void Answer(string path)
+        {
+            BindingFlags own = BindingFlags.NonPublic | BindingFlags.Instance;
+            Form box = null;
+            Wait(() => (box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm" && f.Visible)) != null, "a file dialog");
+            Ui(() =>
+            {
+                FileDialog dialog = (FileDialog)box.GetType().GetField("owner", own).GetValue(box);
+                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", own).GetValue(dialog)).Text = path;
+                ((Button)typeof(FileDialog).GetField("openSaveButton", own).GetValue(dialog)).PerformClick();
+            });
+        }
+
         public bool MessageOpen()
         {
             return Ui(() => Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm"));
