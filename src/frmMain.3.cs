@@ -165,17 +165,12 @@ namespace DalteLin
                             MessageBoxDefaultButton.Button1) == DialogResult.OK)
                             return false;
                     }
-                    // The range check below only runs when parsing has already failed, and then
-                    // ping_period is 0. A uint is never below 0, so an unparsable ping field
-                    // passes through here with ping_period equal to 0.
-                    if (!UInt32.TryParse(txtPingPeriod.Text, out ping_period))
+                    // An unparsable ping field or a period above 10 is refused.
+                    if (!UInt32.TryParse(txtPingPeriod.Text, out ping_period) || ping_period > 10)
                     {
-                        if (ping_period < 0 || ping_period > 10)
-                        {
-                            if (MessageBox.Show("Некорректное значение ping", sw_name,
-                                MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1) == DialogResult.OK)
-                                return false;
-                        }
+                        if (MessageBox.Show("Некорректное значение ping", sw_name,
+                            MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1) == DialogResult.OK)
+                            return false;
                     }
                     // The TCP path passes the raw combo index instead of the IF_TCP constant, plus
                     // group_update_flag and the ping period.

@@ -65,9 +65,14 @@ namespace DalteLin.Tests
             typeof(Interface).GetField("state", any).SetValue(null, (byte)0);
         }
 
-        public T Ui<T>(Func<T> func) { return (T)Form.Invoke(func); }
+        public T Ui<T>(Func<T> func)
+        {
+            IAsyncResult call = Form.BeginInvoke(func);
+            if (!call.AsyncWaitHandle.WaitOne(30000)) throw new TimeoutException("the UI thread does not answer");
+            return (T)Form.EndInvoke(call);
+        }
 
-        public void Ui(Action action) { Form.Invoke(action); }
+        public void Ui(Action action) { Ui(() => { action(); return true; }); }
 
         /// <summary>A private field of the form (its controls and state).</summary>
         public T Field<T>(string name)
@@ -112,15 +117,15 @@ namespace DalteLin.Tests
             Wait(() => Field<Interface>("device_interface").GetQueueCount() == 0, "the queue to empty", 60000);
         }
 
-        /// <summary>Waits for a message box, returns its text and closes it with its first button.</summary>
-        public string Message(int ms = 20000)
+        /// <summary>Waits for a message box, returns its text and answers it as a user does (OK unless told).</summary>
+        public string Message(DialogResult answer = DialogResult.OK, int ms = 20000)
         {
             Form box = null;
             Wait(() => (box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm")) != null, "a message box", ms);
             return Ui(() =>
             {
                 string text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
-                box.Close();
+                box.DialogResult = answer;
                 return text;
             });
         }
@@ -164,12 +169,24 @@ namespace DalteLin.Tests
         {
             TcpSession(accessLevel);
             Click("toolStripConnect");
-            Wait(() => Field<TextBox>("txtDeviceVersion").Text == "6.00", "the data tab to fill");
+            Wait(() => Field<TextBox>("txtDeviceVersion").Text == "6.00", "the data tab to fill", 60000);
             Idle();
         }
 
         public void Dispose()
         {
+            // The session is closed first and the interface's events are let go, so nothing of this
+            // form's interface reaches the form once it is gone.
+            try
+            {
+                Interface device = Field<Interface>("device_interface");
+                Ui(() => device.interface_disconnect("", false));
+                Thread.Sleep(1500);
+                foreach (object owner in new object[] { device, device.interface_logger })
+                    foreach (FieldInfo e in owner.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)))
+                        e.SetValue(owner, null);
+            }
+            catch (Exception) { }
             try { Form.BeginInvoke(new Action(() => { Form.Dispose(); Application.ExitThread(); })); } catch (Exception) { }
             ui.Join(5000);
             Device.Stop();

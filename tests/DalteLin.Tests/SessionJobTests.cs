@@ -29,5 +29,46 @@ namespace DalteLin.Tests
                 Assert.Contains("Rx:", s.Ui(() => s.Field<RichTextBox>("rtfLog").Text));
             }
         }
+    
+
+        [Fact]
+        public void WrongPasswordEndsInTheDevicesMessage()
+        {
+            using (Session s = new Session())
+            {
+                s.TcpSession();
+                s.Type("txtPassword", "001.002.003.004.005.006");
+                s.Click("toolStripConnect");
+                Assert.Contains("Неверный пароль", s.Message());
+                Assert.Equal("", s.Text("txtDeviceVersion"));
+            }
+        }
+
+        [Fact]
+        public void MalformedSessionFieldsEndInTheCodesMessages()
+        {
+            using (Session s = new Session())
+            {
+                s.TcpSession();
+                s.Type("cboDeviceSerialNumber", "00000429496729");
+                s.Click("toolStripConnect");
+                Assert.Equal("Неверно введён серийный номер устройства", s.Message());
+                s.TcpSession();
+                s.Type("cboServerIP", "127.0.0");
+                s.Click("toolStripConnect");
+                Assert.StartsWith("Некорректное значение. IP Адрес", s.Message());
+                s.TcpSession();
+                s.Type("txtConnectionTimeout", "");
+                s.Click("toolStripConnect");
+                Assert.Equal("Неверно установлено время таймаута", s.Message());
+                Assert.Equal("Не удалось подключиться к устройству", s.Message());
+                s.TcpSession();
+                s.Type("txtPingPeriod", "x");
+                s.Click("toolStripConnect");
+                Assert.Equal("Некорректное значение ping", s.Message());
+                Assert.Equal("Не удалось подключиться к устройству", s.Message());
+                Assert.Equal(0, s.Device.Connections);
+            }
+        }
     }
 }
