@@ -232,12 +232,14 @@ namespace DalteLin
     }
 
     /// <summary>
-    /// Indexes of cboAccessLevel (Пользователь, Администратор); NONE is no selection.
+    /// Indexes of cboAccessLevel (Пользователь, Администратор, Разработчик) as set_device_config reads them:
+    /// the first level sets no passwords, the second sets the two lower ones, the third all three and
+    /// alone sees the download and monitoring tabs, whose buttons only it may use.
     /// </summary>
     enum access_level
     {
-        NONE = -1,
-        USER = 0,
-        ADMIN = 1
+        NONE = 0,
+        USER = 1,
+        ADMIN = 2
     }
 }

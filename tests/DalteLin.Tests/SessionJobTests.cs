@@ -70,5 +70,126 @@ namespace DalteLin.Tests
                 Assert.Equal(0, s.Device.Connections);
             }
         }
+    
+
+        private static string Ascii(byte[] value) { return Encoding.ASCII.GetString(value).TrimEnd('\0'); }
+
+        [Fact]
+        public void DataTabWritesReachTheDeviceAndReadBack()
+        {
+            using (Session s = new Session(true))
+            {
+                s.Connect(2);
+                s.Type("txtDeviceModel", "DL-MODEL-2");
+                s.Click("btnDeviceModelSet");
+                s.Idle();
+                s.Type("txtPCBSerial", "111222333444555");
+                s.Click("btnPCBSerialSet");
+                s.Idle();
+                s.Type("txtDeviceSerial", "000000000000042");
+                s.Click("btnDeviceSerialSet");
+                s.Idle();
+                s.Ui(() => s.Field<ComboBox>("cboAccLevelForPaswSet").SelectedIndex = 0);
+                s.Type("txtPasswordToSet", "001.002.003.004.005.006");
+                s.Click("btnPasswordSet");
+                s.Idle();
+                Assert.Equal("DL-MODEL-2", Ascii(s.Device.Value(1, 4)));
+                Assert.Equal("111222333444555", Ascii(s.Device.Value(1, 2)));
+                Assert.Equal("000000000000042", Ascii(s.Device.Value(1, 3)));
+                Assert.Equal(new byte[] { 1, 2, 3, 4, 5, 6 }, s.Device.Value(1, 10));
+
+                // Module set and route table: RS-485 off drops its routes (GSM - RS-485).
+                s.Ui(() => s.Field<CheckBox>("chkRS485ModuleEnable").Checked = false);
+                s.Click("btnDATAWrite");
+                s.Idle();
+                Assert.Equal(0x17, s.Device.Value(1, 5)[0]);
+                Assert.Equal(new byte[] { 0x12, 0x01, 0x00, 0x00, 0x01, 0x00 }, s.Device.Value(1, 6));
+                s.Device.SetValue(1, 4, Encoding.ASCII.GetBytes("DL-READ-BACK"));
+                s.Click("btnDATARead");
+                s.Wait(() => s.Field<TextBox>("txtDeviceModel").Text == "DL-READ-BACK", "the model read back");
+            }
+        }
+
+        [Fact]
+        public void DataTabRefusesABadSerialWithItsMessage()
+        {
+            using (Session s = new Session(true))
+            {
+                s.Connect(2);
+                s.Type("txtPCBSerial", "1112223334445");
+                s.Click("btnPCBSerialSet");
+                Assert.Equal("Неверно задан серийный номер платы", s.Message());
+                s.Type("txtDeviceModel", "");
+                s.Click("btnDeviceModelSet");
+                Assert.Equal("Не задана модель устройства", s.Message());
+            }
+        }
+
+        [Fact]
+        public void ToolbarSavesToRamAndFlashAndClearsAndRestarts()
+        {
+            using (Session s = new Session(true))
+            {
+                s.Connect(2);
+                s.Ui(() => s.Field<System.Data.DataTable>("gsm_table").Rows[(int)GSMMilitaryRows.APN_NAME]["GSMValue"] = "apn.example");
+                s.Click("toolStripSave");
+                Assert.Equal("Запись в устройство. Продолжить?", s.Message(DialogResult.Yes));
+                s.Idle();
+                Assert.Equal("apn.example", Ascii(s.Device.Value(3, 7)));
+                Assert.Equal("internet", Ascii(s.Device.Saved(3, 7)));
+
+                s.Click("toolStripSaveToFlash");
+                Assert.Equal("Запись в Flash память. Продолжить?", s.Message(DialogResult.Yes));
+                s.Idle();
+                Assert.Equal("apn.example", Ascii(s.Device.Saved(3, 7)));
+
+                s.Click("toolStripEraseFlash");
+                Assert.Equal("Стирание Flash памяти устройства. Продолжить?", s.Message(DialogResult.Yes));
+                s.Idle();
+                Assert.Equal("", Ascii(s.Device.Saved(3, 7)));
+
+                s.Click("toolStripReset");
+                s.Idle();
+                Assert.Equal("", Ascii(s.Device.Value(3, 7)));
+
+                s.Click("toolStripRestart");
+                Assert.Equal("Будет выполнен сброс устройства. Продолжить?", s.Message(DialogResult.Yes));
+                s.Wait(() => s.Device.Restarts == 1, "the restart");
+            }
+        }
+
+        [Fact]
+        public void DisconnectAddressAboutAndRawCommand()
+        {
+            using (Session s = new Session(true))
+            {
+                s.Connect(2);
+                s.Type("txtCommand", "CC 01 01");
+                s.Click("btnSend");
+                s.Wait(() => s.Field<RichTextBox>("rtfLog").Text.Contains("Rx: FF FF FF FF 82 0C 01 01 01"), "the reply in the log");
+
+                s.Click("toolStripSetSerial");
+                Assert.Equal("В данной версии конфигуратора установка серийного номера устройства не поддерживается", s.Message());
+                s.Click("toolStripAbout");
+                s.Wait(() => Application.OpenForms["frmAbout"] != null, "the about box");
+                s.Ui(() => Application.OpenForms["frmAbout"].Close());
+
+                s.Click("toolStripDisconnect");
+                s.Wait(() => s.Field<ComboBox>("cboConnectionType").Enabled, "the session box to open");
+            }
+        }
+
+        [Fact]
+        public void SessionBoxIsRestoredAtTheNextStart()
+        {
+            int port;
+            using (Session s = new Session())
+            {
+                s.Connect();
+                port = s.Port;
+            }
+            using (Session s = new Session())
+                Assert.Equal(port.ToString(), s.Text("cboServerPort"));
+        }
     }
 }
