@@ -171,6 +171,7 @@ namespace DalteLin.Tests
             Click("toolStripConnect");
             Wait(() => Field<TextBox>("txtDeviceVersion").Text == "6.00", "the data tab to fill", 60000);
             Idle();
+            Wait(() => Field<ToolStripButton>("toolStripConnect").Enabled, "the session to close");
         }
 
         public void Dispose()
