@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO.Ports;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.Threading;
 using System.Timers;
 
@@ -51,11 +53,31 @@ namespace DalteLin
         {
             if (!IsOpen)
             {
-                Open();
+                try { Open(); }
+                // Mono lets a pseudo terminal open only when the modem line ioctl fails with EINVAL; Linux
+                // 5.13 and later give ENOTTY. Its serial stream is then made without setting the lines.
+                catch (System.IO.IOException) when (Type.GetType("Mono.Runtime") != null) { if (!OpenWithoutModemLines()) throw; }
                 if (State != null)
                     State(IsOpen);
             }
         }
+
+        private bool OpenWithoutModemLines()
+        {
+            BindingFlags any = BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
+            Type type = typeof(SerialPort).Assembly.GetType("System.IO.Ports.SerialPortStream");
+            int fd = (int)type.GetMethod("open_serial", any).Invoke(null, new object[] { PortName });
+            if (fd == -1 || !(bool)type.GetMethod("set_attributes", any).Invoke(null, new object[] { fd, BaudRate, Parity, DataBits, StopBits, Handshake }))
+                return false;
+            object stream = FormatterServices.GetUninitializedObject(type);
+            type.GetField("fd", any).SetValue(stream, fd);
+            type.GetField("read_timeout", any).SetValue(stream, ReadTimeout);
+            type.GetField("write_timeout", any).SetValue(stream, WriteTimeout);
+            typeof(SerialPort).GetField("stream", any).SetValue(this, stream);
+            typeof(SerialPort).GetField("is_open", any).SetValue(this, true);
+            return true;
+        }
+
         public void PortClose()
         {
             if (IsOpen)

@@ -371,7 +371,7 @@ namespace DalteLin
                         if (rtfLog.Lines.Length > 500)
                         {
                             rtfLog.Clear();
-                            rtfLog.Select(0, rtfLog.GetFirstCharIndexFromLine(2));
+                            rtfLog.Select(0, Math.Max(0, rtfLog.GetFirstCharIndexFromLine(2)));
                             rtfLog.SelectedText = "\n";
                         }
                         // Placing the caret at the end and writing before the closing brace of the
@@ -389,7 +389,7 @@ namespace DalteLin
                     if (rtfLog.Lines.Length > 500)
                     {
                         rtfLog.Clear();
-                        rtfLog.Select(0, rtfLog.GetFirstCharIndexFromLine(2));
+                        rtfLog.Select(0, Math.Max(0, rtfLog.GetFirstCharIndexFromLine(2)));
                         rtfLog.SelectedText = "\n";
                     }
                     rtfLog.SelectionStart = rtfLog.Text.Length;
