@@ -362,7 +362,8 @@ namespace DalteLin
                 // The timestamp has millisecond precision and a trailing space that separates it
                 // from the message.
                 string time_log = DateTime.Now.ToString(@"dd\.MM\.yyyy HH\:mm\:ss\.fff ");
-                if (rtfLog.InvokeRequired)
+                // The form is asked, not rtfLog: rtfLog has no handle while the Monitoring tab is detached.
+                if (InvokeRequired)
                 {
                     this.Invoke(new MethodInvoker(() =>
                     {
