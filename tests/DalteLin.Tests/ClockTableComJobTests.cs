@@ -33,6 +33,7 @@ namespace DalteLin.Tests
                 s.Idle();
                 Assert.InRange(s.Device.Clock, chosen, chosen.AddSeconds(10));
 
+                s.Type("txtDeviceTime", "");                   // the timer leaves an empty box alone: only the read fills it
                 s.Click("btnReadDateTime");
                 s.Idle();
                 Assert.StartsWith("02.01.2030 03:0", s.Text("txtDeviceTime"));
