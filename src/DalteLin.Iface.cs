@@ -80,6 +80,7 @@ namespace DalteLin
         PHONE_2 = 12,
         ADDRESS_2 = 13,
         COUNT_REPEATED = 14,
+        ADDRESS_3 = 15,
         AUTO_CLOSE_TIME = 16,
         GPRS_SERVER = 17
     }
@@ -103,6 +104,7 @@ namespace DalteLin
         PHONE_2 = GSM_Iface.PHONE_2 - 1,
         ADDRESS_2 = GSM_Iface.ADDRESS_2 - 1,
         COUNT_REPEATED = GSM_Iface.COUNT_REPEATED - 1,
+        ADDRESS_3 = GSM_Iface.ADDRESS_3 - 1,
         AUTO_CLOSE_TIME = GSM_Iface.AUTO_CLOSE_TIME - 1,
         GPRS_SERVER = GSM_Iface.GPRS_SERVER - 1
     }

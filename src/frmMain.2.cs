@@ -94,6 +94,7 @@ namespace DalteLin
 			iface_gsm_objects[(int)GSM_Iface.SELECT_1].Change		+= (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMMilitaryRows.SELECT_1]["GSMValue"] = obj.AsString; }));
 			iface_gsm_objects[(int)GSM_Iface.PHONE_1].Change		+= (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMMilitaryRows.PHONE_1]["GSMValue"] = obj.AsString; }));
 			iface_gsm_objects[(int)GSM_Iface.ADDRESS_2].Change		+= (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMMilitaryRows.ADDRESS_2]["GSMValue"] = obj.AsString; }));
+			iface_gsm_objects[(int)GSM_Iface.ADDRESS_3].Change		+= (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMMilitaryRows.ADDRESS_3]["GSMValue"] = obj.AsString; }));
 			iface_gsm_objects[(int)GSM_Iface.SELECT_2].Change		+= (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMMilitaryRows.SELECT_2]["GSMValue"] = obj.AsString; }));
 			iface_gsm_objects[(int)GSM_Iface.PHONE_2].Change		+= (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMMilitaryRows.PHONE_2]["GSMValue"] = obj.AsString; }));
 			iface_gsm_objects[(int)GSM_Iface.PORT].Change			+= (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMMilitaryRows.PORT]["GSMValue"] = obj.AsString; }));

@@ -463,8 +463,9 @@ namespace DalteLin
                     }
 
                     // This check comes after the IP check, so an empty IP field is reported as
-                    // malformed rather than empty.
-                    if (str_value.Length == 0)/* стоки типа gsm_profile_version und т.п.*/
+                    // malformed rather than empty. Objects 16 and 17 are binary, where 0 is a
+                    // valid setting (the flag off, "GSM Клиент").
+                    if (str_value.Length == 0 && obj.Id != 16 && obj.Id != 17)/* стоки типа gsm_profile_version und т.п.*/
                     {
                         MessageBox.Show("Вкладка 'GSM', поле '" + obj.Name + "' не заполнено", this.sw_name,
                             MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);

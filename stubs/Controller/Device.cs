@@ -229,7 +229,7 @@ namespace DalteLin.Controller
             Str(3, 12, "356938035643809");
             Str(3, 13, "user:pass@192.168.1.100:5000");
             Bytes(3, 14, 1);
-            Str(3, 15, "000000000000000");
+            Str(3, 15, "192.168.1.101");
             UInt2(3, 16, 0);
             Bytes(3, 17, 0);                        // client
             Bytes(3, 18, 0);
