@@ -110,5 +110,134 @@ namespace DalteLin.Tests
                 Assert.Equal(6, s.Ui(() => s.Field<TrackBar>("trackBarRFOutputPower").Value));
             }
         }
+
+        /// <summary>Clicks a grid's value cell as a user does, then picks an item of the menu it opens.</summary>
+        static void Pick(Session s, string grid, string menu, int row, string item)
+        {
+            s.Ui(() =>
+            {
+                DataGridView g = s.Field<DataGridView>(grid);
+                g.CurrentCell = g.Rows[row].Cells[1];
+                typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(g, new object[] { new DataGridViewCellEventArgs(1, row) });
+                ContextMenuStrip m = s.Field<ContextMenuStrip>(menu);
+                Assert.True(m.Visible);
+                ToolStripItem it = m.Items.Cast<ToolStripItem>().First(x => x.Text == item);
+                typeof(ToolStrip).GetMethod("OnItemClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(m, new object[] { new ToolStripItemClickedEventArgs(it) });
+            });
+        }
+
+        static byte[] Obj(Session s, byte cls, int id)
+        {
+            return s.Ui(() => s.Field<Interface>("device_interface").get_objects(cls)[id].AsBytes);
+        }
+
+        [Fact]
+        public void ChoiceMenusSetCellAndObject()
+        {
+            using (Session s = new Session())
+            {
+                s.Connect(1);
+                Tab(s, "tabGSM");
+                Pick(s, "gridGSM", "GSMModes", (int)GSMMilitaryRows.MODE_TYPE, "GPRS выключен, CSD включен(осн)");
+                Assert.Equal("GPRS выключен, CSD включен(осн)", Cell(s, "gsm_table", (int)GSMMilitaryRows.MODE_TYPE, "GSMValue"));
+                Assert.Equal(2, Obj(s, 3, 3)[0]);
+                Pick(s, "gridGSM", "GSMServer", (int)GSMMilitaryRows.GPRS_SERVER, "GSM Сервер");
+                Assert.Equal("GSM Сервер", Cell(s, "gsm_table", (int)GSMMilitaryRows.GPRS_SERVER, "GSMValue"));
+                Assert.Equal(1, Obj(s, 3, 17)[0]);
+                Tab(s, "tabRS485");
+                Pick(s, "gridRS485", "RS485BitRates", (int)RS485MilitaryRows.COM_SPEED, "57600");
+                Assert.Equal("57600", Cell(s, "rs485_table", (int)RS485MilitaryRows.COM_SPEED, "RS485Value"));
+                Assert.Equal(8, Obj(s, 5, 4)[0]);
+                Tab(s, "tabEthernet");
+                Pick(s, "gridEthernet", "EthernetDHCP", (int)EthernetMilitaryRows.ETH_DHCP, "Включён");
+                Assert.Equal("Включён", Cell(s, "ethernet_table", (int)EthernetMilitaryRows.ETH_DHCP, "EthernetValue"));
+                Assert.Equal(1, Obj(s, 6, 8)[0]);
+            }
+        }
+
+        static readonly string[] Profile = {
+            "version=3.05", "serial=300000000000001", "mode=1", "phone=+79990000000", "login=plogin", "password=ppass",
+            "apn=papn", "ip=10.1.1.1", "port=1", "user=puser", "userpassword=ppw", "imei=356938035643809",
+            "account=acc", "ping=5", "reserve=0", "noid=0", "server=1" };
+
+        [Fact]
+        public void GsmProfileLoadsIntoTheGrid()
+        {
+            using (Session s = new Session())
+            {
+                s.Connect(1);
+                Tab(s, "tabGSM");
+                string cwd = Environment.CurrentDirectory;
+                Environment.CurrentDirectory = s.Folder;
+                try
+                {
+                    System.IO.File.WriteAllLines("profile2.txt", Profile);
+                    Run(s, "btnProfile2");
+                }
+                finally { Environment.CurrentDirectory = cwd; }
+                Assert.Equal("papn", Cell(s, "gsm_table", (int)GSMMilitaryRows.APN_NAME, "GSMValue"));
+                Assert.Equal("10.1.1.1", Cell(s, "gsm_table", (int)GSMMilitaryRows.ADDRESS_1, "GSMValue"));
+                Assert.Equal("GPRS включен, CSD выключен", Cell(s, "gsm_table", (int)GSMMilitaryRows.MODE_TYPE, "GSMValue"));
+                Assert.Equal("GSM Сервер", Cell(s, "gsm_table", (int)GSMMilitaryRows.GPRS_SERVER, "GSMValue"));
+                Assert.Equal(1, Obj(s, 3, 17)[0]);
+            }
+        }
+
+        [Fact]
+        public void GsmProfileWarnsOnMissingOrMalformedFile()
+        {
+            using (Session s = new Session())
+            {
+                s.Connect(1);
+                Tab(s, "tabGSM");
+                string cwd = Environment.CurrentDirectory;
+                Environment.CurrentDirectory = s.Folder;
+                try
+                {
+                    s.Click("btnProfile1");
+                    Assert.Equal("Файл 'profile1.txt' не найден", s.Message());
+                    System.IO.File.WriteAllLines("profile3.txt", Profile.Take(16));
+                    s.Click("btnProfile3");
+                    Assert.Equal("Некорректное число строк в файле 'profile3.txt '", s.Message());
+                    string[] bad = (string[])Profile.Clone();
+                    bad[6] = "apn";
+                    System.IO.File.WriteAllLines("profile3.txt", bad);
+                    s.Click("btnProfile3");
+                    Assert.Equal("Неверно задана строка параметров: 'apn'", s.Message());
+                    bad[6] = "apn=papn";
+                    bad[2] = "mode=4";
+                    System.IO.File.WriteAllLines("profile3.txt", bad);
+                    s.Click("btnProfile3");
+                    Assert.Equal("Вкладка 'GSM', поле 'Режим GSM' заполнено неверно", s.Message());
+                }
+                finally { Environment.CurrentDirectory = cwd; }
+            }
+        }
+
+        [Fact]
+        public void RfFrequencyControlsReachTheDevice()
+        {
+            using (Session s = new Session(developer: true))
+            {
+                s.Connect(2);
+                Tab(s, "tabRF");
+                Assert.Equal("867.84", s.Text("txtNominalFrequency"));
+                s.Ui(() =>
+                {
+                    s.Field<RadioButton>("rbtn433MHz").PerformClick();
+                    s.Field<ComboBox>("cboFrequencyChannel").SelectedIndex = 18;
+                    Control dev = s.Field<Control>("udnFrequencyDeviation"), bw = s.Field<Control>("udnBandwidth");
+                    dev.Focus(); dev.Text = "20";
+                    bw.Focus(); bw.Text = "10";
+                    s.Field<Control>("txtSynchroBytes").Focus();
+                });
+                Assert.Equal("433.92", s.Text("txtNominalFrequency"));
+                Run(s, "btnRFWrite");
+                Assert.Equal(18, s.Device.Value(11, 4)[0]);
+                Assert.Equal(433920u, BitConverter.ToUInt32(s.Device.Value(11, 5), 0));
+                Assert.Equal(32, s.Device.Value(11, 6)[0]);
+                Assert.Equal(15, s.Device.Value(11, 7)[0]);
+            }
+        }
     }
 }
