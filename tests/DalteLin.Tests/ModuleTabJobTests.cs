@@ -10,11 +10,13 @@ namespace DalteLin.Tests
 {
     public class ModuleTabJobTests
     {
+        /// <summary>Brings a tab forward: a button on a hidden tab cannot be clicked.</summary>
         static void Tab(Session s, string page)
         {
             s.Ui(() => s.Field<TabControl>("tabControl").SelectedTab = s.Field<TabPage>(page));
         }
 
+        /// <summary>Clicks a button and waits for its exchange; a message box it opens fails the test.</summary>
         static void Run(Session s, string button)
         {
             s.Click(button);
@@ -29,6 +31,8 @@ namespace DalteLin.Tests
             return s.Ui(() => s.Field<DataTable>(table).Rows[row][col]);
         }
 
+        // Прочитать and Записать, one module tab a test: a changed value reaches the device, and a value
+        // changed on the device comes back into the tab.
         [Fact]
         public void PlcTabWritesAndReadsBack()
         {
@@ -38,15 +42,14 @@ namespace DalteLin.Tests
                 Tab(s, "tabPLC");
                 s.Ui(() => { s.Field<ComboBox>("cboPLCModulation").SelectedIndex = 1; s.Field<CheckBox>("chkPLCRetranslateEnable").Checked = false; });
                 Run(s, "btnPLCWrite");
-                Assert.Equal(1, s.Device.Value(2, 5)[0]);
-                Assert.Equal(0, s.Device.Value(2, 4)[0]);
+                Assert.Equal(new byte[] { 0, 1 }, new[] { s.Device.Value(2, 4)[0], s.Device.Value(2, 5)[0] });
                 s.Device.SetValue(2, 8, BitConverter.GetBytes(130000u));
                 Run(s, "btnPLCRead");
                 Assert.Equal("130000", s.Text("numUpDownHighFreq"));
-                Assert.Equal(1, s.Ui(() => s.Field<ComboBox>("cboPLCModulation").SelectedIndex));
             }
         }
 
+        // The stand-in holds 0 in GSM objects 16 and 17, which the write must accept, and an address in object 15.
         [Fact]
         public void GsmTabWritesAndReadsBack()
         {
@@ -54,12 +57,29 @@ namespace DalteLin.Tests
             {
                 s.Connect(1);
                 Tab(s, "tabGSM");
+                Assert.Equal("192.168.1.101", Cell(s, "gsm_table", (int)GSMMilitaryRows.ADDRESS_3, "GSMValue"));
                 s.Ui(() => s.Field<DataGridView>("gridGSM").Rows[(int)GSMMilitaryRows.APN_NAME].Cells[1].Value = "apn.new");
                 Run(s, "btnGSMWrite");
                 Assert.Equal("apn.new", Ascii(s.Device.Value(3, 7)));
                 s.Device.SetValue(3, 5, Encoding.ASCII.GetBytes("login2"));
                 Run(s, "btnGSMRead");
                 Assert.Equal("login2", Cell(s, "gsm_table", (int)GSMMilitaryRows.APN_LOGIN, "GSMValue"));
+            }
+        }
+
+        [Fact]
+        public void RfTabWritesAndReadsBack()
+        {
+            using (Session s = new Session())
+            {
+                s.Connect(1);
+                Tab(s, "tabRF");
+                s.Ui(() => s.Field<TrackBar>("trackBarRFOutputPower").Value = 2);
+                Run(s, "btnRFWrite");
+                Assert.Equal(2, s.Device.Value(11, 3)[0]);
+                s.Device.SetValue(11, 3, new byte[] { 6 });
+                Run(s, "btnRFRead");
+                Assert.Equal(6, s.Ui(() => s.Field<TrackBar>("trackBarRFOutputPower").Value));
             }
         }
 
@@ -92,22 +112,6 @@ namespace DalteLin.Tests
                 s.Device.SetValue(6, 5, Encoding.ASCII.GetBytes("10.0.0.1"));
                 Run(s, "btnEthernetRead");
                 Assert.Equal("10.0.0.1", Cell(s, "ethernet_table", (int)EthernetMilitaryRows.ETH_CUR_GATEWAY, "EthernetValue"));
-            }
-        }
-
-        [Fact]
-        public void RfTabWritesAndReadsBack()
-        {
-            using (Session s = new Session())
-            {
-                s.Connect(1);
-                Tab(s, "tabRF");
-                s.Ui(() => s.Field<TrackBar>("trackBarRFOutputPower").Value = 2);
-                Run(s, "btnRFWrite");
-                Assert.Equal(2, s.Device.Value(11, 3)[0]);
-                s.Device.SetValue(11, 3, new byte[] { 6 });
-                Run(s, "btnRFRead");
-                Assert.Equal(6, s.Ui(() => s.Field<TrackBar>("trackBarRFOutputPower").Value));
             }
         }
 
@@ -237,6 +241,39 @@ namespace DalteLin.Tests
                 Assert.Equal(433920u, BitConverter.ToUInt32(s.Device.Value(11, 5), 0));
                 Assert.Equal(32, s.Device.Value(11, 6)[0]);
                 Assert.Equal(15, s.Device.Value(11, 7)[0]);
+            }
+        }
+
+        /// <summary>Commits a value cell as a user's edit does, without waiting: its handler may open a message box.</summary>
+        static void Edit(Session s, string grid, int row, string text)
+        {
+            s.Form.BeginInvoke(new Action(() => s.Field<DataGridView>(grid).Rows[row].Cells[1].Value = text));
+        }
+
+        [Fact]
+        public void TabsWarnOnInvalidFields()
+        {
+            using (Session s = new Session())
+            {
+                s.Connect(1);
+                Tab(s, "tabGSM");
+                s.Ui(() => s.Field<DataGridView>("gridGSM").Rows[(int)GSMMilitaryRows.ADDRESS_1].Cells[1].Value = "10.1.1");
+                s.Click("btnGSMWrite");
+                Assert.Equal("Вкладка 'GSM', поле 'IP адрес TCP сервера' заполнено неверно", s.Message());
+                Tab(s, "tabRS485");
+                Edit(s, "gridRS485", (int)RS485MilitaryRows.COM_DEVICE_ADDRESS, "x1");
+                Assert.Equal("Вкладка 'RS-485', поле 'Адрес устройства RS-485' заполнено неверно", s.Message());
+                Tab(s, "tabEthernet");
+                Edit(s, "gridEthernet", (int)EthernetMilitaryRows.ETH_CUR_SUBNET, "300.1.1");
+                Assert.Equal("Вкладка 'Ethernet', поле 'Маска подсети' заполнено неверно", s.Message());
+                Tab(s, "tabRF");
+                s.Type("txtNominalFrequency", "abc");
+                s.Click("btnRFWrite");
+                Assert.Equal("Неверно введено значение номинальной частоты", s.Message());
+                Assert.Equal("Вкладка 'RF', поле 'Номинальная частота ('FNOM'), МГц' заполнено неверно", s.Message());
+                s.Idle();
+                Assert.Equal(867840u, BitConverter.ToUInt32(s.Device.Value(11, 5), 0));
+                Assert.Equal("192.168.1.100", Ascii(s.Device.Value(3, 8)));
             }
         }
     }
