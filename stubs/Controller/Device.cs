@@ -463,7 +463,8 @@ namespace DalteLin.Controller
                 case MethodGetFlash:
                     return Reply(frame, ReplyOk, cls, obj, method, saved[key]);
                 case MethodClear:
-                    values[key] = new byte[len];
+                    // A cleared password is the factory one, so the next login still passes.
+                    values[key] = cls == ClassData && obj >= 10 ? Pad(new byte[] { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF }, len) : new byte[len];
                     return Reply(frame, ReplyOk, cls, obj, method, new byte[0]);
                 default:
                     if (body.Length > len) return Error(frame, ExAttribLen, cls, obj, method);

@@ -95,8 +95,11 @@ namespace DalteLin.Tests
             Form.BeginInvoke(new Action(() =>
             {
                 object c = Field<object>(control);
-                if (c is ToolStripItem) ((ToolStripItem)c).PerformClick();
-                else ((Button)c).PerformClick();
+                if (c is ToolStripItem) { ((ToolStripItem)c).PerformClick(); return; }
+                // A button on a tab page that is not in front ignores the click, as it does for a user.
+                for (Control page = (Button)c; page != null; page = page.Parent)
+                    if (page is TabPage) Field<TabControl>("tabControl").SelectedTab = (TabPage)page;
+                ((Button)c).PerformClick();
             }));
         }
 
@@ -170,6 +173,21 @@ namespace DalteLin.Tests
             TcpSession(accessLevel);
             Click("toolStripConnect");
             Wait(() => Field<TextBox>("txtDeviceVersion").Text == "6.00", "the data tab to fill", 60000);
+            Done();
+        }
+
+        /// <summary>Waits until the device shows what a click sent it, then for the session to close.</summary>
+        public void Done(Func<bool> device = null, string what = "the device")
+        {
+            if (device != null)
+            {
+                Stopwatch watch = Stopwatch.StartNew();
+                while (!device())
+                {
+                    if (watch.ElapsedMilliseconds > 20000) throw new TimeoutException("waited for " + what);
+                    Thread.Sleep(50);
+                }
+            }
             Idle();
             Wait(() => Field<ToolStripButton>("toolStripConnect").Enabled, "the session to close");
         }
@@ -188,6 +206,9 @@ namespace DalteLin.Tests
                         e.SetValue(owner, null);
             }
             catch (Exception) { }
+            // A message box that a timer of this form's interface opened is answered too.
+            foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
+                try { box.Invoke(new Action(() => box.DialogResult = DialogResult.OK)); } catch (Exception) { }
             try { Form.BeginInvoke(new Action(() => { Form.Dispose(); Application.ExitThread(); })); } catch (Exception) { }
             ui.Join(5000);
             Device.Stop();

@@ -82,27 +82,23 @@ namespace DalteLin.Tests
                 s.Connect(2);
                 s.Type("txtDeviceModel", "DL-MODEL-2");
                 s.Click("btnDeviceModelSet");
-                s.Idle();
+                s.Done(() => Ascii(s.Device.Value(1, 4)) == "DL-MODEL-2");
                 s.Type("txtPCBSerial", "111222333444555");
                 s.Click("btnPCBSerialSet");
-                s.Idle();
+                s.Done(() => Ascii(s.Device.Value(1, 2)) == "111222333444555");
                 s.Type("txtDeviceSerial", "000000000000042");
                 s.Click("btnDeviceSerialSet");
-                s.Idle();
+                s.Done(() => Ascii(s.Device.Value(1, 3)) == "000000000000042");
                 s.Ui(() => s.Field<ComboBox>("cboAccLevelForPaswSet").SelectedIndex = 0);
                 s.Type("txtPasswordToSet", "001.002.003.004.005.006");
                 s.Click("btnPasswordSet");
-                s.Idle();
-                Assert.Equal("DL-MODEL-2", Ascii(s.Device.Value(1, 4)));
-                Assert.Equal("111222333444555", Ascii(s.Device.Value(1, 2)));
-                Assert.Equal("000000000000042", Ascii(s.Device.Value(1, 3)));
+                s.Done(() => s.Device.Value(1, 10)[0] == 1);
                 Assert.Equal(new byte[] { 1, 2, 3, 4, 5, 6 }, s.Device.Value(1, 10));
 
                 // Module set and route table: RS-485 off drops its routes (GSM - RS-485).
                 s.Ui(() => s.Field<CheckBox>("chkRS485ModuleEnable").Checked = false);
                 s.Click("btnDATAWrite");
-                s.Idle();
-                Assert.Equal(0x17, s.Device.Value(1, 5)[0]);
+                s.Done(() => s.Device.Value(1, 5)[0] == 0x17);
                 Assert.Equal(new byte[] { 0x12, 0x01, 0x00, 0x00, 0x01, 0x00 }, s.Device.Value(1, 6));
                 s.Device.SetValue(1, 4, Encoding.ASCII.GetBytes("DL-READ-BACK"));
                 s.Click("btnDATARead");
@@ -131,26 +127,23 @@ namespace DalteLin.Tests
             using (Session s = new Session(true))
             {
                 s.Connect(2);
-                s.Ui(() => s.Field<System.Data.DataTable>("gsm_table").Rows[(int)GSMMilitaryRows.APN_NAME]["GSMValue"] = "apn.example");
+                s.Ui(() => s.Field<TabControl>("tabControl").SelectedTab = s.Field<TabPage>("tabGSM"));
+                s.Ui(() => s.Field<DataGridView>("gridGSM").Rows[(int)GSMMilitaryRows.APN_NAME].Cells[1].Value = "apn.example");
                 s.Click("toolStripSave");
                 Assert.Equal("Запись в устройство. Продолжить?", s.Message(DialogResult.Yes));
-                s.Idle();
-                Assert.Equal("apn.example", Ascii(s.Device.Value(3, 7)));
+                s.Done(() => Ascii(s.Device.Value(3, 7)) == "apn.example", "save");
                 Assert.Equal("internet", Ascii(s.Device.Saved(3, 7)));
 
                 s.Click("toolStripSaveToFlash");
                 Assert.Equal("Запись в Flash память. Продолжить?", s.Message(DialogResult.Yes));
-                s.Idle();
-                Assert.Equal("apn.example", Ascii(s.Device.Saved(3, 7)));
+                s.Done(() => Ascii(s.Device.Saved(3, 7)) == "apn.example", "save to flash");
 
                 s.Click("toolStripEraseFlash");
                 Assert.Equal("Стирание Flash памяти устройства. Продолжить?", s.Message(DialogResult.Yes));
-                s.Idle();
-                Assert.Equal("", Ascii(s.Device.Saved(3, 7)));
+                s.Done(() => Ascii(s.Device.Saved(3, 7)) == "", "erase");
 
                 s.Click("toolStripReset");
-                s.Idle();
-                Assert.Equal("", Ascii(s.Device.Value(3, 7)));
+                s.Done(() => Ascii(s.Device.Value(3, 7)) == "", "reset");
 
                 s.Click("toolStripRestart");
                 Assert.Equal("Будет выполнен сброс устройства. Продолжить?", s.Message(DialogResult.Yes));
