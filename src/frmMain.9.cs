@@ -717,13 +717,14 @@ namespace DalteLin
         private void FolderUp()
         {
 			// Empty segments are dropped and the last segment is removed. "C:\a\b" becomes "C:\a".
-			// "C:\" becomes "C:", and the local branch then adds the separator back. A single
-			// segment stays as it is.
+			// A single segment stays as it is. A local folder is left for its parent ("/tmp" for
+			// "/tmp/a" under Mono); a drive root stays as it is.
 			char[] separator = new char[] { '\\' };
 			string[] strlist = cboFolderPath.Text.Split(separator, StringSplitOptions.RemoveEmptyEntries);
 
 			if (strlist.Length > 0)
 			{
+				string local_parent = Path.GetDirectoryName(cboFolderPath.Text) ?? cboFolderPath.Text;
 				cboFolderPath.Text = strlist[0];
 				for (int i = 1; i < strlist.Length - 1; i++)
 				{
@@ -738,7 +739,7 @@ namespace DalteLin
 					}
 					else
 					{
-						PaintListView(cboFolderPath.Text + @"\");
+						PaintListView(local_parent);
 					}
 				}
 			}
