@@ -210,12 +210,13 @@ namespace DalteLin
 					MessageBox.Show("В этой версии конфигуратора можно копировать в устройство только по одному файлу", sw_name, MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
 					return;
 				}
-				string[] array2 = array[0].Split(new string[1]
+				string[] array2 = array[0].Split(new string[2]
 				{
-					"\\"
+					"\\",
+					"/"
 				}, StringSplitOptions.RemoveEmptyEntries);
-				// The device file name is the last segment after a backslash. For example,
-				// C:\data\load.bin gives load.bin.
+				// The device file name is the last segment after a backslash or slash. For example,
+				// C:\data\load.bin or /data/load.bin gives load.bin.
 				string safeFileName = array2[array2.Length - 1];
 				try
 				{

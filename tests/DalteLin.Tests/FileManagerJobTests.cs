@@ -33,7 +33,12 @@ namespace DalteLin.Tests
 
         private static ListView List(Session s) { return s.Field<ListView>("ListViewFilesFolders"); }
 
-        private static string[] Names(Session s) { return s.Ui(() => List(s).Items.Cast<ListViewItem>().Select(i => i.Text).ToArray()); }
+        // Listed and At read the controls directly: for conditions of s.Wait, which run on the UI thread.
+        private static string[] Listed(Session s) { return List(s).Items.Cast<ListViewItem>().Select(i => i.Text).ToArray(); }
+
+        private static string At(Session s) { return s.Field<ComboBox>("cboFolderPath").Text; }
+
+        private static string[] Names(Session s) { return s.Ui(() => Listed(s)); }
 
         private static ListViewItem Item(Session s, string name) { return List(s).Items.Cast<ListViewItem>().Single(i => i.Text == name); }
 
@@ -63,31 +68,18 @@ namespace DalteLin.Tests
 
         private static T Ctl<T>(Form form, string name) where T : Control { return (T)form.Controls.Find(name, true).Single(); }
 
-        /// <summary>Presses the first button (OK / Yes) of the next message box and returns its text.</summary>
-        private static string Confirm(Session s)
-        {
-            Form box = null;
-            s.Wait(() => (box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm")) != null, "a message box");
-            return s.Ui(() =>
-            {
-                string text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
-                ((Button)box.Controls.Cast<Control>().OfType<Button>().OrderBy(b => b.Left).First()).PerformClick();
-                return text;
-            });
-        }
-
         private static void ConnectSd(Session s, int accessLevel)
         {
             FilesTab(s);
             s.TcpSession(accessLevel);
             s.Click("toolStripBtnSDConnect");
-            s.Wait(() => s.Field<ComboBox>("cboFolderPath").Text == "M:" && List(s).Items.Count > 0, "the SD card listing");
+            s.Wait(() => At(s) == "M:" && Listed(s).Length > 0, "the SD card listing");
             s.Idle();
         }
 
         private static void WaitListed(Session s, string name, bool listed = true)
         {
-            s.Wait(() => List(s).Items.Cast<ListViewItem>().Any(i => i.Text == name) == listed, (listed ? "" : "no ") + name + " in the list");
+            s.Wait(() => Listed(s).Contains(name) == listed, (listed ? "" : "no ") + name + " in the list");
             s.Idle();
         }
 
@@ -108,25 +100,161 @@ namespace DalteLin.Tests
                 {
                     Open(s, name);
                     path = Path.Combine(path, name);
-                    s.Wait(() => s.Text("cboFolderPath") == path, "folder " + path);
+                    s.Wait(() => At(s) == path, "folder " + path);
                 }
                 Assert.Equal(new[] { "inner", "a.txt" }, Names(s));
                 Assert.Equal(new[] { 0, 1 }, s.Ui(() => List(s).Items.Cast<ListViewItem>().Select(i => i.ImageIndex).ToArray()));
 
                 Open(s, "inner");
-                s.Wait(() => s.Text("cboFolderPath") == Path.Combine(local, "inner"), "the inner folder");
+                s.Wait(() => At(s) == Path.Combine(local, "inner"), "the inner folder");
                 s.Click("btnFolderUp");
-                s.Wait(() => s.Text("cboFolderPath") == local && Names(s).Contains("a.txt"), "the up button");
+                s.Wait(() => At(s) == local && Listed(s).Contains("a.txt"), "the up button");
                 Open(s, "inner");
-                s.Wait(() => s.Text("cboFolderPath") == Path.Combine(local, "inner"), "the inner folder");
+                s.Wait(() => At(s) == Path.Combine(local, "inner"), "the inner folder");
                 Raise(s, "OnKeyDown", new KeyEventArgs(Keys.Back));
-                s.Wait(() => s.Text("cboFolderPath") == local && Names(s).Contains("a.txt"), "Backspace");
+                s.Wait(() => At(s) == local && Listed(s).Contains("a.txt"), "Backspace");
 
                 // A file is handed to the system (Process.Start); Mono here runs it as a program, and the
                 // refusal reaches the user as the code's message box.
                 Open(s, "a.txt");
                 Assert.Equal("Access denied", s.Message());
                 Assert.Equal(local, s.Text("cboFolderPath"));
+            }
+        }
+
+        [Fact]
+        public void SdCardConnectsRefreshesAndDisconnects()
+        {
+            using (Session s = new Session())
+            {
+                string sd = Fill(s);
+                ConnectSd(s, 1);
+                Assert.Equal(new[] { "Docs", "Logs", "readme.txt" }, Names(s));
+                Assert.Equal(new[] { 0, 0, 1 }, s.Ui(() => List(s).Items.Cast<ListViewItem>().Select(i => i.ImageIndex).ToArray()));
+                Assert.Equal("Свободно: " + (Capacity - 11).ToString("N0") + " байт", s.Text("lblFreeDiskSpace"));
+
+                File.WriteAllText(Path.Combine(sd, "added.csv"), "1,2");
+                s.Click("toolStripBtnRefreshList");
+                WaitListed(s, "added.csv");
+
+                s.Click("toolStripBtnDisconnect");
+                s.Wait(() => At(s) == Path.GetPathRoot(sd), "the local drive");
+                Assert.DoesNotContain("M:", s.Ui(() => s.Field<ComboBox>("cboFolderPath").Items.Cast<object>().Select(o => o.ToString()).ToArray()));
+                Assert.DoesNotContain("readme.txt", Names(s));
+            }
+        }
+
+        [Fact]
+        public void SdCardFoldersAreCreatedGivenAttributesAndDeleted()
+        {
+            using (Session s = new Session(developer: true))
+            {
+                string sd = Fill(s);
+                ConnectSd(s, 2);
+
+                s.Click("toolStripBtnCreateFolder");
+                CreateFolder create = Dialog<CreateFolder>(s);
+                s.Ui(() =>
+                {
+                    Assert.False(Ctl<Button>(create, "btnOK").Enabled);
+                    Ctl<TextBox>(create, "txtFolderName").Text = "New";
+                    Ctl<Button>(create, "btnOK").PerformClick();
+                });
+                WaitListed(s, "New");
+                Assert.True(Directory.Exists(Path.Combine(sd, "New")));
+
+                Select(s, "Logs");
+                s.Click("toolStripBtnChangeAttrFolder");
+                FilesProperties props = Dialog<FilesProperties>(s);
+                s.Ui(() =>
+                {
+                    Assert.Equal("Logs", Ctl<TextBox>(props, "txtName").Text);
+                    Ctl<CheckBox>(props, "chkReadOnly").Checked = true;
+                    Ctl<Button>(props, "btnOK").PerformClick();
+                });
+                s.Wait(() => Item(s, "Logs").SubItems[4].Text == "-ro-dir", "Logs read-only");
+
+                Select(s, "New");
+                s.Click("toolStripBtnDeleteFolder");
+                Assert.Equal("Папка New будет удалена. Продолжить?", s.Message());
+                WaitListed(s, "New", false);
+                Assert.False(Directory.Exists(Path.Combine(sd, "New")));
+            }
+        }
+
+        [Fact]
+        public void SdCardFilesAreWrittenReadBackGivenAttributesDeletedAndDropped()
+        {
+            using (Session s = new Session(developer: true))
+            {
+                string sd = Fill(s);
+                byte[] content = new byte[1234];
+                new Random(7).NextBytes(content);
+                string local = Path.Combine(s.Folder, "up.bin");
+                File.WriteAllBytes(local, content);
+                ConnectSd(s, 2);
+                Open(s, "Docs");
+                s.Wait(() => At(s) == @"M:\Docs" && Listed(s).Contains("notes.txt"), "the Docs folder");
+                s.Idle();
+
+                // Written in sectors of the device's size (the last one shorter), the CRC-32 checked by the device.
+                s.Click("toolStripBtnWriteFile");
+                s.Answer(local);
+                WaitListed(s, "up.bin");
+                Assert.Equal(content, File.ReadAllBytes(Path.Combine(sd, "Docs", "up.bin")));
+
+                string back = Path.Combine(s.Folder, "back.bin");
+                Select(s, "up.bin");
+                s.Click("toolStripBtnReadFile");
+                s.Answer(back);
+                s.Wait(() => File.Exists(back) && new FileInfo(back).Length == content.Length, "the file read back");
+                Assert.Equal(content, File.ReadAllBytes(back));
+                s.Idle();
+
+                Select(s, "notes.txt");
+                s.Click("toolStripBtnChangeAttrFile");
+                FilesProperties props = Dialog<FilesProperties>(s);
+                s.Ui(() =>
+                {
+                    Assert.True(Ctl<CheckBox>(props, "chkArchive").Checked);
+                    Ctl<CheckBox>(props, "chkReadOnly").Checked = true;
+                    Ctl<Button>(props, "btnOK").PerformClick();
+                });
+                s.Wait(() => Item(s, "notes.txt").SubItems[4].Text == "-ro-ar", "notes.txt read-only");
+                s.Idle();
+
+                Select(s, "up.bin");
+                s.Click("toolStripBtnDeleteFile");
+                Assert.Equal("Файл up.bin будет удален. Продолжить?", s.Message());
+                WaitListed(s, "up.bin", false);
+                Assert.False(File.Exists(Path.Combine(sd, "Docs", "up.bin")));
+
+                // A local file dropped onto the card's list is written as by the button.
+                Raise(s, "OnDragDrop", new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { local }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+                WaitListed(s, "up.bin");
+                Assert.Equal(content, File.ReadAllBytes(Path.Combine(sd, "Docs", "up.bin")));
+            }
+        }
+
+        [Fact]
+        public void DeviceErrorsReachTheUserAsTheCodesMessages()
+        {
+            using (Session s = new Session())
+            {
+                string sd = Fill(s);
+                ConnectSd(s, 1);
+
+                Select(s, "Docs");
+                s.Click("toolStripBtnDeleteFolder");
+                s.Message();
+                Assert.Equal("Выполнение прекращено: Папка не пустая", s.Message());
+                Assert.True(Directory.Exists(Path.Combine(sd, "Docs")));
+
+                File.Delete(Path.Combine(sd, "readme.txt"));
+                Select(s, "readme.txt");
+                s.Click("toolStripBtnDeleteFile");
+                s.Message();
+                Assert.Equal("Выполнение прекращено: Папка(файл) не существует", s.Message());
             }
         }
     }
