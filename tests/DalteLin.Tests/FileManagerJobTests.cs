@@ -59,6 +59,12 @@ namespace DalteLin.Tests
             Raise(s, "OnItemActivate", EventArgs.Empty);
         }
 
+        /// <summary>Local files dropped onto the list.</summary>
+        private static void Drop(Session s, params string[] files)
+        {
+            Raise(s, "OnDragDrop", new DragEventArgs(new DataObject(DataFormats.FileDrop, files), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+        }
+
         private static T Dialog<T>(Session s) where T : Form
         {
             T form = null;
@@ -230,7 +236,7 @@ namespace DalteLin.Tests
                 Assert.False(File.Exists(Path.Combine(sd, "Docs", "up.bin")));
 
                 // A local file dropped onto the card's list is written as by the button.
-                Raise(s, "OnDragDrop", new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { local }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+                Drop(s, local);
                 WaitListed(s, "up.bin");
                 Assert.Equal(content, File.ReadAllBytes(Path.Combine(sd, "Docs", "up.bin")));
             }
@@ -255,6 +261,45 @@ namespace DalteLin.Tests
                 s.Click("toolStripBtnDeleteFile");
                 s.Message();
                 Assert.Equal("Выполнение прекращено: Папка(файл) не существует", s.Message());
+            }
+        }
+
+        [Fact]
+        public void DropTakesOneFileWithALatinNameAndNoFolder()
+        {
+            using (Session s = new Session())
+            {
+                string sd = Fill(s);
+                string a = Path.Combine(s.Folder, "a.txt"), russian = Path.Combine(s.Folder, "файл.txt");
+                File.WriteAllText(a, "a");
+                File.WriteAllText(russian, "b");
+                ConnectSd(s, 1);
+
+                Drop(s, a, russian);
+                Assert.Equal("В этой версии конфигуратора можно копировать в устройство только по одному файлу", s.Message());
+                Drop(s, russian);
+                Assert.Equal("Имя загружаемого файла не должно содержать русских букв", s.Message());
+                Drop(s, s.Folder);
+                Assert.Equal("Для создания папки выберите кнопку 'Создать папку'", s.Message());
+                s.Idle();
+                Assert.Equal(new[] { "Docs", "Logs", "readme.txt" }, Directory.GetFileSystemEntries(sd).Select(Path.GetFileName).OrderBy(n => n, StringComparer.Ordinal).ToArray());
+            }
+        }
+
+        [Fact]
+        public void UserLevelMayOnlyReadAndRefreshTheCard()
+        {
+            using (Session s = new Session())
+            {
+                Fill(s);
+                ConnectSd(s, 0);
+                string[] buttons = { "toolStripBtnCreateFolder", "toolStripBtnDeleteFolder", "toolStripBtnChangeAttrFolder", "toolStripBtnRefreshList",
+                    "toolStripBtnWriteFile", "toolStripBtnReadFile", "toolStripBtnDeleteFile", "toolStripBtnChangeAttrFile" };
+                Func<string[]> enabled = () => s.Ui(() => buttons.Where(b => s.Field<ToolStripItem>(b).Enabled).ToArray());
+                Select(s, "Docs");
+                Assert.Equal(new[] { "toolStripBtnRefreshList" }, enabled());
+                Select(s, "readme.txt");
+                Assert.Equal(new[] { "toolStripBtnRefreshList", "toolStripBtnReadFile" }, enabled());
             }
         }
     }
