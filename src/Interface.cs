@@ -1280,6 +1280,10 @@ namespace DalteLin
                                 timer_send.Stop();
                                 timer_close_port.Stop();
                                 abort_session("TCP соединение неактивно", true);
+                                if (group_update_flag && (this.UpdateFinish != null))
+                                {
+                                    this.UpdateFinish(false);
+                                }
                             }
                             break;
                         }

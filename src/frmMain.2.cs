@@ -250,7 +250,9 @@ namespace DalteLin
 			device_interface.Change								+= (session_type, access_level, interface_state) => form_control_handled(session_type, access_level, interface_state);
 			// Device updates report the index held in current_update_device. The form's own
 			// UpdateFinish event supplies its index directly, and both end in the same handler.
-			device_interface.UpdateFinish						+= (success) => group_update_handled(current_update_device, success);
+			// The interface raises its event from its send timer thread, so it is handled on the
+			// UI thread, where the grid's table and the group timer live.
+			device_interface.UpdateFinish						+= (success) => Invoke(new MethodInvoker(() => { group_update_handled(current_update_device, success); }));
 			UpdateFinish										+= (index_device, success) => group_update_handled(index_device, success);
 			// The interface can lock or unlock the file controls directly, apart from the queue
 			// count.

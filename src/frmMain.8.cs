@@ -62,7 +62,8 @@ namespace DalteLin
 													words[2].Replace(" ", ""), 
 													update_state_value[(int)upd_state.S_READY], 
 													true);
-							gridGroupUpdate.CurrentRow.Selected = false;
+							// Mono's grid makes no row current when a bound row is added.
+							if (gridGroupUpdate.CurrentRow != null) gridGroupUpdate.CurrentRow.Selected = false;
 						}
 						else
 						{
@@ -254,7 +255,7 @@ namespace DalteLin
 		/// <summary>
 		/// Called with the result for the current device. It marks that row, then advances past
 		/// rows not marked to run (marking them skipped) and, if a row remains, starts the timer
-		/// that connects to it. When no row remains, nothing further is started.
+		/// that connects to it. When no row remains, the group update ends.
 		/// </summary>
 		private void group_update_handled(int index_device, bool result)
 		{
@@ -306,6 +307,10 @@ namespace DalteLin
 					MessageBox.Show(ex.Message, sw_name, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
 					group_update_flag = false;
 				}
+			}
+			else
+			{
+				group_update_flag = false;
 			}
 		}
 

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -10,6 +12,15 @@ namespace DalteLin.Tests
     /// </summary>
     public class FirmwareJobTests
     {
+        /// <summary>
+        /// Mono's file dialog falls back to the desktop folder when its last folder (kept in
+        /// ~/.mono/mwf_config) is gone, and refuses every name while that folder is missing.
+        /// </summary>
+        static FirmwareJobTests()
+        {
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
+        }
+
         static byte[] Random(int length, int seed)
         {
             byte[] bytes = new byte[length];
@@ -43,12 +54,110 @@ namespace DalteLin.Tests
                 Assert.Equal("0x" + Controller.Device.Crc32(info).ToString("x8"), s.Text("lblCRC32InfoFileValue"));
                 s.Ui(() => s.Field<DomainUpDown>("udnDataBlockSize").SelectedIndex = 12);   // 100
                 s.Click("btnFWUpdate");
-                s.Message();
+                s.Message(DialogResult.Yes);
                 s.Wait(() => s.Field<RichTextBox>("rtfLog").Text.Contains("Обновление прошивки успешно завершено"), "the success message", 60000);
                 s.Idle();
                 Assert.Equal(image, s.Device.FirmwareImage);
                 Assert.Equal(info, s.Device.InfoFile);
                 Assert.Equal(1, s.Device.Restarts);
+            }
+        }
+
+        static string[] States(Session s)
+        {
+            return s.Field<DataTable>("update_table").Rows.Cast<DataRow>().Select(r => (string)r["colState"]).ToArray();
+        }
+
+        /// <summary>Writes the list file and loads it with Открыть список.</summary>
+        static void OpenList(Session s, params string[] lines)
+        {
+            string path = Path.Combine(s.Folder, "list.txt");
+            File.WriteAllLines(path, lines);
+            s.Click("btnOpenListUpdate");
+            s.Answer(path);
+        }
+
+        static int FreePort()
+        {
+            System.Net.Sockets.TcpListener l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
+        [Fact]
+        public void GroupUpdateRunsEachChosenDeviceInTurn()
+        {
+            using (Session s = new Session(true))
+            {
+                Controller.Device second = new Controller.Device(Path.Combine(s.Folder, "sd2"));
+                try
+                {
+                    byte[] image = Random(3000, 3), info = Random(100, 4);
+                    s.Connect(2);
+                    PickFiles(s, image, info);
+                    const string serial = ";000004294967295";
+                    OpenList(s, "127.0.0.1;" + s.Port + serial, "127.0.0.1;" + FreePort() + serial, "127.0.0.1;" + s.Port + serial, "127.0.0.1;" + second.Listen(0, true) + serial);
+                    s.Wait(() => s.Field<DataTable>("update_table").Rows.Count == 4, "the list in the grid");
+                    Assert.True(s.Ui(() => s.Field<CheckBox>("chkSelectAllDevices").Checked));
+                    s.Ui(() => s.Field<CheckBox>("chkSelectAllDevices").Checked = false);
+                    Assert.Equal(0, s.Ui(() => s.Field<DataTable>("update_table").Select("colRun = true").Length));
+                    s.Ui(() => s.Field<CheckBox>("chkSelectAllDevices").Checked = true);
+                    s.Ui(() => s.Field<DataGridView>("gridGroupUpdate").Rows[2].Cells["colRun"].Value = false);
+                    Assert.False(s.Ui(() => s.Field<CheckBox>("chkSelectAllDevices").Checked));
+                    s.Wait(() => s.Field<Button>("btnFWUpdateGroup").Enabled, "the group update button to enable");
+                    s.Click("btnFWUpdateGroup");
+                    s.Message(DialogResult.Yes);
+                    s.Wait(() => States(s)[3] != "waiting" && States(s)[3] != "in progress...", "the last device", 120000);
+                    Assert.Equal(new[] { "successful", "failed", "missing", "successful" }, s.Ui(() => States(s)));
+                    Assert.Equal(image, s.Device.FirmwareImage);
+                    Assert.Equal(info, second.InfoFile);
+                    Assert.Equal(image, second.FirmwareImage);
+                }
+                finally { second.Stop(); }
+            }
+        }
+
+        [Fact]
+        public void ListLoadRefusesAMalformedLine()
+        {
+            using (Session s = new Session(true))
+            {
+                s.Connect(2);
+                s.Ui(() => s.Field<TabControl>("tabControl").SelectedTab = s.Field<TabPage>("tabDownload"));
+                const string good = "127.0.0.1;5000;000004294967295";
+                OpenList(s, good, "127.0.0.1;5000");
+                Assert.Equal("Некорректный формат файла списка для обновления прошивки", s.Message());
+                Assert.Equal(1, s.Ui(() => s.Field<DataTable>("update_table").Rows.Count));
+                OpenList(s, "127.0.0.300;5000;000004294967295");
+                Assert.Equal("Некорректный IP адрес в файле списка для обновления прошивки", s.Message());
+                OpenList(s, "127.0.0.1;70000;000004294967295");
+                Assert.Equal("Некорректный IP порт в файле списка для обновления прошивки", s.Message());
+                OpenList(s, "127.0.0.1;5000;4294967295");
+                Assert.Equal("Некорректный серийный номер устройства в файле списка для обновления прошивки", s.Message());
+                Assert.Equal(0, s.Ui(() => s.Field<DataTable>("update_table").Rows.Count));
+            }
+        }
+
+        [Fact]
+        public void UpdateRefusesAMissingInfoFileAndABadBlockSize()
+        {
+            using (Session s = new Session(true))
+            {
+                s.Connect(2);
+                s.Ui(() => s.Field<TabControl>("tabControl").SelectedTab = s.Field<TabPage>("tabDownload"));
+                string lone = Path.Combine(s.Folder, "lone.bin");
+                File.WriteAllBytes(lone, Random(10, 5));
+                s.Click("btnOpenBinaryFile");
+                s.Answer(lone);
+                Assert.Equal("Файл lone_prop.bin не найден", s.Message());
+                PickFiles(s, Random(3000, 6), Random(100, 7));
+                s.Ui(() => { DomainUpDown size = s.Field<DomainUpDown>("udnDataBlockSize"); size.SelectedIndex = 12; size.Text = "abc"; });
+                s.Click("btnFWUpdate");
+                s.Message(DialogResult.Yes);
+                Assert.Equal("Неверно введено значение размера блока данных", s.Message());
+                Assert.Null(s.Device.InfoFile);
             }
         }
     }
