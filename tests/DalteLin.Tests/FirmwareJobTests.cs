@@ -114,6 +114,10 @@ namespace DalteLin.Tests
                     Assert.Equal(image, s.Device.FirmwareImage);
                     Assert.Equal(info, second.InfoFile);
                     Assert.Equal(image, second.FirmwareImage);
+                    // The group is over: a later session's fault is shown again.
+                    s.Ui(() => s.Field<ComboBox>("cboServerPort").Text = FreePort().ToString());
+                    s.Click("toolStripConnect");
+                    Assert.Equal("Выполнение прекращено: TCP соединение неактивно", s.Message());
                 }
                 finally { second.Stop(); }
             }
@@ -158,6 +162,30 @@ namespace DalteLin.Tests
                 s.Message(DialogResult.Yes);
                 Assert.Equal("Неверно введено значение размера блока данных", s.Message());
                 Assert.Null(s.Device.InfoFile);
+            }
+        }
+
+        [Fact]
+        public void GroupUpdateGoesOnAfterTheUserStopsADevice()
+        {
+            using (Session s = new Session(true))
+            {
+                System.Net.Sockets.TcpListener silent = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+                silent.Start();
+                try
+                {
+                    s.Connect(2);
+                    PickFiles(s, Random(3000, 8), Random(100, 9));
+                    OpenList(s, "127.0.0.1;" + ((System.Net.IPEndPoint)silent.LocalEndpoint).Port + ";000004294967295", "127.0.0.1;" + s.Port + ";000004294967295");
+                    s.Wait(() => s.Field<Button>("btnFWUpdateGroup").Enabled, "the group update button to enable");
+                    s.Click("btnFWUpdateGroup");
+                    s.Message(DialogResult.Yes);
+                    s.Wait(() => States(s)[0] == "in progress...", "the silent device");
+                    s.Click("toolStripDisconnect");
+                    s.Wait(() => States(s)[1] == "successful", "the next device", 60000);
+                    Assert.Equal("failed", s.Ui(() => States(s)[0]));
+                }
+                finally { silent.Stop(); }
             }
         }
     }
