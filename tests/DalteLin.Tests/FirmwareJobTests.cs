@@ -68,10 +68,13 @@ namespace DalteLin.Tests
             return s.Field<DataTable>("update_table").Rows.Cast<DataRow>().Select(r => (string)r["colState"]).ToArray();
         }
 
-        /// <summary>Writes the list file and loads it with Открыть список.</summary>
+        /// <summary>
+        /// Writes a list file and loads it with Открыть список. Each file has a new name: Mono's dialog
+        /// hangs when the typed name picks an entry of its own recent-file list.
+        /// </summary>
         static void OpenList(Session s, params string[] lines)
         {
-            string path = Path.Combine(s.Folder, "list.txt");
+            string path = Path.Combine(s.Folder, Guid.NewGuid().ToString("N") + ".txt");
             File.WriteAllLines(path, lines);
             s.Click("btnOpenListUpdate");
             s.Answer(path);
