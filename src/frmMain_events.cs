@@ -192,9 +192,9 @@ namespace DalteLin
             // one element.
             device_interface.device_config = device_config[0]; // Всегда кладём в device_config
             
-            if (cboAccessLevel.SelectedIndex >= (int)access_level.ADMIN)
+            if (cboAccessLevel.SelectedIndex == (int)access_level.ADMIN)
             {
-                // Admin and developer keep five fixed tabs. Download and monitoring are inserted at positions 3
+                // Admin keeps five fixed tabs. Download and monitoring are inserted at positions 3
                 // and 4 so they sit ahead of the module tabs.
                 i = 5;
                 if (!tabControl.TabPages.Contains(tabDownload)) tabControl.TabPages.Insert(3, tabDownload);
