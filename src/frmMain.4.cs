@@ -362,7 +362,8 @@ namespace DalteLin
                 // The timestamp has millisecond precision and a trailing space that separates it
                 // from the message.
                 string time_log = DateTime.Now.ToString(@"dd\.MM\.yyyy HH\:mm\:ss\.fff ");
-                if (rtfLog.InvokeRequired)
+                // The form is asked, not rtfLog: rtfLog has no handle while the Monitoring tab is detached.
+                if (InvokeRequired)
                 {
                     this.Invoke(new MethodInvoker(() =>
                     {
@@ -371,7 +372,7 @@ namespace DalteLin
                         if (rtfLog.Lines.Length > 500)
                         {
                             rtfLog.Clear();
-                            rtfLog.Select(0, rtfLog.GetFirstCharIndexFromLine(2));
+                            rtfLog.Select(0, Math.Max(0, rtfLog.GetFirstCharIndexFromLine(2)));
                             rtfLog.SelectedText = "\n";
                         }
                         // Placing the caret at the end and writing before the closing brace of the
@@ -389,7 +390,7 @@ namespace DalteLin
                     if (rtfLog.Lines.Length > 500)
                     {
                         rtfLog.Clear();
-                        rtfLog.Select(0, rtfLog.GetFirstCharIndexFromLine(2));
+                        rtfLog.Select(0, Math.Max(0, rtfLog.GetFirstCharIndexFromLine(2)));
                         rtfLog.SelectedText = "\n";
                     }
                     rtfLog.SelectionStart = rtfLog.Text.Length;
