@@ -118,6 +118,8 @@ namespace DalteLin.Tests
                     Assert.Equal(info, second.InfoFile);
                     Assert.Equal(image, second.FirmwareImage);
                     // The group is over: a later session's fault is shown again.
+                    s.Idle();
+                    s.Wait(() => s.Field<ToolStripItem>("toolStripConnect").Enabled, "the last session to close");
                     s.Ui(() => s.Field<ComboBox>("cboServerPort").Text = FreePort().ToString());
                     s.Click("toolStripConnect");
                     Assert.Equal("Выполнение прекращено: TCP соединение неактивно", s.Message());
