@@ -98,6 +98,7 @@ namespace DalteLin.Tests
                     s.Click("btnATBLImport");
                     s.Answer(file);
                     Assert.Equal("Некорректный формат файла таблицы адресов", s.Message());
+                    s.Wait(() => !Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm"), "the message box to close");
                 }
                 Assert.Equal("12", s.Ui(() => grid.Rows[0].Cells[1].Value));
                 Assert.Equal("", s.Ui(() => grid.Rows[3].Cells[1].Value));
