@@ -30,12 +30,12 @@ namespace DalteLin.Tests
                 DateTime chosen = new DateTime(2030, 1, 2, 3, 4, 5);
                 s.Ui(() => { picker.Checked = true; picker.Value = chosen; });
                 s.Click("btnWriteDateTime");
-                s.Idle();
+                s.Done(() => s.Device.Clock.Year == 2030, "the clock write");
                 Assert.InRange(s.Device.Clock, chosen, chosen.AddSeconds(10));
 
                 s.Type("txtDeviceTime", "");                   // the timer leaves an empty box alone: only the read fills it
                 s.Click("btnReadDateTime");
-                s.Idle();
+                s.Wait(() => s.Field<Control>("txtDeviceTime").Text != "", "the clock read");
                 Assert.StartsWith("02.01.2030 03:0", s.Text("txtDeviceTime"));
                 Assert.StartsWith("+", s.Text("txtTimeDifference"));
             }

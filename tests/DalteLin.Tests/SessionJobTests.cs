@@ -68,6 +68,7 @@ namespace DalteLin.Tests
                 Assert.Equal("Некорректное значение ping", s.Message());
                 Assert.Equal("Не удалось подключиться к устройству", s.Message());
                 Assert.Equal(0, s.Device.Connections);
+                s.TcpSession();
             }
         }
     
