@@ -75,6 +75,15 @@ public struct UploadAttribs
         private FMWatcher watcher = new FMWatcher();
         private FileManager.FmTask task;
 
+        /// <summary>
+        /// Raised every 5 seconds while the device disk is connected.
+        /// </summary>
+        public event Action<bool> WatcherRequest
+        {
+            add { watcher.WatcherRequest += value; }
+            remove { watcher.WatcherRequest -= value; }
+        }
+
         public event Action<List<FileManager.FMGR>[]> FolderCellItemsUpdated;
         public event Action<List<FileManager.FMGR>[]> ShowFolderFileList;
 
@@ -124,6 +133,18 @@ public struct UploadAttribs
             set { file_download_start = value; }
         }
 
+        private bool watcher_listing = false;
+
+        /// <summary>
+        /// Set by the owner for a listing asked for by WatcherRequest: that listing goes on to its
+        /// items and is shown only when the watcher sees its counts changed.
+        /// </summary>
+        public bool WatcherListing
+        {
+            get { return watcher_listing; }
+            set { watcher_listing = value; }
+        }
+
 
         public Interface.DriveError SetData(byte id_object, byte id_method, byte[] data)
         {
@@ -153,6 +174,7 @@ public struct UploadAttribs
                         if (mdrive.IsReady == false)
                         {
                             mdrive.IsReady = true;
+                            watcher.WatcherStart();
                             if (MDiskConnect != null)
                                 this.MDiskConnect(this.list_array);
                         }
@@ -214,6 +236,10 @@ public struct UploadAttribs
                         else
                         {
                             task = FmTask.SHOW_LIST;
+                        }
+                        if (!watcher.ListWatcherUpdate(this.list_array) && this.WatcherListing)
+                        {
+                            task = FmTask.NO_TASK;
                         }
                     }
                     break;
@@ -410,6 +436,7 @@ public struct UploadAttribs
         /// </summary>
         public void MDriveDisconnect()
         {
+            this.watcher.WatcherStop();
             this.mdrive.IsReady = false;
             this.mdrive.Type = Interface.DriveType.Unknown;
             this.mdrive.TotalSize = 0;
@@ -452,6 +479,7 @@ public struct UploadAttribs
                     break;
             }
             this.task = FileManager.FmTask.NO_TASK;
+            this.WatcherListing = false;
         }
 
         /// <summary>
@@ -460,6 +488,7 @@ public struct UploadAttribs
         public void ClearFMTask()
         {
             this.task = FileManager.FmTask.NO_TASK;
+            this.WatcherListing = false;
         }
     }
 }

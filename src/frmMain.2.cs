@@ -269,6 +269,7 @@ namespace DalteLin
 			fm.SaveFileContent							+= (file_content, file_start) => save_download_file(file_content, file_start);
 			fm.UploadFileBegin							+= (ulFileAttr) => upload_file_begin(ulFileAttr);
 			fm.ListRefresh								+= (success)	=> list_refresh(success);
+			fm.WatcherRequest							+= (request)	=> list_watch(request);
 			#endregion
 		}
 

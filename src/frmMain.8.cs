@@ -882,6 +882,22 @@ namespace DalteLin
 		}
 
 		/// <summary>
+		/// The watcher's request runs on a timer thread: the device folder in the path box is listed
+		/// again only while it is shown and nothing else is queued.
+		/// </summary>
+		private void list_watch(bool request)
+		{
+			this.Invoke((MethodInvoker)delegate
+			{
+				if (request && IsDalteLinDiskSelected() && device_interface.GetQueueCount() == 0)
+				{
+					fm.WatcherListing = true;
+					create_set_path_queue(cboFolderPath.Text, true);
+				}
+			});
+		}
+
+		/// <summary>
 		/// Attributes are rebuilt by searching column 4 for each of the 15 attribute labels and
 		/// OR-ing the matching flag; a label found anywhere in the text counts.
 		/// </summary>

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -139,9 +140,21 @@ namespace DalteLin.Tests
                 Assert.Equal(new[] { 0, 0, 1 }, s.Ui(() => List(s).Items.Cast<ListViewItem>().Select(i => i.ImageIndex).ToArray()));
                 Assert.Equal("Свободно: " + (Capacity - 11).ToString("N0") + " байт", s.Text("lblFreeDiskSpace"));
 
+                // The watcher asks for the listing every 5 s: one whose counts stayed is not painted again
+                // (the selection stays), one whose counts changed is shown.
+                Select(s, "Logs");
+                File.Move(Path.Combine(sd, "readme.txt"), Path.Combine(sd, "renamed.txt"));
+                Thread.Sleep(6000);
+                Assert.Equal(new[] { "Logs" }, s.Ui(() => List(s).SelectedItems.Cast<ListViewItem>().Select(i => i.Text).ToArray()));
+                Assert.Contains("readme.txt", Names(s));
                 File.WriteAllText(Path.Combine(sd, "added.csv"), "1,2");
-                s.Click("toolStripBtnRefreshList");
                 WaitListed(s, "added.csv");
+                Assert.Equal(new[] { "Docs", "Logs", "renamed.txt", "added.csv" }, Names(s));
+
+                // Обновить shows what the watcher leaves alone.
+                File.Move(Path.Combine(sd, "added.csv"), Path.Combine(sd, "other.csv"));
+                s.Click("toolStripBtnRefreshList");
+                WaitListed(s, "other.csv");
 
                 s.Click("toolStripBtnDisconnect");
                 s.Wait(() => At(s) == Path.GetPathRoot(sd), "the local drive");
@@ -256,7 +269,8 @@ namespace DalteLin.Tests
                 Assert.Equal("Выполнение прекращено: Папка не пустая", s.Message());
                 Assert.True(Directory.Exists(Path.Combine(sd, "Docs")));
 
-                File.Delete(Path.Combine(sd, "readme.txt"));
+                // Renamed on the card behind the list's back: the counts stay, so the watcher leaves the list.
+                File.Move(Path.Combine(sd, "readme.txt"), Path.Combine(sd, "other.txt"));
                 Select(s, "readme.txt");
                 s.Click("toolStripBtnDeleteFile");
                 s.Message();
