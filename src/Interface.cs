@@ -694,8 +694,6 @@ namespace DalteLin
             IF_TCP = 1
         }
 
-        public enum ConnectionType { TCP = 1 }
-
         #endregion
 
         #endregion

@@ -208,7 +208,7 @@ namespace DalteLin
 			}
 			// Connection-type entries ordered before TCP are rejected; group update runs only over
 			// TCP or later entries.
-			if (cboConnectionType.SelectedIndex < (int)Interface.ConnectionType.TCP)
+			if (cboConnectionType.SelectedIndex < (int)Interface.SessionInterface.IF_TCP)
 			{
 				MessageBox.Show("Выберите TCP соединение", sw_name, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
 				return;
