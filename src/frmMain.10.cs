@@ -578,6 +578,9 @@ namespace DalteLin
 					dictionary.Add(array2[i], array2[i + 1]);
 				}
 				LoadSettings(grpSession.Controls, dictionary);
+				// Restoring the connection type put that type's default timeout over the restored one.
+				if (dictionary.ContainsKey(txtConnectionTimeout.Name))
+					txtConnectionTimeout.Text = Encoding.Default.GetString(Convert.FromBase64String(dictionary[txtConnectionTimeout.Name]));
 			}
 			catch (Exception ex)
 			{
@@ -587,6 +590,8 @@ namespace DalteLin
 
 		private void frmMain_Load(object sender, EventArgs e)
 		{
+			// At start the mode is the caption of the tab in front, as after any tab change.
+			g_Mode = tabControl.SelectedTab.Text;
 		}
 
 		private void tabControl_SelectedIndexChanged(object sender, EventArgs e)

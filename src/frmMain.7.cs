@@ -255,10 +255,12 @@ namespace DalteLin {
             try {
                 // тип сессии связи, которую провести с устройством
                 Interface.SessionType st = Interface.SessionType.SINGLE_SESSION;
+                // The hex text is sent as one raw command. It is parsed before the session opens, so
+                // a parse error leaves no session; any parse or send error is shown as a single
+                // generic message.
+                byte[] command = HexToBytes(txtCommand.Text);
                 if (connect_to_device(cboServerIP.Text, cboServerPort.Text, "00000" + cboDeviceSerialNumber.Text.Substring(5, 10), txtPassword.Text, st)) {
-                    // The hex text is sent as one raw command. Any parse or send error is shown as
-                    // a single generic message.
-                    device_interface.SendOneCmd(HexToBytes(txtCommand.Text), chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendOneCmd(command, chkOpticPort.Visible && chkOpticPort.Checked);
                     progress_bar_init(device_interface.GetQueueCount());
                     device_interface.SendNext();
                 }

@@ -53,11 +53,13 @@ namespace DalteLin.Tests
 
         /// <summary>
         /// The object tables and the session state of Interface are static: a form made before this one
-        /// left its handlers on the objects and may have left a session open.
+        /// left its handlers on the objects and may have left a session open. The form's mode is put back
+        /// to the value a new process starts with.
         /// </summary>
         public static void ResetStatics()
         {
             BindingFlags any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static;
+            typeof(frmMain).GetField("g_Mode", any).SetValue(null, "GSM");
             FieldInfo change = typeof(IfaceObj).GetField("Change", BindingFlags.NonPublic | BindingFlags.Instance);
             foreach (FieldInfo table in typeof(Interface).GetFields(any).Where(f => f.FieldType == typeof(IfaceObj[])))
                 foreach (IfaceObj obj in (IfaceObj[])table.GetValue(null))

@@ -130,6 +130,8 @@ namespace DalteLin.Tests
                 s.Connect(2);
                 s.Ui(() => s.Field<TabControl>("tabControl").SelectedTab = s.Field<TabPage>("tabGSM"));
                 s.Ui(() => s.Field<DataGridView>("gridGSM").Rows[(int)GSMMilitaryRows.APN_NAME].Cells[1].Value = "apn.example");
+                // Saved from the tab in front at start: the connect read every object the save sends.
+                s.Ui(() => s.Field<TabControl>("tabControl").SelectedTab = s.Field<TabPage>("tabData"));
                 s.Click("toolStripSave");
                 Assert.Equal("Запись в устройство. Продолжить?", s.Message(DialogResult.Yes));
                 s.Done(() => Ascii(s.Device.Value(3, 7)) == "apn.example", "save");
@@ -158,6 +160,12 @@ namespace DalteLin.Tests
             using (Session s = new Session(true))
             {
                 s.Connect(2);
+                // A malformed command is refused before a session opens.
+                int connections = s.Device.Connections;
+                s.Type("txtCommand", "C1 0G 01");
+                s.Click("btnSend");
+                Assert.Equal("Ошибка при передаче данных из строки команд", s.Message());
+                Assert.Equal(connections, s.Device.Connections);
                 s.Type("txtCommand", "CC 01 01");
                 s.Click("btnSend");
                 s.Wait(() => s.Field<RichTextBox>("rtfLog").Text.Contains("Rx: FF FF FF FF 82 0C 01 01 01"), "the reply in the log");
@@ -183,7 +191,10 @@ namespace DalteLin.Tests
                 port = s.Port;
             }
             using (Session s = new Session())
+            {
                 Assert.Equal(port.ToString(), s.Text("cboServerPort"));
+                Assert.Equal("1", s.Text("txtConnectionTimeout"));
+            }
         }
     }
 }
