@@ -61,11 +61,12 @@ namespace DalteLin
 			iface_plc_objects[(int)PLC_Iface.PLC_TABLE_MODE].Change += (obj) => Invoke(new MethodInvoker(() => { chkPLCTableEnable.CheckState = obj.IsNull ? CheckState.Indeterminate : obj.AsBytes[0] == (byte)Flags.ON ? CheckState.Checked : CheckState.Unchecked; }));
 			// Only values strictly between 9000 and 150000 are accepted. Anything else, including
 			// 9000 and 150000 themselves, shows 115000. The low-frequency object feeds
-			// numUpDownHighFreq.
-			iface_plc_objects[(int)PLC_Iface.PLC_LOW_FREQUENCY].Change += (obj) => Invoke(new MethodInvoker(() => { numUpDownHighFreq.Value = (obj.AsInt > 9000) && (obj.AsInt < 150000) ? obj.AsInt : 115000; }));
+			// numUpDownHighFreq. The boxes' ValueChanged rules are detached while a device value is
+			// shown: the upper value arrives before the lower one, and the rules are for the user's edits.
+			iface_plc_objects[(int)PLC_Iface.PLC_LOW_FREQUENCY].Change += (obj) => Invoke(new MethodInvoker(() => { numUpDownHighFreq.ValueChanged -= numUpDownHighFreq_ValueChanged; numUpDownHighFreq.Value = (obj.AsInt > 9000) && (obj.AsInt < 150000) ? obj.AsInt : 115000; numUpDownHighFreq.ValueChanged += numUpDownHighFreq_ValueChanged; }));
 			// Same range rule, with 98000 as the fallback. The high-frequency object feeds
 			// numUpDownLowFreq.
-			iface_plc_objects[(int)PLC_Iface.PLC_HIGHT_FREQUENCY].Change += (obj) => Invoke(new MethodInvoker(() => { numUpDownLowFreq.Value = (obj.AsInt > 9000) && (obj.AsInt < 150000) ? obj.AsInt : 98000; }));
+			iface_plc_objects[(int)PLC_Iface.PLC_HIGHT_FREQUENCY].Change += (obj) => Invoke(new MethodInvoker(() => { numUpDownLowFreq.ValueChanged -= numUpDownLowFreq_ValueChanged; numUpDownLowFreq.Value = (obj.AsInt > 9000) && (obj.AsInt < 150000) ? obj.AsInt : 98000; numUpDownLowFreq.ValueChanged += numUpDownLowFreq_ValueChanged; }));
 			#endregion
 			#region GSM
 			IfaceObj[] iface_gsm_objects = device_interface.get_objects((int)InterfaceObj.GSM);

@@ -547,12 +547,9 @@ namespace DalteLin
             if ((e.RowIndex == -1) || (e.ColumnIndex == -1) || (e.ColumnIndex == 0)) return;
             // The handler is detached so that the mirrored write does not call this method again.
             gridRouteTable.CellValueChanged -= new DataGridViewCellEventHandler(this.gridRouteTable_CellValueChanged);
-            gridRouteTable.CurrentCell = gridRouteTable[e.RowIndex + 1, e.ColumnIndex - 1];
-            gridRouteTable.BeginEdit(false);
-            gridRouteTable.CurrentCell.Value = (gridRouteTable[e.ColumnIndex, e.RowIndex].Value.Equals(true)) ? true : false;
-            gridRouteTable.EndEdit();
-            gridRouteTable.CurrentCell.Selected = false;
-            // The selection is moved away so the mirrored cell does not stay in edit or
+            // The partner is written in the table the grid shows, which get_device_route reads.
+            device_route_table.Rows[e.ColumnIndex - 1][e.RowIndex + 1] = (gridRouteTable[e.ColumnIndex, e.RowIndex].Value.Equals(true)) ? true : false;
+            // The selection is moved away so the changed cell does not stay in edit or
             // highlighted.
             gridRouteTable.CurrentCell = gridRouteTable[0, 0];
             gridRouteTable.CellValueChanged += new DataGridViewCellEventHandler(this.gridRouteTable_CellValueChanged);

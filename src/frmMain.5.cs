@@ -521,10 +521,11 @@ namespace DalteLin
             IfaceObj[] ifaceObjects = this.device_interface.get_objects((int)Interface.TableType.TABLE_GSM);
 
             // From here on the GSM objects are cleared, so any early return inside the loop below
-            // leaves the objects after the failing line empty.
+            // leaves the objects after the failing line empty. Object 15, which the file's line
+            // does not set, keeps the device's value.
             foreach (var obj in ifaceObjects)
             {
-                if (obj.Id != 0)/* первый параметр вкладки не отображаем */
+                if (obj.Id != 0 && obj.Id != 15)/* первый параметр вкладки не отображаем */
                 {
                     this.device_interface.GetGSMClass().clear(obj.Id);
                 }
@@ -627,15 +628,14 @@ namespace DalteLin
                                 MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
                         }
                         continue;
-                    case 9://код провайдера
+                    case 9://IP порт TCP сервера
                     case 16:
                         ushort provider_id = 0;
                         if (ushort.TryParse(aline[1].Trim(), out provider_id))
                         {
-                            // Any nonzero provider code read from a profile file is stored as 1,
-                            // so only 0 and 1 ever reach the device from this path. Example: "250"
-                            // is written as 1.
-                            if (provider_id != 0)
+                            // Object 9, the TCP server port, keeps its number. Object 16 is a flag:
+                            // any nonzero number is stored as 1. Example: "250" is written as 1.
+                            if (p.Id == 16 && provider_id != 0)
                                 provider_id = 1;
                             // BitConverter emits the ushort in machine byte order, which is
                             // little-endian on Windows; 1 becomes the two bytes 01 00.

@@ -499,6 +499,13 @@ namespace DalteLin
 							toolStripBtnReadFile.Enabled = false;
 							toolStripBtnDeleteFile.Enabled = false;
 							toolStripBtnChangeAttrFile.Enabled = false;
+							// A watch that finds no change shows no list, so the toolbar is set again
+							// for the selected item.
+							if (enable && fm.WatcherListing)
+							{
+								ListViewItem item = ListViewFilesFolders.SelectedItems.Count > 0 ? ListViewFilesFolders.SelectedItems[0] : null;
+								set_files_tool_bar_state(access_level, item != null && item.ImageIndex == 0, item != null && item.ImageIndex != 0);
+							}
 						}
 
 						break;

@@ -147,6 +147,7 @@ namespace DalteLin.Tests
                 Thread.Sleep(6000);
                 Assert.Equal(new[] { "Logs" }, s.Ui(() => List(s).SelectedItems.Cast<ListViewItem>().Select(i => i.Text).ToArray()));
                 Assert.Contains("readme.txt", Names(s));
+                s.Wait(() => s.Field<ToolStripButton>("toolStripBtnDeleteFolder").Enabled && s.Field<ToolStripButton>("toolStripBtnRefreshList").Enabled, "the folder's toolbar after a quiet watch", 2000);
                 File.WriteAllText(Path.Combine(sd, "added.csv"), "1,2");
                 WaitListed(s, "added.csv");
                 Assert.Equal(new[] { "Docs", "Logs", "renamed.txt", "added.csv" }, Names(s));

@@ -43,9 +43,14 @@ namespace DalteLin.Tests
                 s.Ui(() => { s.Field<ComboBox>("cboPLCModulation").SelectedIndex = 1; s.Field<CheckBox>("chkPLCRetranslateEnable").Checked = false; });
                 Run(s, "btnPLCWrite");
                 Assert.Equal(new byte[] { 0, 1 }, new[] { s.Device.Value(2, 4)[0], s.Device.Value(2, 5)[0] });
-                s.Device.SetValue(2, 8, BitConverter.GetBytes(130000u));
+                // The upper value (object 8) arrives before the lower one: both show as the device holds them.
+                s.Device.SetValue(2, 8, BitConverter.GetBytes(60000u));
+                s.Device.SetValue(2, 9, BitConverter.GetBytes(45000u));
                 Run(s, "btnPLCRead");
-                Assert.Equal("130000", s.Text("numUpDownHighFreq"));
+                Assert.Equal(new[] { "45000", "60000" }, new[] { s.Text("numUpDownLowFreq"), s.Text("numUpDownHighFreq") });
+                // An edit of a box still keeps the lower value below the upper one.
+                s.Ui(() => s.Field<NumericUpDown>("numUpDownLowFreq").Value = 70000);
+                Assert.Equal("59999", s.Text("numUpDownLowFreq"));
             }
         }
 
@@ -161,7 +166,7 @@ namespace DalteLin.Tests
 
         static readonly string[] Profile = {
             "version=3.05", "serial=300000000000001", "mode=1", "phone=+79990000000", "login=plogin", "password=ppass",
-            "apn=papn", "ip=10.1.1.1", "port=1", "user=puser", "userpassword=ppw", "imei=356938035643809",
+            "apn=papn", "ip=10.1.1.1", "port=6000", "user=puser", "userpassword=ppw", "imei=356938035643809",
             "account=acc", "ping=5", "reserve=0", "noid=0", "server=1" };
 
         [Fact]
@@ -184,6 +189,11 @@ namespace DalteLin.Tests
                 Assert.Equal("GPRS включен, CSD выключен", Cell(s, "gsm_table", (int)GSMMilitaryRows.MODE_TYPE, "GSMValue"));
                 Assert.Equal("GSM Сервер", Cell(s, "gsm_table", (int)GSMMilitaryRows.GPRS_SERVER, "GSMValue"));
                 Assert.Equal(1, Obj(s, 3, 17)[0]);
+                Assert.Equal("6000", Cell(s, "gsm_table", (int)GSMMilitaryRows.PORT, "GSMValue"));
+                // The profile can be written at once; object 15, which it skips, keeps the device's address.
+                Run(s, "btnGSMWrite");
+                Assert.Equal(6000, BitConverter.ToUInt16(s.Device.Value(3, 9), 0));
+                Assert.Equal("192.168.1.101", Ascii(s.Device.Value(3, 15)));
             }
         }
 

@@ -101,9 +101,17 @@ namespace DalteLin.Tests
                 s.Click("btnDATAWrite");
                 s.Done(() => s.Device.Value(1, 5)[0] == 0x17);
                 Assert.Equal(new byte[] { 0x12, 0x01, 0x00, 0x00, 0x01, 0x00 }, s.Device.Value(1, 6));
+
+                // A route ticked or unticked sets its partner the same way (PLC - RF on, GSM - PLC off).
+                s.Ui(() => { DataGridView routes = s.Field<DataGridView>("gridRouteTable"); routes[3, 0].Value = true; routes[1, 1].Value = false; });
+                s.Click("btnDATAWrite");
+                s.Done(() => s.Device.Value(1, 6)[0] == 0x14, "the routes");
+                Assert.Equal(new byte[] { 0x14, 0x00, 0x01, 0x00, 0x01, 0x00 }, s.Device.Value(1, 6));
                 s.Device.SetValue(1, 4, Encoding.ASCII.GetBytes("DL-READ-BACK"));
                 s.Click("btnDATARead");
                 s.Wait(() => s.Field<TextBox>("txtDeviceModel").Text == "DL-READ-BACK", "the model read back");
+                s.Done();
+                Assert.True(s.Ui(() => s.Field<DataGridView>("gridRouteTable")[1, 2].Value.Equals(true)));
             }
         }
 
