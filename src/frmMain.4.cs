@@ -529,10 +529,12 @@ namespace DalteLin
         /// <summary>
         /// A checkbox cell stays dirty until focus leaves it. Committing on click makes
         /// CellValueChanged fire immediately. Column 0 holds the row labels and is skipped.
+        /// The click is committed whether or not the cell reports itself dirty yet (under Mono
+        /// it does not).
         /// </summary>
         private void gridRouteTable_CellContentClick(object sender, DataGridViewCellEventArgs e)
         {
-            if ((e.ColumnIndex != 0) && (gridRouteTable.IsCurrentCellDirty))
+            if (e.ColumnIndex != 0)
             {
                 gridRouteTable.CommitEdit(DataGridViewDataErrorContexts.Commit);
             }
