@@ -105,7 +105,8 @@ namespace DalteLin.Tests
 
                 s.Form.BeginInvoke(new Action(() => { grid.Rows[1].Cells[1].Value = "abc"; }));
                 Assert.Equal("Строка '2' заполнено неверно", s.Message());
-                Assert.Equal(System.Drawing.Color.Pink, s.Ui(() => grid.Rows[1].Cells[1].Style.BackColor));
+                // The cell turns pink once the message box has closed.
+                s.Wait(() => grid.Rows[1].Cells[1].Style.BackColor == System.Drawing.Color.Pink, "the cell marked pink", 5000);
             }
         }
 
