@@ -164,6 +164,15 @@ namespace DalteLin.Tests
             }
         }
 
+        /// <summary>Runs body with the session's folder as the working folder, where the profile buttons look.</summary>
+        static void InFolder(Session s, Action body)
+        {
+            string cwd = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = s.Folder;
+            try { body(); }
+            finally { Environment.CurrentDirectory = cwd; }
+        }
+
         static readonly string[] Profile = {
             "version=3.05", "serial=300000000000001", "mode=1", "phone=+79990000000", "login=plogin", "password=ppass",
             "apn=papn", "ip=10.1.1.1", "port=6000", "user=puser", "userpassword=ppw", "imei=356938035643809",
@@ -176,14 +185,11 @@ namespace DalteLin.Tests
             {
                 s.Connect(1);
                 Tab(s, "tabGSM");
-                string cwd = Environment.CurrentDirectory;
-                Environment.CurrentDirectory = s.Folder;
-                try
+                InFolder(s, () =>
                 {
                     System.IO.File.WriteAllLines("profile2.txt", Profile);
                     Run(s, "btnProfile2");
-                }
-                finally { Environment.CurrentDirectory = cwd; }
+                });
                 Assert.Equal("papn", Cell(s, "gsm_table", (int)GSMMilitaryRows.APN_NAME, "GSMValue"));
                 Assert.Equal("10.1.1.1", Cell(s, "gsm_table", (int)GSMMilitaryRows.ADDRESS_1, "GSMValue"));
                 Assert.Equal("GPRS включен, CSD выключен", Cell(s, "gsm_table", (int)GSMMilitaryRows.MODE_TYPE, "GSMValue"));
@@ -204,9 +210,7 @@ namespace DalteLin.Tests
             {
                 s.Connect(1);
                 Tab(s, "tabGSM");
-                string cwd = Environment.CurrentDirectory;
-                Environment.CurrentDirectory = s.Folder;
-                try
+                InFolder(s, () =>
                 {
                     s.Click("btnProfile1");
                     Assert.Equal("Файл 'profile1.txt' не найден", s.Message());
@@ -223,8 +227,7 @@ namespace DalteLin.Tests
                     System.IO.File.WriteAllLines("profile3.txt", bad);
                     s.Click("btnProfile3");
                     Assert.Equal("Вкладка 'GSM', поле 'Режим GSM' заполнено неверно", s.Message());
-                }
-                finally { Environment.CurrentDirectory = cwd; }
+                });
             }
         }
 
