@@ -30,7 +30,7 @@ namespace DalteLin
         private void txtFolderName_KeyPress(object sender, KeyPressEventArgs e)
         {
             //цифры, латинница и точка и backspace!
-            Regex regex = new Regex(@"[^A-z,a-z,0-9,\s\b\.]");
+            Regex regex = new Regex(@"[^A-Za-z0-9\s\b\.]");
             // Setting Handled drops the key. Backspace passes because \b inside the class means
             // backspace.
             if (regex.IsMatch(e.KeyChar.ToString()))

@@ -43,8 +43,9 @@ namespace DalteLin
             timerReceive.Stop();
             // The timer fires at 80% of the given timeout, e.g. 1000 ms gives 800 ms.
             timerReceive.Interval = timeout*0.8;
-            // Each Init adds the handlers again, so repeated calls deliver each event more than
-            // once.
+            // The handlers are taken off first, so a repeated Init leaves one of each.
+            this.DataReceived -= DataReceivedHandler;
+            timerReceive.Elapsed -= timerReceive_Elapsed;
             this.DataReceived += DataReceivedHandler;
             timerReceive.Elapsed += timerReceive_Elapsed;
         }
@@ -113,6 +114,8 @@ namespace DalteLin
                             object sender,
                             SerialDataReceivedEventArgs e)
         {
+            // The receive timer's handler fills the same list on another thread.
+            lock (this.data)
             try
             {   
                 while (BytesToRead > 0)
@@ -140,6 +143,7 @@ namespace DalteLin
         public void timerReceive_Elapsed(object sender, EventArgs e)
         {
             timerReceive.Stop();            
+            lock (this.data)
             if (IsOpen)
             {
                 while (BytesToRead > 0)

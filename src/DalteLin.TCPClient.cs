@@ -68,6 +68,7 @@ namespace DalteLin
         /// <summary>
         /// Copies settings from another instance, starts connecting on a background thread and
         /// blocks until the identification request arrives or about 30 ticks of 100 ms pass.
+        /// Returns whether the connection is open then.
         /// </summary>
         public bool tcp_connection_init(TCPClient tcp_client, int timeout)
         {          
@@ -82,17 +83,19 @@ namespace DalteLin
             timerReceive.Stop();
             // The receive timeout fires at 80% of the given timeout, e.g. 1000 ms gives 800 ms.
             timerReceive.Interval = timeout * 0.8;
-            // Each call adds another handler, so calling this twice on one instance makes each
-            // elapse run the handler twice.
+            // The handlers are taken off first, so a repeated call leaves one of each.
+            timerReceive.Elapsed -= timerReceive_Elapsed;
             timerReceive.Elapsed += timerReceive_Elapsed;
             timerWaitSWID.Stop();
             timerWaitSWID.Interval = 100;
+            timerWaitSWID.Elapsed -= timerWaitSWID_Elapsed;
             timerWaitSWID.Elapsed += timerWaitSWID_Elapsed;
             wait_sw_counter = 0;
             sw_id_mutex = false;
 
             server = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-            // A second connect thread starts only after Delete clears connect_thread.
+            // A second connect thread starts only after Delete, or a failed connect, clears
+            // connect_thread.
             if (connect_thread == null)
             {
                 connect_thread = new Thread(() => BeginConnectToTcpServer());
@@ -108,7 +111,7 @@ namespace DalteLin
             while (sw_id_mutex == false)
             {  }
             timerWaitSWID.Enabled = false;
-            return true;
+            return server.Connected;
         }
 
         private Thread connect_thread;
@@ -127,7 +130,11 @@ namespace DalteLin
                     State(server.Connected);
             }
             catch (Exception ex)
-            {   }
+            {
+                connect_thread = null;
+                if (State != null)
+                    State(false);
+            }
         }
 
         // wait for the software id request
@@ -240,6 +247,12 @@ namespace DalteLin
                 // Without this call no further data is read.
                 BeginReadTcpServer(); // Снова читаем данные из TCP-сервера    
             }
+            catch (SocketException ex)
+            {
+                tcp_connection_status = TCPClient.tcp_connection_state.disconnect;
+                if (State != null)
+                    State(false);
+            }
             catch (Exception ex)
             {   }
         }
@@ -302,9 +315,12 @@ namespace DalteLin
             if (this == null) return;
             try
             {
-                // Closes the TcpClient field; the Socket in server is not closed here.
                 if ((client != null) && client.Connected)
                     client.Close();
+                if (server != null)
+                    server.Close();
+                timerReceive.Stop();
+                ping_timer.Stop();
                 cl_login = null;
                 cl_passw = null;
                 client = null;
@@ -313,7 +329,7 @@ namespace DalteLin
                 server_ip_port = 0;
                 tcp_connection_status = TCPClient.tcp_connection_state.disconnect;
                 if (State != null)
-                    State(server.Connected);
+                    State((server != null) && server.Connected);
                 transmit_len = 0;
                 read_thread = null;
                 connect_thread = null;
@@ -344,7 +360,7 @@ namespace DalteLin
         private void timerReceive_Elapsed(object sender, EventArgs e)
         {
             timerReceive.Stop();
-            if ((this != null) && (client != null) && client.Connected)
+            if ((this != null) && (server != null) && server.Connected)
             {
                 byte[] tr = new byte[1];
                 List<byte> list_buffer = new List<byte>(tr.Length);

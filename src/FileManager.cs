@@ -271,7 +271,8 @@ public struct UploadAttribs
                             fmgr.fmgr_crc32 = BitConverter.ToUInt32(data, 11);
 
                             // Out-of-range fields become hour, minute and second 0, day and month
-                            // 1, year 2000. The replacements are written back into data.
+                            // 1, year 2000; so does a day the month lacks. The replacements are
+                            // written back into data.
                             if (data[15] > 23)
                                 data[15] = 0;
                             if (data[16] > 59)
@@ -284,6 +285,8 @@ public struct UploadAttribs
                                 data[19] = 1;
                             UInt16 year = BitConverter.ToUInt16(data, 20);
                             if (year < 2000 || year > 2100) year = 2000;
+                            if (data[18] > DateTime.DaysInMonth(year, data[19]))
+                                data[18] = 1;
 
                             fmgr.fmgr_change_dt =
                                 new DateTime(year, data[19],
@@ -341,6 +344,8 @@ public struct UploadAttribs
                                 data[18] = 1;
                             UInt16 year = BitConverter.ToUInt16(data, 19);
                             if (year < 2000 || year > 2100) year = 2000;
+                            if (data[17] > DateTime.DaysInMonth(year, data[18]))
+                                data[17] = 1;
 
                             this.dlAttr.date_time = new DateTime(year, data[18],
                                 data[17], data[14],

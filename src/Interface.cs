@@ -947,12 +947,12 @@ namespace DalteLin
         /// </summary>
         public void interface_init()
         {
-            com_port.DataChange += (data, timeout) => this.received_data_handler(data, timeout);
+            com_port.DataChange += (data, timeout) => { lock (queue) this.received_data_handler(data, timeout); };
             com_port.State += (com_state) => com_state_handle(com_state);
         
             timer_close_port.Elapsed += timer_close_port_Elapsed;
 
-            client.DataChange += (data, timeout) => this.received_data_handler(data, timeout);
+            client.DataChange += (data, timeout) => { lock (queue) this.received_data_handler(data, timeout); };
             client.State += (tcp_state) => tcp_state_handle(tcp_state);
             timer_send.Elapsed += timer_send_Elapsed;
         }
@@ -1061,6 +1061,9 @@ namespace DalteLin
 
             timer_init(timer_send, (int)receive_timeout * 1000);
             timer_init(timer_close_port, 100);
+
+            // As in the TCP overload, an abort left over from a previous session is cleared.
+            SessionAbortRequest = false;
 
             com_port.Init(port_name, (int) receive_timeout * 1000);
 
@@ -1352,7 +1355,7 @@ namespace DalteLin
                 {
                     //PACKET BAD
                     interface_logger.add_log_to_rtf(input_data.ToArray(), Logger.LogRecordType.RxBad);
-                    com_port.timerReceiveStop();
+                    if (active_interface == SessionInterface.IF_COM) com_port.timerReceiveStop(); else client.timerReceiveStop();
                     input_data.Clear();
                 }
                 else
@@ -1414,7 +1417,8 @@ namespace DalteLin
             // is let through to the matching checks below rather than closing the session.
             bool rezise_frame = ((queue.Count > 0) && (retransmission > 0) && ((data[4] == 128) || ((data[4] == 255) && (data[5] == 0xFF) && (data[8] == 0x01))));
             // The low six bits of the service byte hold the reply code, and 0x02 means success.
-            // Any other code ends the session with the matching text from exception_message.
+            // Any other code ends the session with the matching text from exception_message, or
+            // with a generic text for a code beyond that table.
             if ( !rezise_frame && ( (data[4] & 0x3F) != device_ok_reply ) )
             {
                 //discard frame, closesession
@@ -1422,7 +1426,7 @@ namespace DalteLin
                 if (QueueChange != null)
                      QueueChange(session_type, access_level, (Int32)UpdateDataType.Error);
 
-                interface_disconnect(exception_message[data[4] & 0x3F], true);
+                interface_disconnect((data[4] & 0x3F) < exception_message.Length ? exception_message[data[4] & 0x3F] : "Ошибка не идентифицирована", true);
                 return;
             }
 
@@ -1437,7 +1441,7 @@ namespace DalteLin
             //
             // Exception
             //
-            if (data.Length != 7 || ((queue.Peek())[4] != (byte)(IServices.ISSave) && (queue.Peek())[4] != (byte)(IServices.ISErase)))
+            if (data.Length != 7 || (queue.Count > 0 && (queue.Peek())[4] != (byte)(IServices.ISSave) && (queue.Peek())[4] != (byte)(IServices.ISErase)))
             {
                 switch (data[(int)FrameStruct.FS_METHOD])
                 {               
@@ -1613,10 +1617,10 @@ namespace DalteLin
                     }
                 }
             }
-            else
+            else if (queue.Count > 0)
             {
                 // The request is left queued, and the mismatch is only logged, so timer_send
-                // resends the same frame.
+                // resends the same frame. A reply with nothing queued (a late one) is dropped.
                 String ex_exception_message = "Ошибка не идентифицирована";
                 
                 if (data[5] != ((queue.Peek())[4] & 0x3F))
@@ -2027,9 +2031,14 @@ namespace DalteLin
             }
         }
 
+        /// <summary>
+        /// Runs on a pool thread, so it waits while a reply is handled: the two never change the
+        /// queue and the retry count at once.
+        /// </summary>
         private void timer_send_Elapsed(object sender, EventArgs e)
         {
-            SendNext();
+            lock (queue)
+                SendNext();
         }
 
         public void SendNext()
@@ -2171,7 +2180,8 @@ namespace DalteLin
                     case SessionInterface.IF_TCP :
                     {
                         client.timerReceiveStop();
-                        client.server.Close();
+                        if (client.server != null)
+                            client.server.Close();
                         client.Delete();
                         
                         break;

@@ -280,7 +280,7 @@ namespace DalteLin
 						if (num2 <= 255)
 						{
 							byte b = Convert.ToByte(array2[i]);
-							array3[i] = b;
+							array3[num] = b;
 							num++;
 						}
 					}
@@ -503,7 +503,7 @@ namespace DalteLin
 					{
 						break;
 					}
-					numericUpDown.Value = decimal.Parse(dict[numericUpDown.Name]);
+					numericUpDown.Value = decimal.Parse(dict[numericUpDown.Name], System.Globalization.NumberFormatInfo.InvariantInfo);
 				}
 				if (item is TextBox)
 				{
@@ -534,7 +534,10 @@ namespace DalteLin
 				}
 				if (comboBox.DropDownStyle == ComboBoxStyle.DropDownList)
 				{
-					comboBox.SelectedIndex = int.Parse(dict[comboBox.Name]);
+					// An index the list does not hold now (the developer level, saved by a start with
+					// /developer) is left unselected, and the remaining controls are still restored.
+					if (int.Parse(dict[comboBox.Name]) < comboBox.Items.Count)
+						comboBox.SelectedIndex = int.Parse(dict[comboBox.Name]);
 				}
 				else if (comboBox.Name.Equals(cboServerIP.Name) || comboBox.Name.Equals(cboServerPort.Name) || comboBox.Name.Equals(cboDeviceSerialNumber.Name))
 				{

@@ -704,7 +704,7 @@ namespace DalteLin
         private void txtNominalFrequency_Leave(object sender, EventArgs e)
         {
             double nominal_frequency = 0f;
-            string sep = System.Globalization.CultureInfo.CurrentUICulture.NumberFormat.NumberDecimalSeparator;
+            string sep = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
             // Both '.' and ',' are mapped to the current culture's separator, so "433.92" and
             // "433,92" parse alike in any locale.
             string frequency_str = txtNominalFrequency.Text.Replace(".", sep).Replace(",", sep);
@@ -727,7 +727,7 @@ namespace DalteLin
         private void udnFrequencyDeviation_Leave(object sender, EventArgs e)
         {
             double frequency_deviation = 0f;
-            string sep = System.Globalization.CultureInfo.CurrentUICulture.NumberFormat.NumberDecimalSeparator;
+            string sep = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
             string frequency_str = this.udnFrequencyDeviation.Text.Replace(".", sep).Replace(",", sep);
             // Out-of-range or unparsable text is only flagged; the index is still computed and
             // sent below. A parse failure leaves 0, which selects index 0.
@@ -765,7 +765,7 @@ namespace DalteLin
         private void udnBandwidth_Leave(object sender, EventArgs e)
         {
             double bandwidth_khz = 0f;
-            string sep = System.Globalization.CultureInfo.CurrentUICulture.NumberFormat.NumberDecimalSeparator;
+            string sep = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
             string bandwidth_khz_str = this.udnBandwidth.Text.Replace(".", sep).Replace(",", sep);
             if (!double.TryParse(bandwidth_khz_str, out bandwidth_khz) || bandwidth_khz > 620.7)
             {

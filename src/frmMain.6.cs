@@ -18,7 +18,7 @@ namespace DalteLin
 	{		
 		private void rbtn866MHz_CheckedChanged(object sender, EventArgs e)
 		{
-			// The 866 MHz band has 24 sub-ranges, indices 0 to 23. frequency_channel_get adds 23
+			// The 866 MHz band has 24 sub-ranges, indices 0 to 23. frequency_channel_get adds 24
 			// to the index to form the device channel number.
 			string [] channels = 
 			{
@@ -68,14 +68,14 @@ namespace DalteLin
 			// the combo box unchanged.
 			if (value < 0 || value > 47)
 				return;
-			// Numbers above 23 belong to the 866 MHz band and are shifted back by 23, so channel
-			// 43 selects index 20. Numbers 0 to 23 select the 433 MHz band at the same index.
+			// Numbers above 23 belong to the 866 MHz band and are shifted back by 24, so channel
+			// 43 selects index 19. Numbers 0 to 23 select the 433 MHz band at the same index.
 			if (value > 23)
 			{
 				// The band button is checked first because its handler refills the combo box.
 				// Setting SelectedIndex before that would be overwritten.
 				rbtn866MHz.Checked = true;
-				cboFrequencyChannel.SelectedIndex = value - 23;
+				cboFrequencyChannel.SelectedIndex = value - 24;
 			}
 			else
 			{
@@ -89,11 +89,11 @@ namespace DalteLin
 		/// <returns>номер рабочего канала</returns>
 		private byte [] frequency_channel_get()
 		{
-			// This is the inverse of frequency_channel_set. In the 866 MHz band, index 20 is sent
+			// This is the inverse of frequency_channel_set. In the 866 MHz band, index 19 is sent
 			// as channel 43.
 			byte [] ret = new byte [1];
 			if (rbtn866MHz.Checked)
-				ret [0] = (byte)(cboFrequencyChannel.SelectedIndex + 23);
+				ret [0] = (byte)(cboFrequencyChannel.SelectedIndex + 24);
 			else
 				ret [0] = (byte)(cboFrequencyChannel.SelectedIndex);
 			return ret;
@@ -122,10 +122,10 @@ namespace DalteLin
 		private byte [] frequency_nominal_get()
 		{
 			double freqValue = 0;
-			// Both "." and "," are replaced by the separator of the current UI culture. This makes
-			// "867.84" and "867,84" parse alike whatever the regional settings are.
+			// Both "." and "," are replaced by the separator of the current culture, which TryParse
+			// reads. This makes "867.84" and "867,84" parse alike whatever the regional settings are.
 			string decimalSeparator = 
-				System.Globalization.CultureInfo.CurrentUICulture.NumberFormat.NumberDecimalSeparator;
+				System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
 			string strFreq = txtNominalFrequency.Text.Replace(".", decimalSeparator).Replace(",", decimalSeparator);
 			
 			// When parsing fails, freqValue stays 0, so after the warning the method still returns

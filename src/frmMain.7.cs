@@ -316,7 +316,7 @@ namespace DalteLin {
                 String hash = String.Empty;
                 // The CRC is computed again from the file on disk as lowercase hex. It is later
                 // parsed back into the 4 bytes sent in the prepare commands.
-                using (FileStream fs = File.Open(fw_update.binary_full_file_name, FileMode.Open)) {
+                using (FileStream fs = File.OpenRead(fw_update.binary_full_file_name)) {
                     foreach (Byte b in crc32.ComputeHash(fs)) {
                         hash += b.ToString("x2").ToLower();
                     }
@@ -327,7 +327,7 @@ namespace DalteLin {
                 fw_update.info_file_size = info_file_data.Length;           // размер
                 fw_update.info_create_data = File.GetLastWriteTime(fw_update.info_full_file_name);   // дата
                 hash = String.Empty;
-                using (FileStream fs = File.Open(fw_update.info_full_file_name, FileMode.Open)) {
+                using (FileStream fs = File.OpenRead(fw_update.info_full_file_name)) {
                     foreach (Byte b in crc32.ComputeHash(fs)) {
                         hash += b.ToString("x2").ToLower();
                     }

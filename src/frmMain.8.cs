@@ -345,6 +345,9 @@ namespace DalteLin
 					{
 						if (MessageBox.Show(connect_failed, sw_name, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1) == DialogResult.OK)
 						{
+							// The SendNext that follows takes this abort and reports the device as failed,
+							// as for a lost connection, so the group goes on with the next one.
+							device_interface.interface_disconnect(connect_failed, false);
 							return;
 						}
 					}
@@ -668,8 +671,8 @@ namespace DalteLin
 		/// <summary>
 		/// Returns the block size to use. Combo index 0 means "use the device's proposed size"; any
 		/// other index N means N*100 bytes. The selection is moved down until N*100 fits within the
-		/// proposal: index 5 (500) with a proposal of 256 ends at index 2, giving 200. The combo
-		/// change persists for later transfers.
+		/// proposal: index 5 (500) with a proposal of 256 ends at index 2, giving 200; one that ends
+		/// at index 0 uses the proposal. The combo change persists for later transfers.
 		/// </summary>
 		private UInt16 get_real_sector_size(UInt16 proposed_sector_size)
 		{
@@ -696,7 +699,7 @@ namespace DalteLin
 							break;
 						}
 					}
-					real_size = (UInt16)(cboBlockDataSize.SelectedIndex * 100);
+					real_size = (UInt16)(cboBlockDataSize.SelectedIndex == 0 ? proposed_sector_size : cboBlockDataSize.SelectedIndex * 100);
 				}
 			});
 			return real_size;
@@ -824,8 +827,8 @@ namespace DalteLin
 			string[] separator = new string[] { @"\" };
 			try
 			{
-				// Called from both UI and worker threads; the combo is read on the UI thread
-				// either way.
+				// Called from both UI and worker threads; the combo is read, and AllowDrop set
+				// below, on the UI thread either way.
 				if (cboFolderPath.InvokeRequired)
 				{
 					MethodInvoker method = (MethodInvoker)delegate {
@@ -850,7 +853,10 @@ namespace DalteLin
 			{
 				MessageBox.Show(ex.Message, sw_name, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
 			}
-			ListViewFilesFolders.AllowDrop = success;
+			if (ListViewFilesFolders.InvokeRequired)
+				this.Invoke((MethodInvoker)delegate { ListViewFilesFolders.AllowDrop = success; });
+			else
+				ListViewFilesFolders.AllowDrop = success;
 			return success;
 		}
 

@@ -881,10 +881,10 @@ namespace DalteLin
 				createFolder.Dispose();
 				return;
 		    }
-		    // The name is read before the dialog is disposed at the end.
+		    // The name is read before the dialog is disposed.
 		    var l__directive = createFolder.NewFolderName;
 
-			if (!device_interface.AssertEmptyQueue()) return;
+			if (!device_interface.AssertEmptyQueue()) { createFolder.Dispose(); return; }
 			try
 			{
 				if (IsDalteLinDiskSelected())
@@ -904,6 +904,7 @@ namespace DalteLin
                     if (MessageBox.Show(@"Для создания папки на этом диске воспользуйтесь другим приложением", sw_name, MessageBoxButtons.OK,
                         MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1) == DialogResult.OK)
                     {
+                        createFolder.Dispose();
                         return;
                     }
 				}

@@ -173,7 +173,7 @@ namespace DalteLin
                 cboCOMPort.Text = "";
             }
 
-            if (cboAccessLevel.Text == "Разработчик" && cboAccessLevel.Items.Count < 2)
+            if (cboAccessLevel.Text == "Разработчик" && cboAccessLevel.Items.Count < 3)
             {
                 cboAccessLevel.SelectedIndex = 0;
             }

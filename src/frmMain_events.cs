@@ -537,7 +537,7 @@ namespace DalteLin
                     MessageBox.Show("Неверно введён серийный номер устройства", sw_name, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     retVal = false;
                 }
-                cboDeviceSerialNumber.BackColor = Color.White;
+                else cboDeviceSerialNumber.BackColor = Color.White;
             }
             catch (Exception ex) { cboDeviceSerialNumber.BackColor = Color.Pink; MessageBox.Show(ex.Message, sw_name, MessageBoxButtons.OK, MessageBoxIcon.Warning); retVal = false; }
 

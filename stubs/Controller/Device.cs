@@ -273,7 +273,7 @@ namespace DalteLin.Controller
             Str(11, 1, "1.50");
             Str(11, 2, "110000000000001");
             Bytes(11, 3, 5);                        // power 0..7
-            Bytes(11, 4, 42);                       // 866 MHz band, index 19 (860 - 879.9)
+            Bytes(11, 4, 43);                       // 866 MHz band, index 19 (860 - 879.9)
             UInt4(11, 5, 867840);                   // 867.84 MHz
             Bytes(11, 6, 31);                       // deviation index
             Bytes(11, 7, 30);                       // bandwidth index

@@ -117,6 +117,11 @@ namespace DalteLin.Tests
             using (ComDevice com = new ComDevice(Path.Combine(s.Folder, "com-sd")))
             {
                 Device device = com.Device;
+                // Replies that reach the tool with nothing queued: a late one, and one whose error code
+                // has no text (it ends the session and leaves its abort behind). Neither stops the
+                // next session.
+                s.Receive(0x82, 1, 1, 1, 4, (byte)'5', (byte)'.', (byte)'9', (byte)'9');
+                s.Receive(0x8C, 1, 1, 1, 0);
                 ComSession(s, com.Tty);
                 s.Click("toolStripConnect");
                 s.Wait(() => s.Field<TextBox>("txtDeviceVersion").Text == "6.00", "the data tab to fill over COM", 60000);

@@ -172,11 +172,25 @@ namespace DalteLin.Tests
                 string sd = Fill(s);
                 ConnectSd(s, 2);
 
+                // Item properties that name a day the month lacks (31 April 2024) list the item on the
+                // month's first day.
+                byte[] item = { 1, (byte)Interface.FExt.TXT, 0, 0, 0, 0, 0x20, 5, 0, 0, 0, 0, 0, 0, 0, 10, 0, 0, 31, 4, 0xE8, 0x07 };
+                s.Receive(new byte[] { 0x82, 0x14, 49, 1, (byte)(item.Length + 10), 0 }.Concat(item).Concat(System.Text.Encoding.ASCII.GetBytes("readme.txt")).ToArray());
+                s.Wait(() => Item(s, "readme.txt").SubItems[1].Text == new DateTime(2024, 4, 1, 10, 0, 0).ToString(), "the item's date");
+
                 s.Click("toolStripBtnCreateFolder");
                 CreateFolder create = Dialog<CreateFolder>(s);
                 s.Ui(() =>
                 {
                     Assert.False(Ctl<Button>(create, "btnOK").Enabled);
+                    // Digits, Latin letters and a dot are typed; a backslash, an underscore or a comma is not.
+                    MethodInfo press = typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance);
+                    Assert.Equal(new[] { false, false, false, true, true, true }, "a1.\\_,".Select(c =>
+                    {
+                        KeyPressEventArgs key = new KeyPressEventArgs(c);
+                        press.Invoke(Ctl<TextBox>(create, "txtFolderName"), new object[] { key });
+                        return key.Handled;
+                    }).ToArray());
                     Ctl<TextBox>(create, "txtFolderName").Text = "New";
                     Ctl<Button>(create, "btnOK").PerformClick();
                 });

@@ -28,16 +28,19 @@ namespace DalteLin.Tests
             return bytes;
         }
 
-        /// <summary>Writes fw.bin and fw_prop.bin and picks them with "...".</summary>
-        static void PickFiles(Session s, byte[] image, byte[] info)
+        /// <summary>Writes fw.bin and fw_prop.bin and picks them with "...", the image held open for reading if told.</summary>
+        static void PickFiles(Session s, byte[] image, byte[] info, bool imageHeldOpen = false)
         {
             string path = Path.Combine(s.Folder, "fw.bin");
             File.WriteAllBytes(path, image);
             File.WriteAllBytes(Path.Combine(s.Folder, "fw_prop.bin"), info);
-            s.Ui(() => s.Field<TabControl>("tabControl").SelectedTab = s.Field<TabPage>("tabDownload"));
-            s.Click("btnOpenBinaryFile");
-            s.Answer(path);
-            s.Wait(() => s.Field<Button>("btnFWUpdate").Enabled, "the update button to enable");
+            using (imageHeldOpen ? File.OpenRead(path) : null)
+            {
+                s.Ui(() => s.Field<TabControl>("tabControl").SelectedTab = s.Field<TabPage>("tabDownload"));
+                s.Click("btnOpenBinaryFile");
+                s.Answer(path);
+                s.Wait(() => s.Field<Button>("btnFWUpdate").Enabled, "the update button to enable");
+            }
         }
 
         [Fact]
@@ -47,7 +50,8 @@ namespace DalteLin.Tests
             {
                 byte[] image = Random(3000, 1), info = Random(100, 2);
                 s.Connect(2);
-                PickFiles(s, image, info);
+                // Another program (a viewer, a copy) reading the image does not keep it from being picked.
+                PickFiles(s, image, info, true);
                 Assert.Equal("3000  байт", s.Text("lblSizeBinaryFileValue"));
                 Assert.Equal("100  байт", s.Text("lblSizeInfoFileValue"));
                 Assert.Equal("0x" + Controller.Device.Crc32(image).ToString("x8"), s.Text("lblCRC32BinaryFileValue"));
@@ -112,6 +116,8 @@ namespace DalteLin.Tests
                     s.Wait(() => s.Field<Button>("btnFWUpdateGroup").Enabled, "the group update button to enable");
                     s.Click("btnFWUpdateGroup");
                     s.Message(DialogResult.Yes);
+                    // The device that cannot be reached is reported, counts as failed, and the group goes on.
+                    Assert.Equal("Не удалось подключиться к устройству", s.Message(DialogResult.OK, 60000));
                     s.Wait(() => States(s)[3] != "waiting" && States(s)[3] != "in progress...", "the last device", 120000);
                     Assert.Equal(new[] { "successful", "failed", "missing", "successful" }, s.Ui(() => States(s)));
                     Assert.Equal(image, s.Device.FirmwareImage);
@@ -122,7 +128,11 @@ namespace DalteLin.Tests
                     s.Wait(() => s.Field<ToolStripItem>("toolStripConnect").Enabled, "the last session to close");
                     s.Ui(() => s.Field<ComboBox>("cboServerPort").Text = FreePort().ToString());
                     s.Click("toolStripConnect");
-                    Assert.Equal("Выполнение прекращено: TCP соединение неактивно", s.Message());
+                    Assert.Equal("Не удалось подключиться к устройству", s.Message());
+                    // ...and the next connection is made.
+                    int connections = s.Device.Connections;
+                    s.Connect(2);
+                    Assert.Equal(connections + 1, s.Device.Connections);
                 }
                 finally { second.Stop(); }
             }

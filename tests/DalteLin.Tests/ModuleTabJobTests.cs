@@ -3,6 +3,7 @@ using System.Data;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -239,6 +240,15 @@ namespace DalteLin.Tests
                 s.Connect(2);
                 Tab(s, "tabRF");
                 Assert.Equal("867.84", s.Text("txtNominalFrequency"));
+                Assert.Equal(19, s.Ui(() => s.Field<ComboBox>("cboFrequencyChannel").SelectedIndex));
+                // The last channel of the upper band (47) shows as its last sub-range, and the first
+                // sub-range is sent as channel 24.
+                s.Device.SetValue(11, 4, new byte[] { 47 });
+                Run(s, "btnRFRead");
+                Assert.Equal(23, s.Ui(() => s.Field<ComboBox>("cboFrequencyChannel").SelectedIndex));
+                s.Ui(() => s.Field<ComboBox>("cboFrequencyChannel").SelectedIndex = 0);
+                Run(s, "btnRFWrite");
+                Assert.Equal(24, s.Device.Value(11, 4)[0]);
                 s.Ui(() =>
                 {
                     s.Field<RadioButton>("rbtn433MHz").PerformClick();
@@ -249,7 +259,14 @@ namespace DalteLin.Tests
                     s.Field<Control>("txtSynchroBytes").Focus();
                 });
                 Assert.Equal("433.92", s.Text("txtNominalFrequency"));
+                // A user whose language and number format differ: the frequency is read with the
+                // number format. (A click runs in the culture of the thread that makes it.)
+                System.Globalization.CultureInfo culture = Thread.CurrentThread.CurrentCulture, language = Thread.CurrentThread.CurrentUICulture;
+                Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
+                Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("ru-RU");
                 Run(s, "btnRFWrite");
+                Thread.CurrentThread.CurrentCulture = culture;
+                Thread.CurrentThread.CurrentUICulture = language;
                 Assert.Equal(18, s.Device.Value(11, 4)[0]);
                 Assert.Equal(433920u, BitConverter.ToUInt32(s.Device.Value(11, 5), 0));
                 Assert.Equal(32, s.Device.Value(11, 6)[0]);

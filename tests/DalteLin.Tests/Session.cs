@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -152,6 +153,16 @@ namespace DalteLin.Tests
         public bool MessageOpen()
         {
             return Ui(() => Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm"));
+        }
+
+        /// <summary>
+        /// Hands the interface a reply frame (address FFFFFFFF) as either transport does when the
+        /// device's bytes arrive, on this thread as on a receive thread.
+        /// </summary>
+        public void Receive(params byte[] body)
+        {
+            typeof(Interface).GetMethod("received_data_handler", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(Field<Interface>("device_interface"), new object[] { new List<byte>(Device.MakeFrame(0xFFFFFFFF, body)), false });
         }
 
         /// <summary>Fills the session box for a TCP connection to the stand-in.</summary>

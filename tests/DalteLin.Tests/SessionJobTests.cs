@@ -193,15 +193,18 @@ namespace DalteLin.Tests
         public void SessionBoxIsRestoredAtTheNextStart()
         {
             int port;
-            using (Session s = new Session())
+            using (Session s = new Session(developer: true))
             {
-                s.Connect();
+                s.Connect(2);
                 port = s.Port;
             }
+            // A start without /developer has no developer level: the user's level is chosen, and the
+            // rest of the box is restored.
             using (Session s = new Session())
             {
                 Assert.Equal(port.ToString(), s.Text("cboServerPort"));
                 Assert.Equal("1", s.Text("txtConnectionTimeout"));
+                Assert.Equal("Пользователь", s.Text("cboAccessLevel"));
             }
         }
     }
