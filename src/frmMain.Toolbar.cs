@@ -30,26 +30,26 @@ namespace DalteLin
                     // The login payload is 7 bytes: byte 0 is the access level index and bytes
                     // 1..6 are the password. GetBytesFromString must return at least 6 bytes, or
                     // Array.Copy throws.
-                    byte[] val = new byte[7];
-                    val[0] = (byte)cboAccessLevel.SelectedIndex; 
-                    Array.Copy(GetBytesFromString(txtPassword.Text), 0, val, 1, 6);
+                    byte[] login_payload = new byte[7];
+                    login_payload[0] = (byte)cboAccessLevel.SelectedIndex; 
+                    Array.Copy(GetBytesFromString(txtPassword.Text), 0, login_payload, 1, 6);
                     // Login goes into the queue first, so every later request in this batch runs
                     // under the chosen access level.
-                    device_interface.SendCmd(0xC0, DevClass.DEVICE, 7, 2, val, chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.ISet, login_payload, chkOpticPort.Visible && chkOpticPort.Checked);
                     //запрос модулей
-                    device_interface.SendCmd(0xC0, DevClass.DEVICE, 0, 1);
-                    device_interface.SendCmd(0xC0, DevClass.PLC, 0, 1);
-                    device_interface.SendCmd(0xC0, DevClass.GSM, 0, 1);
-                    device_interface.SendCmd(0xC0, DevClass.RF, 0, 1);
-                    device_interface.SendCmd(0xC0, DevClass.RS485, 0, 1);
-                    device_interface.SendCmd(0xC0, DevClass.ETHERNET, 0, 1);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 0, (byte)Interface.IMethods.IGet);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.PLC, 0, (byte)Interface.IMethods.IGet);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.GSM, 0, (byte)Interface.IMethods.IGet);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.RF, 0, (byte)Interface.IMethods.IGet);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.RS485, 0, (byte)Interface.IMethods.IGet);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.ETHERNET, 0, (byte)Interface.IMethods.IGet);
                     //запрос RTC
-                    device_interface.SendCmd(0xC0, DevClass.RTC, 0, 1);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.RTC, 0, (byte)Interface.IMethods.IGet);
                     // Class 11 is also requested with the same read op. The save path writes this
                     // class when module bit 4 is set.
-                    device_interface.SendCmd(0xC0, 11, 0, 1);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, (byte)Interface.IClasses.ICRF1, 0, (byte)Interface.IMethods.IGet);
                     //работа с состоянием устройства 
-                    device_interface.SendCmd(0xC0, DevClass.DEVICE, 7, 3);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.IClear);
 
                     // The progress bar is sized from the whole queue before sending starts.
                     // SendNext sends only the first command, and the rest follow from it.
@@ -286,38 +286,38 @@ namespace DalteLin
 
                 if (connect_to_device(cboServerIP.Text, cboServerPort.Text, String.Format("00000{0}", cboDeviceSerialNumber.Text.Substring(5, 10)), txtPassword.Text, Interface.SessionType.SINGLE_SESSION))
                 {
-                    byte[] val = new byte[7];
-                    val[0] = (byte)cboAccessLevel.SelectedIndex;
-                    Array.Copy(GetBytesFromString(txtPassword.Text), 0, val, 1, 6);
+                    byte[] login_payload = new byte[7];
+                    login_payload[0] = (byte)cboAccessLevel.SelectedIndex;
+                    Array.Copy(GetBytesFromString(txtPassword.Text), 0, login_payload, 1, 6);
 
-                    device_interface.SendCmd(0xC0, DevClass.DEVICE, 7, 2, val);//записываем пароль
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.ISet, login_payload);//записываем пароль
                     // The device clock is set from the local date and time at the moment of
                     // saving, not from the values shown on the form.
-                    device_interface.GetRTCClass().set(0x02, get_current_date()); //записываем текущую дату
-                    device_interface.GetRTCClass().set(0x01, get_current_time()); //записываем текущее время
+                    device_interface.GetRTCClass().set((byte)DateTime_Iface.DATE, get_current_date()); //записываем текущую дату
+                    device_interface.GetRTCClass().set((byte)DateTime_Iface.TIME, get_current_time()); //записываем текущее время
 
-                    device_interface.SendCmd(0xC0, DevClass.RTC, 0, 2);//записываем часы
-                    device_interface.SendCmd(0xC0, DevClass.DEVICE, 0, 2);  //записываем данные о таблице модулей
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.RTC, 0, (byte)Interface.IMethods.ISet);//записываем часы
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 0, (byte)Interface.IMethods.ISet);  //записываем данные о таблице модулей
                     // The config is read again after the module table write is queued, and that
                     // fresh copy decides which module classes get written.
                     moduls_cfg = get_device_config();
 
                     if ((moduls_cfg[0] & 1) == 1)
-                        device_interface.SendCmd(0xC0, DevClass.PLC, 0, 2);
+                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.PLC, 0, (byte)Interface.IMethods.ISet);
                     if ((moduls_cfg[0] & 2) == 2)
-                        device_interface.SendCmd(0xC0, DevClass.GSM, 0, 2);
+                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.GSM, 0, (byte)Interface.IMethods.ISet);
                     // Bit 4 writes class 11, not DevClass.RF, even though the check above used
                     // IsRF_save_enable for the same bit.
                     if ((moduls_cfg[0] & 4) == 4)
-                        device_interface.SendCmd(0xC0, 11, 0, 2);
+                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, (byte)Interface.IClasses.ICRF1, 0, (byte)Interface.IMethods.ISet);
                     if ((moduls_cfg[0] & 8) == 8)
-                        device_interface.SendCmd(0xC0, DevClass.RS485, 0, 2);
+                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.RS485, 0, (byte)Interface.IMethods.ISet);
                     if ((moduls_cfg[0] & 16) == 16)
-                        device_interface.SendCmd(0xC0, DevClass.ETHERNET, 0, 2);
+                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.ETHERNET, 0, (byte)Interface.IMethods.ISet);
 
                     // The closing access-state command comes after all writes, the same as when
                     // connecting.
-                    device_interface.SendCmd(0xC0, DevClass.DEVICE, 7, 3);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.IClear);
 
                     progress_bar_init(device_interface.GetQueueCount());
                     device_interface.SendNext();
@@ -363,11 +363,11 @@ namespace DalteLin
 
                 if (connect_to_device(cboServerIP.Text, cboServerPort.Text, String.Format("00000{0}", cboDeviceSerialNumber.Text.Substring(5, 10)), txtPassword.Text, Interface.SessionType.SINGLE_SESSION))
                 {
-                    byte[] val = new byte[7];
-                    val[0] = (byte)cboAccessLevel.SelectedIndex;
-                    Array.Copy(GetBytesFromString(txtPassword.Text), 0, val, 1, 6);
-                    device_interface.SendCmd(0xC0, DevClass.DEVICE, 7, 2, val, chkOpticPort.Visible && chkOpticPort.Checked);//записываем пароль
-                    device_interface.SendCmd(0xC0, DevClass.DEVICE, 1, 1, null, chkOpticPort.Visible && chkOpticPort.Checked);//запись в Fllash
+                    byte[] login_payload = new byte[7];
+                    login_payload[0] = (byte)cboAccessLevel.SelectedIndex;
+                    Array.Copy(GetBytesFromString(txtPassword.Text), 0, login_payload, 1, 6);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.ISet, login_payload, chkOpticPort.Visible && chkOpticPort.Checked);//записываем пароль
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, (byte)DIface.SOFT_VERSION, (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);//запись в Fllash
 
                     // Over the optic port, the flash save is a class 3 command 0x12 with data
                     // 0x01. Otherwise it is a 0x40 command to DEVICE. The erase path uses the same
@@ -375,9 +375,9 @@ namespace DalteLin
                     if (chkOpticPort.Checked && chkOpticPort.Visible)
                     {
                         byte[] data = { 0x01 };
-                        device_interface.SendCmd(0xC0, 3, 0x12, 0x02, data, chkOpticPort.Visible && chkOpticPort.Checked);
+                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.GSM, 0x12, (byte)Interface.IMethods.ISet, data, chkOpticPort.Visible && chkOpticPort.Checked);
                     }
-                    else device_interface.SendCmd(0x40, DevClass.DEVICE, 0x00, 0x02, null, chkOpticPort.Visible && chkOpticPort.Checked);
+                    else device_interface.SendCmd((byte)Interface.IServices.ISSave, DevClass.DEVICE, 0x00, (byte)Interface.IMethods.ISet, null, chkOpticPort.Visible && chkOpticPort.Checked);
                         
 
                     progress_bar_init(device_interface.GetQueueCount());
@@ -416,19 +416,19 @@ namespace DalteLin
                 {
                     if (m_application == AppCFG.GSMModem)
                     {
-                        send_clear_to_device(3);
-                        send_clear_to_device(5);
+                        send_clear_to_device(DevClass.GSM);
+                        send_clear_to_device(DevClass.RS485);
                     }
                     else
                     {
-                        send_clear_to_device(1);
-                        send_clear_to_device(2);
-                        send_clear_to_device(3);
-                        send_clear_to_device(4);
-                        send_clear_to_device(5);
-                        send_clear_to_device(6);
+                        send_clear_to_device(DevClass.DEVICE);
+                        send_clear_to_device(DevClass.PLC);
+                        send_clear_to_device(DevClass.GSM);
+                        send_clear_to_device(DevClass.RF);
+                        send_clear_to_device(DevClass.RS485);
+                        send_clear_to_device(DevClass.ETHERNET);
                     }
-                    send_clear_to_device(13);
+                    send_clear_to_device((byte)Interface.IClasses.ICATBL);
                     
                     progress_bar_init(device_interface.GetQueueCount());
 
@@ -459,84 +459,84 @@ namespace DalteLin
         /// </summary>
         private void send_clear_to_device(int id_class)
         {            
-            byte[] val = new byte[7];
+            byte[] login_payload = new byte[7];
 
-            val[0] = (byte)cboAccessLevel.SelectedIndex;
-            Array.Copy(GetBytesFromString(txtPassword.Text), 0, val, 1, 6);
-            device_interface.SendCmd(0xC0, DevClass.DEVICE, 7, 2, val, chkOpticPort.Visible && chkOpticPort.Checked); //запись пароля
+            login_payload[0] = (byte)cboAccessLevel.SelectedIndex;
+            Array.Copy(GetBytesFromString(txtPassword.Text), 0, login_payload, 1, 6);
+            device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.ISet, login_payload, chkOpticPort.Visible && chkOpticPort.Checked); //запись пароля
             
-            device_interface.SendCmd(0xC0, DevClass.DEVICE, 1, 1, null, chkOpticPort.Visible && chkOpticPort.Checked);   //запись в Fllash
+            device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, (byte)DIface.SOFT_VERSION, (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);   //запись в Fllash
             
             switch (id_class)
             {
                 case (DevClass.DATA):
-                    foreach (IfaceObj i in device_interface.get_objects(DevClass.DATA))
+                    foreach (IfaceObj obj in device_interface.get_objects(DevClass.DATA))
                     {
-                        if (i.Id == 0) continue;
-                        device_interface.GetDATAClass().clear(i.Id);
+                        if (obj.Id == 0) continue;
+                        device_interface.GetDATAClass().clear(obj.Id);
                     }
-                    device_interface.SendCmd(0xC0, DevClass.DATA, 0, 3, null, chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DATA, 0, (byte)Interface.IMethods.IClear, null, chkOpticPort.Visible && chkOpticPort.Checked);
                     break;
                 case (DevClass.PLC):
-                    foreach (IfaceObj i in device_interface.get_objects(DevClass.PLC))
+                    foreach (IfaceObj obj in device_interface.get_objects(DevClass.PLC))
                     {
-                        if (i.Id == 0) continue;
-                        device_interface.GetPLCClass().clear(i.Id);
+                        if (obj.Id == 0) continue;
+                        device_interface.GetPLCClass().clear(obj.Id);
                     }
-                    device_interface.SendCmd(0xC0, DevClass.PLC, 0, 3, null, chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.PLC, 0, (byte)Interface.IMethods.IClear, null, chkOpticPort.Visible && chkOpticPort.Checked);
                     break;
                 case (DevClass.GSM):
-                    foreach (IfaceObj i in device_interface.get_objects(DevClass.GSM))
+                    foreach (IfaceObj obj in device_interface.get_objects(DevClass.GSM))
                     {
-                        if (i.Id == 0) continue;
-                        device_interface.GetGSMClass().clear(i.Id);
+                        if (obj.Id == 0) continue;
+                        device_interface.GetGSMClass().clear(obj.Id);
                     }
-                    device_interface.SendCmd(0xC0, DevClass.GSM, 0, 3, null, chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.GSM, 0, (byte)Interface.IMethods.IClear, null, chkOpticPort.Visible && chkOpticPort.Checked);
                     break;
                 case (DevClass.RF):
-                    foreach (IfaceObj i in device_interface.get_objects(DevClass.RF))
+                    foreach (IfaceObj obj in device_interface.get_objects(DevClass.RF))
                     {
-                        if (i.Id == 0) continue;
-                        device_interface.GetRFClass().clear(i.Id);
+                        if (obj.Id == 0) continue;
+                        device_interface.GetRFClass().clear(obj.Id);
                     }
-                    device_interface.SendCmd(0xC0, DevClass.RF, 0, 3, null, chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.RF, 0, (byte)Interface.IMethods.IClear, null, chkOpticPort.Visible && chkOpticPort.Checked);
                     break;
                 case (DevClass.RS485):
-                    foreach (IfaceObj i in device_interface.get_objects(DevClass.RS485))
+                    foreach (IfaceObj obj in device_interface.get_objects(DevClass.RS485))
                     {
-                        if (i.Id == 0) continue;
-                        device_interface.GetRS485Class().clear(i.Id);
+                        if (obj.Id == 0) continue;
+                        device_interface.GetRS485Class().clear(obj.Id);
                     }
-                    device_interface.SendCmd(0xC0, DevClass.RS485, 0, 3, null, chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.RS485, 0, (byte)Interface.IMethods.IClear, null, chkOpticPort.Visible && chkOpticPort.Checked);
                     break;
                 case (DevClass.ETHERNET):
-                    foreach (IfaceObj i in device_interface.get_objects(DevClass.ETHERNET))
+                    foreach (IfaceObj obj in device_interface.get_objects(DevClass.ETHERNET))
                     {
-                        if (i.Id == 0) continue;
-                        device_interface.GetETHERNETClass().clear(i.Id);
+                        if (obj.Id == 0) continue;
+                        device_interface.GetETHERNETClass().clear(obj.Id);
                     }
-                    device_interface.SendCmd(0xC0, DevClass.ETHERNET, 0, 3, null, chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.ETHERNET, 0, (byte)Interface.IMethods.IClear, null, chkOpticPort.Visible && chkOpticPort.Checked);
                     break;
                 case (DevClass.RTC):
-                    foreach (IfaceObj i in device_interface.get_objects(DevClass.RTC))
+                    foreach (IfaceObj obj in device_interface.get_objects(DevClass.RTC))
                     {
-                        if (i.Id == 0) continue;
-                        device_interface.GetRTCClass().clear(i.Id);
+                        if (obj.Id == 0) continue;
+                        device_interface.GetRTCClass().clear(obj.Id);
                     }
-                    device_interface.SendCmd(0xC0, DevClass.RTC, 0, 3, null, chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.RTC, 0, (byte)Interface.IMethods.IClear, null, chkOpticPort.Visible && chkOpticPort.Checked);
                     break;
 
-                case 0x0D:
-                    foreach (IfaceObj i in device_interface.get_objects(0x0D))
+                case (byte)Interface.IClasses.ICATBL:
+                    foreach (IfaceObj obj in device_interface.get_objects((byte)Interface.IClasses.ICATBL))
                     {
-                        if (i.Id == 0) continue;
-                        device_interface.GetATBLClass().clear(i.Id);
+                        if (obj.Id == 0) continue;
+                        device_interface.GetATBLClass().clear(obj.Id);
                     }
-                    device_interface.SendCmd(0xC0, 0x0D, 0x00, 3, null, chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, (byte)Interface.IClasses.ICATBL, 0x00, (byte)Interface.IMethods.IClear, null, chkOpticPort.Visible && chkOpticPort.Checked);
                     break;
             }
             
-            device_interface.SendCmd(0xC0, DevClass.DEVICE, 7, 3, null, chkOpticPort.Visible && chkOpticPort.Checked);              //запись параметров пароля и доступа;
+            device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.IClear, null, chkOpticPort.Visible && chkOpticPort.Checked);              //запись параметров пароля и доступа;
         }
 
         private void toolStripEraseFlash_Click(object sender, System.EventArgs e)
@@ -550,18 +550,18 @@ namespace DalteLin
             {
                 if (connect_to_device(cboServerIP.Text, cboServerPort.Text, String.Format("00000{0}", cboDeviceSerialNumber.Text.Substring(5, 10)), txtPassword.Text, Interface.SessionType.SINGLE_SESSION))
                 {
-                    byte[] val = new byte[7];
-                    val[0] = (byte)cboAccessLevel.SelectedIndex;
-                    Array.Copy(GetBytesFromString(txtPassword.Text), 0, val, 1, 6);
+                    byte[] login_payload = new byte[7];
+                    login_payload[0] = (byte)cboAccessLevel.SelectedIndex;
+                    Array.Copy(GetBytesFromString(txtPassword.Text), 0, login_payload, 1, 6);
 
-                    device_interface.SendCmd(0xC0, DevClass.DEVICE, 7, 2, val, chkOpticPort.Visible && chkOpticPort.Checked); //записываем пароль
-                    device_interface.SendCmd(0xC0, DevClass.DEVICE, 1, 1, null, chkOpticPort.Visible && chkOpticPort.Checked);  //запись во внутренний flash
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.ISet, login_payload, chkOpticPort.Visible && chkOpticPort.Checked); //записываем пароль
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, (byte)DIface.SOFT_VERSION, (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);  //запись во внутренний flash
                     if (chkOpticPort.Checked && chkOpticPort.Visible)
                     {
                         byte[] data = {0x02};
-                        device_interface.SendCmd(0xC0, 3, 0x12, 0x02, data, chkOpticPort.Visible && chkOpticPort.Checked);
+                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.GSM, 0x12, (byte)Interface.IMethods.ISet, data, chkOpticPort.Visible && chkOpticPort.Checked);
                     }
-                    else device_interface.SendCmd(Convert.ToByte(0x00), DevClass.DEVICE, 0x00, 0x02, null, chkOpticPort.Visible && chkOpticPort.Checked);
+                    else device_interface.SendCmd((byte)Interface.IServices.ISErase, DevClass.DEVICE, 0x00, (byte)Interface.IMethods.ISet, null, chkOpticPort.Visible && chkOpticPort.Checked);
                     
 
                     progress_bar_init(device_interface.GetQueueCount());
