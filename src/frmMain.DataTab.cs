@@ -331,7 +331,7 @@ namespace DalteLin
             {
                 // The values 65535 and 65534 are not counts. They turn the bar red and leave its
                 // position where it was.
-                if ((queue_value == 65535) || (queue_value == 65534))
+                if ((queue_value == (int)UpdateDataType.Error) || (queue_value == (int)UpdateDataType.Invalid))
                 {
                     toolStripProgressBar.ForeColor = Color.Red;
                 }
@@ -558,7 +558,7 @@ namespace DalteLin
             // The updated route bytes are stored under data id 6 after each change. Storing them
             // raises the object's Change, whose gridRouteTable_Set detaches and attaches this
             // handler again, so it must come after the handler is attached back.
-            device_interface.GetDATAClass().set(6, get_device_route());
+            device_interface.GetDATAClass().set((byte)DIface.ROUTE_TABLE, get_device_route());
         }
 
         /// <summary>
@@ -616,7 +616,7 @@ namespace DalteLin
                 // are replaced with zeros, and a shorter string throws, which is caught below.
                 if (connect_to_device(cboServerIP.Text, cboServerPort.Text, "00000" + cboDeviceSerialNumber.Text.Substring(5, 10), txtPassword.Text, SessionType.SINGLE_SESSION) == true)
                 {
-                    foreach (IfaceObj obj in device_interface.get_objects(1))
+                    foreach (IfaceObj obj in device_interface.get_objects(DevClass.DATA))
                     {
                         // Object id 0 is skipped, and all other cached values are cleared before
                         // the read.
@@ -638,9 +638,9 @@ namespace DalteLin
                     Array.Copy(GetBytesFromString(txtPassword.Text), 0, payload, 1, 6);
                     // The order matters: authenticate first (07/02), then the read (00/01), then
                     // 07/03. The queue sends the commands in this order.
-                    device_interface.SendCmd(0xC0, 0x01, 0x07, 0x02, payload, (chkOpticPort.Visible && chkOpticPort.Checked));
-                    device_interface.SendCmd(0xC0, 0x01, 0x00, 0x01, null, (chkOpticPort.Visible && chkOpticPort.Checked));
-                    device_interface.SendCmd(0xC0, 0x01, 0x07, 0x03, null, (chkOpticPort.Visible && chkOpticPort.Checked));
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DATA, 0x07, (byte)Interface.IMethods.ISet, payload, (chkOpticPort.Visible && chkOpticPort.Checked));
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DATA, 0x00, (byte)Interface.IMethods.IGet, null, (chkOpticPort.Visible && chkOpticPort.Checked));
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DATA, 0x07, (byte)Interface.IMethods.IClear, null, (chkOpticPort.Visible && chkOpticPort.Checked));
                     // The progress bar is set up after queuing, so its maximum equals the size of
                     // the batch. SendNext then starts sending.
                     progress_bar_init(device_interface.GetQueueCount());
@@ -672,11 +672,11 @@ namespace DalteLin
                     byte[] payload = new byte[7];
                     payload[0] = (byte)cboAccessLevel.SelectedIndex;
                     Array.Copy(GetBytesFromString(txtPassword.Text), 0, payload, 1, 6);
-                    device_interface.SendCmd(0xC0, 0x01, 0x07, 0x02, payload, (chkOpticPort.Visible && chkOpticPort.Checked));
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DATA, 0x07, (byte)Interface.IMethods.ISet, payload, (chkOpticPort.Visible && chkOpticPort.Checked));
                     // This is the same sequence as the read, except that 00/02 replaces 00/01 as
                     // the middle command.
-                    device_interface.SendCmd(0xC0, 0x01, 0x00, 0x02, null, (chkOpticPort.Visible && chkOpticPort.Checked));
-                    device_interface.SendCmd(0xC0, 0x01, 0x07, 0x03, null, (chkOpticPort.Visible && chkOpticPort.Checked));
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DATA, 0x00, (byte)Interface.IMethods.ISet, null, (chkOpticPort.Visible && chkOpticPort.Checked));
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DATA, 0x07, (byte)Interface.IMethods.IClear, null, (chkOpticPort.Visible && chkOpticPort.Checked));
                     progress_bar_init(device_interface.GetQueueCount());
                     device_interface.SendNext();
                 }
