@@ -49,13 +49,13 @@ namespace DalteLin
                     // The commands are only queued here, in the order authenticate, close port,
                     // module write, end session. Sending starts with SendNext, so this order is
                     // the order on the wire.
-                    this.device_interface.SendCmd(0xc0, 0x01, 0x07, 0x02, auth_data, this.chkOpticPort.Visible && this.chkOpticPort.Checked); //аутентификация
+                    this.device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 0x07, (byte)Interface.IMethods.ISet, auth_data, this.chkOpticPort.Visible && this.chkOpticPort.Checked); //аутентификация
 
-                    this.device_interface.SendCmd(0xc0, 0x01, 0x01, 0x01, null, this.chkOpticPort.Visible && this.chkOpticPort.Checked); //закрыть порт
+                    this.device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, (byte)DIface.SOFT_VERSION, (byte)Interface.IMethods.IGet, null, this.chkOpticPort.Visible && this.chkOpticPort.Checked); //закрыть порт
 
-                    this.device_interface.SendCmd(0xc0, 0x02, 0x00, 0x02, null, this.chkOpticPort.Visible && this.chkOpticPort.Checked); //запись PLC модуля
+                    this.device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.PLC, 0x00, (byte)Interface.IMethods.ISet, null, this.chkOpticPort.Visible && this.chkOpticPort.Checked); //запись PLC модуля
 
-                    this.device_interface.SendCmd(0xc0, 0x01, 0x07, 0x03, null, this.chkOpticPort.Visible && this.chkOpticPort.Checked); //разорвать сессию
+                    this.device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 0x07, (byte)Interface.IMethods.IClear, null, this.chkOpticPort.Visible && this.chkOpticPort.Checked); //разорвать сессию
 
                     // The progress bar is sized from the queue count, so it must be set up after
                     // every command is queued and before sending starts.
@@ -83,16 +83,16 @@ namespace DalteLin
             // Ids 1, 2, 4 to 9 are refreshed from the form on every save. Ids 8 and 9 are 4-byte
             // values in machine byte order; the cast to uint truncates any fractional part of the
             // numeric control.
-            this.device_interface.GetPLCClass().set(1, Encoding.ASCII.GetBytes(this.txtPLCVersion.Text));
-            this.device_interface.GetPLCClass().set(2, Encoding.ASCII.GetBytes(this.txtPLCSerial.Text));
-            this.device_interface.GetPLCClass().set(4, get_retranslate_value());
-            this.device_interface.GetPLCClass().set(5, get_modulation_value());
-            this.device_interface.GetPLCClass().set(6, get_trackBarOutputPower());
-            this.device_interface.GetPLCClass().set(7, get_use_address_table(this.chkPLCTableEnable));
+            this.device_interface.GetPLCClass().set((byte)PLC_Iface.SOFT_VERSION, Encoding.ASCII.GetBytes(this.txtPLCVersion.Text));
+            this.device_interface.GetPLCClass().set((byte)PLC_Iface.SERIAL_NUMBER, Encoding.ASCII.GetBytes(this.txtPLCSerial.Text));
+            this.device_interface.GetPLCClass().set((byte)PLC_Iface.MODE_ROUTE, get_retranslate_value());
+            this.device_interface.GetPLCClass().set((byte)PLC_Iface.PLC_MODULATION, get_modulation_value());
+            this.device_interface.GetPLCClass().set((byte)PLC_Iface.RF_OUTPUT_POWER, get_trackBarOutputPower());
+            this.device_interface.GetPLCClass().set((byte)PLC_Iface.PLC_TABLE_MODE, get_use_address_table(this.chkPLCTableEnable));
             this.device_interface.GetPLCClass().set(8, BitConverter.GetBytes((uint)(this.numUpDownHighFreq.Value)));
             this.device_interface.GetPLCClass().set(9, BitConverter.GetBytes((uint)(this.numUpDownLowFreq.Value)));
 
-            IfaceObj[] ifaceObjects = this.device_interface.get_objects((int)Interface.TableType.TABLE_PLC);
+            IfaceObj[] ifaceObjects = this.device_interface.get_objects(DevClass.PLC);
 
             bool result = true;
 
@@ -174,7 +174,7 @@ namespace DalteLin
             {
                 try
                 {
-                    IfaceObj[] ifaceObjects = this.device_interface.get_objects((int)Interface.TableType.TABLE_GSM);
+                    IfaceObj[] ifaceObjects = this.device_interface.get_objects(DevClass.GSM);
 
                     gsm_table = (DataTable)gridGSM.DataSource;
 
@@ -210,7 +210,7 @@ namespace DalteLin
                                 case 9://код оператора
                                 case 16:
                                     ushort provider_id;
-                                    if (ushort.TryParse(gsm_table.Rows[(int)(obj.Id - 1)]["GSMValue"].ToString(), out provider_id))
+                                    if (ushort.TryParse(gsm_table.Rows[obj.Id - 1]["GSMValue"].ToString(), out provider_id))
                                     {
                                         this.device_interface.GetGSMClass().set(obj.Id, BitConverter.GetBytes(provider_id));
                                         continue;
@@ -221,7 +221,7 @@ namespace DalteLin
                                     continue;
                                 case 14:
                                     byte[] debug_id = new byte[1];
-                                    if (byte.TryParse(gsm_table.Rows[(int)(obj.Id - 1)]["GSMValue"].ToString(), out debug_id[0]))
+                                    if (byte.TryParse(gsm_table.Rows[obj.Id - 1]["GSMValue"].ToString(), out debug_id[0]))
                                     {
                                         this.device_interface.GetGSMClass().set(obj.Id, debug_id);
                                         continue;
@@ -231,13 +231,13 @@ namespace DalteLin
                                             MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
                                     continue;
                                 case 17://Сервер расчетов
-                                    byte[] m_id = new byte[1];
+                                    byte[] server_id = new byte[1];
                                     for (int i = 0; i < GSM_server.Length; i++)
                                     {
                                         if (gsm_table.Rows[row_index_gsm_server]["GSMValue"].Equals(GSM_server[i]))
                                         {
-                                            m_id[0] = (byte)i;
-                                            this.device_interface.GetGSMClass().set(obj.Id, m_id);
+                                            server_id[0] = (byte)i;
+                                            this.device_interface.GetGSMClass().set(obj.Id, server_id);
                                             break;
                                         }
                                     }
@@ -255,7 +255,7 @@ namespace DalteLin
                             byte[] str = new byte[obj.Len];
                             // Cell Value may be a DBNull; ToString on it yields an empty string,
                             // which is stored as an all-zero field.
-                            byte[] bytes = Encoding.ASCII.GetBytes(gridGSM.Rows[(int)(obj.Id - 1)].Cells["GSMValue"].Value.ToString());
+                            byte[] bytes = Encoding.ASCII.GetBytes(gridGSM.Rows[obj.Id - 1].Cells["GSMValue"].Value.ToString());
 
                             // Longer text is rejected rather than truncated. Shorter text is
                             // zero-padded up to obj.Len.
@@ -304,7 +304,7 @@ namespace DalteLin
 
                 if (connect_to_device(this.cboServerIP.Text, this.cboServerPort.Text, "00000" + this.cboDeviceSerialNumber.Text.Substring(5, 10), this.txtPassword.Text, Interface.SessionType.SINGLE_SESSION))
                 {
-                    IfaceObj[] ifaceObjects = this.device_interface.get_objects((int)Interface.TableType.TABLE_GSM);
+                    IfaceObj[] ifaceObjects = this.device_interface.get_objects(DevClass.GSM);
 
                     foreach (var obj in ifaceObjects)
                     {
@@ -324,13 +324,13 @@ namespace DalteLin
                     Array.Copy(GetBytesFromString(this.txtPassword.Text), 0, auth_data, 1, 6);
 
                     //посылаем команды
-                    this.device_interface.SendCmd(0xc0, 0x01, 0x07, 0x02, auth_data, this.chkOpticPort.Visible && this.chkOpticPort.Checked); //аутентификация
+                    this.device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 0x07, (byte)Interface.IMethods.ISet, auth_data, this.chkOpticPort.Visible && this.chkOpticPort.Checked); //аутентификация
 
-                    this.device_interface.SendCmd(0xc0, 0x01, 0x01, 0x01, null, this.chkOpticPort.Visible && this.chkOpticPort.Checked); //закрыть порт
+                    this.device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, (byte)DIface.SOFT_VERSION, (byte)Interface.IMethods.IGet, null, this.chkOpticPort.Visible && this.chkOpticPort.Checked); //закрыть порт
 
-                    this.device_interface.SendCmd(0xc0, 0x03, 0x00, 0x01, null, this.chkOpticPort.Visible && this.chkOpticPort.Checked); //чтение GSM модуля 
+                    this.device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.GSM, 0x00, (byte)Interface.IMethods.IGet, null, this.chkOpticPort.Visible && this.chkOpticPort.Checked); //чтение GSM модуля 
 
-                    this.device_interface.SendCmd(0xc0, 0x01, 0x07, 0x03, null, this.chkOpticPort.Visible && this.chkOpticPort.Checked); //разорвать сессию
+                    this.device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 0x07, (byte)Interface.IMethods.IClear, null, this.chkOpticPort.Visible && this.chkOpticPort.Checked); //разорвать сессию
 
                     progress_bar_init(this.device_interface.GetQueueCount());
 
@@ -375,13 +375,13 @@ namespace DalteLin
                     Array.Copy(GetBytesFromString(this.txtPassword.Text), 0, auth_data, 1, 6);
 
                     //посылаем команды
-                    this.device_interface.SendCmd(0xc0, 0x01, 0x07, 0x02, auth_data, this.chkOpticPort.Visible && this.chkOpticPort.Checked); //аутентификация
+                    this.device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 0x07, (byte)Interface.IMethods.ISet, auth_data, this.chkOpticPort.Visible && this.chkOpticPort.Checked); //аутентификация
 
-                    this.device_interface.SendCmd(0xc0, 0x01, 0x01, 0x01, null, this.chkOpticPort.Visible && this.chkOpticPort.Checked); //закрыть порт;
+                    this.device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, (byte)DIface.SOFT_VERSION, (byte)Interface.IMethods.IGet, null, this.chkOpticPort.Visible && this.chkOpticPort.Checked); //закрыть порт;
 
-                    this.device_interface.SendCmd(0xc0, 0x03, 0x00, 0x02, null, this.chkOpticPort.Visible && this.chkOpticPort.Checked); //запись GSM модуля
+                    this.device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.GSM, 0x00, (byte)Interface.IMethods.ISet, null, this.chkOpticPort.Visible && this.chkOpticPort.Checked); //запись GSM модуля
 
-                    this.device_interface.SendCmd(0xc0, 0x01, 0x07, 0x03, null, this.chkOpticPort.Visible && this.chkOpticPort.Checked); //разорвать сессию
+                    this.device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 0x07, (byte)Interface.IMethods.IClear, null, this.chkOpticPort.Visible && this.chkOpticPort.Checked); //разорвать сессию
 
                     progress_bar_init(this.device_interface.GetQueueCount());
 
@@ -403,7 +403,7 @@ namespace DalteLin
         private bool IsGSM_save_enable()
         {
 
-            IfaceObj[] ifaceObjects = this.device_interface.get_objects((int)Interface.TableType.TABLE_GSM);
+            IfaceObj[] ifaceObjects = this.device_interface.get_objects(DevClass.GSM);
 
             bool result = true;
 
@@ -450,10 +450,10 @@ namespace DalteLin
                         var ip_str = new string[] { ".", "," };
                         // Four dot- or comma-separated parts are required as well, because
                         // IPAddress.TryParse also accepts short forms such as "10.1".
-                        string[] str_buf = gsm_table.Rows[(int)(obj.Id - 1)]["GSMValue"].ToString().Split(ip_str, StringSplitOptions.RemoveEmptyEntries);
+                        string[] str_buf = gsm_table.Rows[obj.Id - 1]["GSMValue"].ToString().Split(ip_str, StringSplitOptions.RemoveEmptyEntries);
                         IPAddress check_ip;
 
-                        if (str_buf.Length != 4 || !IPAddress.TryParse(gsm_table.Rows[(int)(obj.Id - 1)]["GSMValue"].ToString(), out check_ip))
+                        if (str_buf.Length != 4 || !IPAddress.TryParse(gsm_table.Rows[obj.Id - 1]["GSMValue"].ToString(), out check_ip))
                         {
                             MessageBox.Show("Вкладка 'GSM', поле '" + obj.Name + "' заполнено неверно", this.sw_name,
                                 MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
@@ -507,7 +507,7 @@ namespace DalteLin
 
             // count excludes object 0, and the file is expected to hold count - 1 lines. Example:
             // a table of 20 objects gives count 19, so the file must have 18 lines.
-            int count = this.device_interface.get_objects((int)Interface.TableType.TABLE_GSM).Length - 1;
+            int count = this.device_interface.get_objects(DevClass.GSM).Length - 1;
 
             // Checking the line count before clearing the GSM objects keeps the current values
             // intact when the file has the wrong shape.
@@ -518,7 +518,7 @@ namespace DalteLin
                 return;
             }
 
-            IfaceObj[] ifaceObjects = this.device_interface.get_objects((int)Interface.TableType.TABLE_GSM);
+            IfaceObj[] ifaceObjects = this.device_interface.get_objects(DevClass.GSM);
 
             // From here on the GSM objects are cleared, so any early return inside the loop below
             // leaves the objects after the failing line empty. Object 15, which the file's line
@@ -568,7 +568,7 @@ namespace DalteLin
                 // Line i of the file maps to table object i + 1, because object 0 (the active
                 // profile) has no line. The file must therefore list the parameters in exactly the
                 // table order.
-                IfaceObj p = this.device_interface.get_objects((int)Interface.TableType.TABLE_GSM)[i + 1];
+                IfaceObj p = this.device_interface.get_objects(DevClass.GSM)[i + 1];
                 byte[] str = new byte[p.Len];
 
                 switch (p.Id)
@@ -583,8 +583,7 @@ namespace DalteLin
                         // non-numeric input only warns, and the object stays cleared.
                         if (byte.TryParse(aline[1].Trim(), out mode_id) && (( p.Id == 3 && mode_id < GSM_modes.Length) || (p.Id == 17 && mode_id < GSM_server.Length)))
                         {
-                            byte[] code = { mode_id };
-                            p.Value = code;
+                            p.Value = new byte[] { mode_id };
                         }
                         else
                         {
@@ -596,8 +595,7 @@ namespace DalteLin
                         byte debug_id = 0;
                         if (byte.TryParse(aline[1].Trim(), out debug_id))
                         {
-                            byte[] debug_val = { debug_id };
-                            p.Value = debug_val;
+                            p.Value = new byte[] { debug_id };
                         }
                         else
                         {
@@ -619,10 +617,10 @@ namespace DalteLin
                         // The IP check reads the grid row, not the file line just parsed. The file
                         // value has already been stored in the object above, so the message
                         // concerns what the grid shows.
-                        string[] str_buf = gsm_table.Rows[(int)(p.Id - 1)]["GSMValue"].ToString().Split(ip_str, StringSplitOptions.RemoveEmptyEntries);
+                        string[] str_buf = gsm_table.Rows[p.Id - 1]["GSMValue"].ToString().Split(ip_str, StringSplitOptions.RemoveEmptyEntries);
                         IPAddress check_ip;
 
-                        if (str_buf.Length != 4 || !IPAddress.TryParse(gsm_table.Rows[(int)(p.Id - 1)]["GSMValue"].ToString(), out check_ip))
+                        if (str_buf.Length != 4 || !IPAddress.TryParse(gsm_table.Rows[p.Id - 1]["GSMValue"].ToString(), out check_ip))
                         {
                             MessageBox.Show("Вкладка 'GSM', поле '" + p.Name + "' заполнено неверно", this.sw_name,
                                 MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
@@ -639,8 +637,7 @@ namespace DalteLin
                                 provider_id = 1;
                             // BitConverter emits the ushort in machine byte order, which is
                             // little-endian on Windows; 1 becomes the two bytes 01 00.
-                            byte[] provider_val = BitConverter.GetBytes(provider_id);
-                            p.Value = provider_val;
+                            p.Value = BitConverter.GetBytes(provider_id);
                         }
                         else
                         {
@@ -752,7 +749,7 @@ namespace DalteLin
             byte[] data = new byte[1];
             data[0] = (byte)frequency_deviation_index;
 
-            device_interface.GetRF1Class().set(6, data);
+            device_interface.GetRF1Class().set((byte)RF_Iface.RF_FREQUENCY_DEVIATION, data);
 
         }
 
@@ -793,7 +790,7 @@ namespace DalteLin
                     byte[] data = new byte[1];
                     data[0] = (byte)i;
 
-                    this.device_interface.GetRF1Class().set(7, data);
+                    this.device_interface.GetRF1Class().set((byte)RF_Iface.RF_MODULATION_BANDWIDTH, data);
 
                     break;
                 }
