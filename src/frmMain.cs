@@ -181,7 +181,7 @@ namespace DalteLin
             frmAbout frmA = new frmAbout();
             sw_name = frmA.AssemblyTitle + frmA.GetVersion();
             m_application = AppCFG.DalteLin;
-            init_cfg[0] = (byte)0;
+            init_cfg[0] = 0;
             this.chkOpticPort.Visible = false;
             this.lblOpticPort.Visible = false;
             this.chkOpticPort.Checked = false;
@@ -218,8 +218,8 @@ namespace DalteLin
                 // The password text must convert to at least 6 characters. If it is shorter, or
                 // the conversion throws, the catch below puts back the all-255 default, so the box
                 // never keeps an unusable value.
-                string get_sn = System.Text.Encoding.Default.GetString(GetBytesFromString(txtPassword.Text));
-                if (get_sn.Length < 6)
+                string password_text = System.Text.Encoding.Default.GetString(GetBytesFromString(txtPassword.Text));
+                if (password_text.Length < 6)
                     throw new ApplicationException();
             }
             catch (Exception)
@@ -264,7 +264,7 @@ namespace DalteLin
                 // row_index_gsm_modes (2), row_index_gsm_server (16) and the fixed row 14 count
                 // only the rows that remain, so adding or removing a filter here moves every one
                 // of them.
-                if (p.Id != (byte)0 && p.Id != (byte)18)
+                if (p.Id != 0 && p.Id != 18)
                 {
                     // The value is cleared before AsString is read, so the grid starts with the
                     // empty form of each parameter rather than any value the object held before.
@@ -294,7 +294,7 @@ namespace DalteLin
             {
                 // Ids 0 and 6 are left out, so row_index_rs485_bitrate (3) counts only the rows
                 // added here.
-                if (p.Id != (byte)0 && p.Id != (byte)6)
+                if (p.Id != 0 && p.Id != 6)
                 {
                     p.Value = null;
                     rs485_table.Rows.Add(p.Name, p.AsString);
@@ -316,7 +316,7 @@ namespace DalteLin
             {
                 // Only Id 0 is left out, so row_index_ethernet_dhcp (7) counts from the first
                 // non-zero object.
-                if (p.Id != (byte)0)
+                if (p.Id != 0)
                 {
                     p.Value = null;
                     ethernet_table.Rows.Add(p.Name, p.AsString);
