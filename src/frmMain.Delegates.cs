@@ -223,18 +223,17 @@ namespace DalteLin
                         {
 							// This branch marshals to the UI thread explicitly, because it touches
 							// form controls and shows a message box.
-							MethodInvoker ar = new MethodInvoker(() =>
+							Invoke(new MethodInvoker(() =>
                             {
 								form_control_handled(Interface.SessionType.NO_SESSION, cboAccessLevel.SelectedIndex, 0);
 								MessageBox.Show("Файловый менеджер в этой версии устройства не поддерживается.", sw_name, MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
-							});
-                            Invoke(ar);
+							}));
                             return;
                         }
                     }
 					set_files_control_state(session_type, access_level, true);
 				}
-				else if (queue_count == ushort.MaxValue - 1)
+				else if (queue_count == (int)Interface.UpdateDataType.Invalid)
 				{
 					fm.ClearFMTask();
 					set_files_control_state(session_type, access_level, true);
