@@ -56,7 +56,7 @@ namespace DalteLin {
                 // Zero bytes are removed, so a zero-padded field counts only its text characters.
                 string val = Encoding.ASCII.GetString(obj.AsBytes).Replace("\0", "");
                 // Object 2 must be filled to its full length. A shorter value is rejected.
-                if ((obj.Id == 2) && (val.Length != obj.Len)) {
+                if ((obj.Id == (byte)ETH.SERIAL_NUMBER) && (val.Length != obj.Len)) {
                     MessageBox.Show("Вкладка 'Ehernet', поле '" + obj.Name + "' заполнено неверно", sw_name, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     save_enable = false;
                     break;
@@ -135,9 +135,9 @@ namespace DalteLin {
                     data[0] = (byte)cboAccessLevel.SelectedIndex; // Уровень доступа к объекту
                     // GetBytesFromString must return at least 6 bytes, or Array.Copy throws.
                     Array.Copy(GetBytesFromString(txtPassword.Text), 0, data, 1, 6);
-                    device_interface.SendCmd(0xC0, 0x01, 0x07, 0x02, data, chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 0x07, (byte)Interface.IMethods.ISet, data, chkOpticPort.Visible && chkOpticPort.Checked);
                     // ASRR_ENABLE - запросить в устройстве признак доступности объекта
-                    device_interface.SendCmd(0xC0, 0x01, 0x01, 0x01, null, chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, (byte)DIface.SOFT_VERSION, (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);
                     // Очитска объекта таблица адресов 
                     device_interface.GetATBLClass().clear((byte)ADR_Table_Iface.GET_SINGLE_TABLE);
                     // Запросим данные адресных таблиц
@@ -146,10 +146,10 @@ namespace DalteLin {
                         // Rows are addressed from 1 to 255. Slot i - 1 in the object maps to row i
                         // on the device.
                         rf_frame[0] = (byte)i;                  // адрес строки таблицы
-                        device_interface.SendCmd(0xC0, 0x0D, 0x01, 0x01, rf_frame, chkOpticPort.Visible && chkOpticPort.Checked);
+                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, (byte)Interface.IClasses.ICATBL, (byte)ADR_Table_Iface.GET_SINGLE_TABLE, (byte)Interface.IMethods.IGet, rf_frame, chkOpticPort.Visible && chkOpticPort.Checked);
                     }
                     // Запросить состояние доступа к записи в текущем интерфейсе
-                    device_interface.SendCmd(0xC0, 0x01, 0x07, 0x03, null, chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 0x07, (byte)Interface.IMethods.IClear, null, chkOpticPort.Visible && chkOpticPort.Checked);
                     // The progress bar is sized only after all commands are queued. SendNext then
                     // starts sending them.
                     progress_bar_init(device_interface.GetQueueCount());
@@ -176,7 +176,7 @@ namespace DalteLin {
                 // Есть связь с устройством?
                 if (connect_to_device(cboServerIP.Text, cboServerPort.Text, "00000" + cboDeviceSerialNumber.Text.Substring(5, 10), txtPassword.Text, st)) {
                     // ASRR_ENABLE - запросить в устройстве признак доступности объекта
-                    device_interface.SendCmd(0xC0, 0x01, 0x01, 0x01, null, chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, (byte)DIface.SOFT_VERSION, (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);
                     byte[] data = new byte[7];
                     // The GSMModem branch asks for write access before the second availability
                     // request. The other branch requests availability again after access.
@@ -185,9 +185,9 @@ namespace DalteLin {
                             // Запрос перехода на уровень доступа к записи
                             data[0] = (byte)cboAccessLevel.SelectedIndex; // Уровень доступа к объекту
                             Array.Copy(GetBytesFromString(txtPassword.Text), 0, data, 1, 6);
-                            device_interface.SendCmd(0xC0, 0x01, 0x07, 0x02, data, chkOpticPort.Visible && chkOpticPort.Checked);
+                            device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 0x07, (byte)Interface.IMethods.ISet, data, chkOpticPort.Visible && chkOpticPort.Checked);
                             // Запрос на очистку всех строк таблицы 
-                            device_interface.SendCmd(0xC0, 0x0D, 0x01, 0x03, null, chkOpticPort.Visible && chkOpticPort.Checked);
+                            device_interface.SendCmd((byte)Interface.IServices.ISARequest, (byte)Interface.IClasses.ICATBL, (byte)ADR_Table_Iface.GET_SINGLE_TABLE, (byte)Interface.IMethods.IClear, null, chkOpticPort.Visible && chkOpticPort.Checked);
                             // Отправить строки
                             for (int i = 1; i <= 255; i++) {
                                 byte[] rf_frame = device_interface.GetATBLClass().get((byte)ADR_Table_Iface.GET_SINGLE_TABLE, i - 1);
@@ -198,20 +198,20 @@ namespace DalteLin {
                                 // in stored order.
                                 byVal[0] = (byte)i;                 // адрес строки
                                 Array.Copy(rf_frame, 0, byVal, 1, 4);
-                                device_interface.SendCmd(0xC0, 0x0D, 0x01, 0x02, byVal, chkOpticPort.Visible && chkOpticPort.Checked);
+                                device_interface.SendCmd((byte)Interface.IServices.ISARequest, (byte)Interface.IClasses.ICATBL, (byte)ADR_Table_Iface.GET_SINGLE_TABLE, (byte)Interface.IMethods.ISet, byVal, chkOpticPort.Visible && chkOpticPort.Checked);
                             }
                             // ASRC_UNLOCK - Запросить состояние доступа к записи в текущем интерфейсе
-                            device_interface.SendCmd(0xC0, 0x01, 0x07, 0x03, null, chkOpticPort.Visible && chkOpticPort.Checked);
+                            device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 0x07, (byte)Interface.IMethods.IClear, null, chkOpticPort.Visible && chkOpticPort.Checked);
                             break;
                         default:
                             // Запрос перехода на уровень доступа к записи
                             data[0] = (byte)cboAccessLevel.SelectedIndex; // Уровень доступа к объекту
                             Array.Copy(GetBytesFromString(txtPassword.Text), 0, data, 1, 6);
-                            device_interface.SendCmd(0xC0, 0x01, 0x07, 0x02, data, chkOpticPort.Visible && chkOpticPort.Checked);
+                            device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 0x07, (byte)Interface.IMethods.ISet, data, chkOpticPort.Visible && chkOpticPort.Checked);
                             // ASRR_ENABLE - запросить в устройстве признак доступности объекта
-                            device_interface.SendCmd(0xC0, 0x01, 0x01, 0x01, null, chkOpticPort.Visible && chkOpticPort.Checked);
+                            device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, (byte)DIface.SOFT_VERSION, (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);
                             // Запрос на очистку всех строк таблицы 
-                            device_interface.SendCmd(0xC0, 0x0D, 0x01, 0x03, null, chkOpticPort.Visible && chkOpticPort.Checked);
+                            device_interface.SendCmd((byte)Interface.IServices.ISARequest, (byte)Interface.IClasses.ICATBL, (byte)ADR_Table_Iface.GET_SINGLE_TABLE, (byte)Interface.IMethods.IClear, null, chkOpticPort.Visible && chkOpticPort.Checked);
                             // Отправить строки
                             for (int i = 1; i <= 255; i++) {
                                 byte[] rf_frame = device_interface.GetATBLClass().get((byte)ADR_Table_Iface.GET_SINGLE_TABLE, i - 1);
@@ -219,10 +219,10 @@ namespace DalteLin {
                                 byte[] byVal = new byte[5];
                                 byVal[0] = (byte)i;                 // адрес строки
                                 Array.Copy(rf_frame, 0, byVal, 1, 4);
-                                device_interface.SendCmd(0xC0, 0x0D, 0x01, 0x02, byVal, chkOpticPort.Visible && chkOpticPort.Checked);
+                                device_interface.SendCmd((byte)Interface.IServices.ISARequest, (byte)Interface.IClasses.ICATBL, (byte)ADR_Table_Iface.GET_SINGLE_TABLE, (byte)Interface.IMethods.ISet, byVal, chkOpticPort.Visible && chkOpticPort.Checked);
                             }
                             // ASRC_UNLOCK - Запросить состояние доступа к записи в текущем интерфейсе
-                            device_interface.SendCmd(0xC0, 0x01, 0x07, 0x03, null, chkOpticPort.Visible && chkOpticPort.Checked);
+                            device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 0x07, (byte)Interface.IMethods.IClear, null, chkOpticPort.Visible && chkOpticPort.Checked);
                             break;
                     }
                     progress_bar_init(device_interface.GetQueueCount());
@@ -397,8 +397,8 @@ namespace DalteLin {
             try {
                 byte[] data = new byte[8];
                 data[0] = 0xD4;     // идентификатор протокола обновления
-                data[1] = 0x05;     // идентификатор объекта - файл контрольных данных образа прошивки
-                data[2] = 0x02;     // команда ВПО - подготовиться к приему файла контрольных данных образа прошивки f.update.prepare
+                data[1] = (byte)FirmwareUpdate_Iface.FILE_CONTENT;     // идентификатор объекта - файл контрольных данных образа прошивки
+                data[2] = (byte)Interface.IMethods.ISet;     // команда ВПО - подготовиться к приему файла контрольных данных образа прошивки f.update.prepare
                 data[3] = 0x04;     // длина данных
                 // The hex CRC string is parsed back into a number. BitConverter then emits it in
                 // machine byte order, which is low byte first on Windows. A CRC string that is
@@ -446,7 +446,7 @@ namespace DalteLin {
                     fw_update.info_block_size = dev_block_size;
                 }
                 // Создать очередь на передачу файла контрольных данных образа прошивки
-                create_update_queue(6, info_file_data, fw_update.info_block_size);         // 6 - это f.update.info.file
+                create_update_queue((byte)FirmwareUpdate_Iface.INCOMING_BINARY_FILE_START, info_file_data, fw_update.info_block_size);         // 6 - это f.update.info.file
                 progress_bar_init(device_interface.GetQueueCount());
             }
             catch (Exception exc) {
@@ -470,8 +470,8 @@ namespace DalteLin {
                 if (received_data == accepted_data) {
                     byte[] cmd = new byte[8];
                     cmd[0] = 0xD4;          // идентификатор протокола обновления
-                    cmd[1] = 0x03;          // идентификатор объекта - файл образа прошивки
-                    cmd[2] = 0x02;          // команда ВПО - подготовиться к приему файла f.update.prepare
+                    cmd[1] = (byte)FirmwareUpdate_Iface.INCOMING_BINARY_FILE_INFO;          // идентификатор объекта - файл образа прошивки
+                    cmd[2] = (byte)Interface.IMethods.ISet;          // команда ВПО - подготовиться к приему файла f.update.prepare
                     cmd[3] = 0x04;          // длина данных
                     // Same CRC encoding as for the control file, but applied to the firmware image
                     // and object 0x03.
@@ -517,7 +517,7 @@ namespace DalteLin {
                     fw_update.binary_block_size = dev_block_size;
                 }
                 // Создать очередь на передачу файла образа прошивки
-                create_update_queue(4, binary_file_data, fw_update.binary_block_size);        // 4 - это f.update.binary.file
+                create_update_queue((byte)FirmwareUpdate_Iface.OUTCOMING_BINARY_FILE_INFO, binary_file_data, fw_update.binary_block_size);        // 4 - это f.update.binary.file
                 progress_bar_init(device_interface.GetQueueCount());
             }
             catch (Exception exc) {
@@ -547,7 +547,7 @@ namespace DalteLin {
                         byte[] item = new byte[7];
                         item[0] = (byte)cboAccessLevel.SelectedIndex;           // Уровень доступа к объекту
                         Array.Copy(GetBytesFromString(txtPassword.Text), 0, item, 1, 6);
-                        device_interface.SendCmd(0xC0, 0x01, 0x07, 0x02, item, chkOpticPort.Visible && chkOpticPort.Checked);
+                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 0x07, (byte)Interface.IMethods.ISet, item, chkOpticPort.Visible && chkOpticPort.Checked);
                         byte[] restart_cmd = new byte[3] { 0xCA, 0x01, 0x02 };
                         // These are set before the restart command is queued, so they are already
                         // in place when the restart reply is handled.
@@ -556,7 +556,7 @@ namespace DalteLin {
                         device_interface.interface_logger.add_string_to_rtf("Рестарт устройства");
                         device_interface.SendOneCmd(restart_cmd, chkOpticPort.Visible && chkOpticPort.Checked);
                         // Запрос состояния доступа к записи в текущем интерфейсе
-                        device_interface.SendCmd(0xC0, 0x01, 0x07, 0x03, null, false);
+                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 0x07, (byte)Interface.IMethods.IClear, null, false);
                         progress_bar_init(device_interface.GetQueueCount());
                         // Отправить результат обновления текущего устройства
                         if (group_update_flag)
@@ -590,7 +590,7 @@ namespace DalteLin {
             byte[] start_cmd = new byte[9];
             start_cmd[0] = 0xD4;                                // Идентификатор протокола обновления прошивки
             start_cmd[1] = id_object;                           // Идентификатор объекта обновления прошивки
-            start_cmd[2] = 0x02;                                // Очередная порция данных
+            start_cmd[2] = (byte)Interface.IMethods.ISet;                                // Очередная порция данных
             // Example: block_size 260 gives 256 data bytes per item. A 1000-byte file then needs
             // ceil(1000 / 256) = 4 items: three of 256 bytes and a last one of 232.
             UInt16 item_data = (UInt16)(block_size - 4);        // Размер данных в каждом блоке
