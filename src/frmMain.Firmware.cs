@@ -111,9 +111,9 @@ namespace DalteLin {
             // Requires at least 255 * 4 = 1020 bytes. A stored zero is shown as an empty cell,
             // which matches writing, where all-zero rows are skipped.
             for (int i = 1; i <= 255; i++) {
-                byte[] work = new byte[4];
-                Array.Copy(object_value, (i - 1) * 4, work, 0, 4);
-                UInt32 value = BitConverter.ToUInt32(work, 0);
+                byte[] row_bytes = new byte[4];
+                Array.Copy(object_value, (i - 1) * 4, row_bytes, 0, 4);
+                UInt32 value = BitConverter.ToUInt32(row_bytes, 0);
                 address_table.Rows[i - 1]["AddressValue"] = (value == 0 ? "" : value.ToString());
             }
         }
@@ -142,11 +142,11 @@ namespace DalteLin {
                     device_interface.GetATBLClass().clear((byte)ADR_Table_Iface.GET_SINGLE_TABLE);
                     // Запросим данные адресных таблиц
                     for (int i = 1; i <= 255; i++) {
-                        byte[] rf_frame = new byte[1];
+                        byte[] row_address = new byte[1];
                         // Rows are addressed from 1 to 255. Slot i - 1 in the object maps to row i
                         // on the device.
-                        rf_frame[0] = (byte)i;                  // адрес строки таблицы
-                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, (byte)Interface.IClasses.ICATBL, (byte)ADR_Table_Iface.GET_SINGLE_TABLE, (byte)Interface.IMethods.IGet, rf_frame, chkOpticPort.Visible && chkOpticPort.Checked);
+                        row_address[0] = (byte)i;                  // адрес строки таблицы
+                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, (byte)Interface.IClasses.ICATBL, (byte)ADR_Table_Iface.GET_SINGLE_TABLE, (byte)Interface.IMethods.IGet, row_address, chkOpticPort.Visible && chkOpticPort.Checked);
                     }
                     // Запросить состояние доступа к записи в текущем интерфейсе
                     device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 0x07, (byte)Interface.IMethods.IClear, null, chkOpticPort.Visible && chkOpticPort.Checked);
@@ -190,15 +190,15 @@ namespace DalteLin {
                             device_interface.SendCmd((byte)Interface.IServices.ISARequest, (byte)Interface.IClasses.ICATBL, (byte)ADR_Table_Iface.GET_SINGLE_TABLE, (byte)Interface.IMethods.IClear, null, chkOpticPort.Visible && chkOpticPort.Checked);
                             // Отправить строки
                             for (int i = 1; i <= 255; i++) {
-                                byte[] rf_frame = device_interface.GetATBLClass().get((byte)ADR_Table_Iface.GET_SINGLE_TABLE, i - 1);
+                                byte[] row_value = device_interface.GetATBLClass().get((byte)ADR_Table_Iface.GET_SINGLE_TABLE, i - 1);
                                 // An all-zero row means empty and is not sent.
-                                if ((rf_frame[0] == 0) && (rf_frame[1] == 0) && (rf_frame[2] == 0) && (rf_frame[3] == 0)) continue;
-                                byte[] byVal = new byte[5];
+                                if ((row_value[0] == 0) && (row_value[1] == 0) && (row_value[2] == 0) && (row_value[3] == 0)) continue;
+                                byte[] row_frame = new byte[5];
                                 // Each row frame is 1 address byte followed by the 4 value bytes
                                 // in stored order.
-                                byVal[0] = (byte)i;                 // адрес строки
-                                Array.Copy(rf_frame, 0, byVal, 1, 4);
-                                device_interface.SendCmd((byte)Interface.IServices.ISARequest, (byte)Interface.IClasses.ICATBL, (byte)ADR_Table_Iface.GET_SINGLE_TABLE, (byte)Interface.IMethods.ISet, byVal, chkOpticPort.Visible && chkOpticPort.Checked);
+                                row_frame[0] = (byte)i;                 // адрес строки
+                                Array.Copy(row_value, 0, row_frame, 1, 4);
+                                device_interface.SendCmd((byte)Interface.IServices.ISARequest, (byte)Interface.IClasses.ICATBL, (byte)ADR_Table_Iface.GET_SINGLE_TABLE, (byte)Interface.IMethods.ISet, row_frame, chkOpticPort.Visible && chkOpticPort.Checked);
                             }
                             // ASRC_UNLOCK - Запросить состояние доступа к записи в текущем интерфейсе
                             device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 0x07, (byte)Interface.IMethods.IClear, null, chkOpticPort.Visible && chkOpticPort.Checked);
@@ -214,12 +214,12 @@ namespace DalteLin {
                             device_interface.SendCmd((byte)Interface.IServices.ISARequest, (byte)Interface.IClasses.ICATBL, (byte)ADR_Table_Iface.GET_SINGLE_TABLE, (byte)Interface.IMethods.IClear, null, chkOpticPort.Visible && chkOpticPort.Checked);
                             // Отправить строки
                             for (int i = 1; i <= 255; i++) {
-                                byte[] rf_frame = device_interface.GetATBLClass().get((byte)ADR_Table_Iface.GET_SINGLE_TABLE, i - 1);
-                                if ((rf_frame[0] == 0) && (rf_frame[1] == 0) && (rf_frame[2] == 0) && (rf_frame[3] == 0)) continue;
-                                byte[] byVal = new byte[5];
-                                byVal[0] = (byte)i;                 // адрес строки
-                                Array.Copy(rf_frame, 0, byVal, 1, 4);
-                                device_interface.SendCmd((byte)Interface.IServices.ISARequest, (byte)Interface.IClasses.ICATBL, (byte)ADR_Table_Iface.GET_SINGLE_TABLE, (byte)Interface.IMethods.ISet, byVal, chkOpticPort.Visible && chkOpticPort.Checked);
+                                byte[] row_value = device_interface.GetATBLClass().get((byte)ADR_Table_Iface.GET_SINGLE_TABLE, i - 1);
+                                if ((row_value[0] == 0) && (row_value[1] == 0) && (row_value[2] == 0) && (row_value[3] == 0)) continue;
+                                byte[] row_frame = new byte[5];
+                                row_frame[0] = (byte)i;                 // адрес строки
+                                Array.Copy(row_value, 0, row_frame, 1, 4);
+                                device_interface.SendCmd((byte)Interface.IServices.ISARequest, (byte)Interface.IClasses.ICATBL, (byte)ADR_Table_Iface.GET_SINGLE_TABLE, (byte)Interface.IMethods.ISet, row_frame, chkOpticPort.Visible && chkOpticPort.Checked);
                             }
                             // ASRC_UNLOCK - Запросить состояние доступа к записи в текущем интерфейсе
                             device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 0x07, (byte)Interface.IMethods.IClear, null, chkOpticPort.Visible && chkOpticPort.Checked);
@@ -317,8 +317,8 @@ namespace DalteLin {
                 // The CRC is computed again from the file on disk as lowercase hex. It is later
                 // parsed back into the 4 bytes sent in the prepare commands.
                 using (FileStream fs = File.OpenRead(fw_update.binary_full_file_name)) {
-                    foreach (Byte b in crc32.ComputeHash(fs)) {
-                        hash += b.ToString("x2").ToLower();
+                    foreach (Byte hash_byte in crc32.ComputeHash(fs)) {
+                        hash += hash_byte.ToString("x2").ToLower();
                     }
                 }
                 fw_update.binary_crc32 = hash;
@@ -328,8 +328,8 @@ namespace DalteLin {
                 fw_update.info_create_data = File.GetLastWriteTime(fw_update.info_full_file_name);   // дата
                 hash = String.Empty;
                 using (FileStream fs = File.OpenRead(fw_update.info_full_file_name)) {
-                    foreach (Byte b in crc32.ComputeHash(fs)) {
-                        hash += b.ToString("x2").ToLower();
+                    foreach (Byte hash_byte in crc32.ComputeHash(fs)) {
+                        hash += hash_byte.ToString("x2").ToLower();
                     }
                 }
                 fw_update.info_crc32 = hash;
@@ -544,10 +544,10 @@ namespace DalteLin {
                         device_interface.interface_logger.add_string_to_rtf("Обновление прошивки успешно завершено");
                         device_interface.interface_logger.add_spacing_to_rtf();
                         // Запросить перезагрузку устройства
-                        byte[] item = new byte[7];
-                        item[0] = (byte)cboAccessLevel.SelectedIndex;           // Уровень доступа к объекту
-                        Array.Copy(GetBytesFromString(txtPassword.Text), 0, item, 1, 6);
-                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 0x07, (byte)Interface.IMethods.ISet, item, chkOpticPort.Visible && chkOpticPort.Checked);
+                        byte[] auth_data = new byte[7];
+                        auth_data[0] = (byte)cboAccessLevel.SelectedIndex;           // Уровень доступа к объекту
+                        Array.Copy(GetBytesFromString(txtPassword.Text), 0, auth_data, 1, 6);
+                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 0x07, (byte)Interface.IMethods.ISet, auth_data, chkOpticPort.Visible && chkOpticPort.Checked);
                         byte[] restart_cmd = new byte[3] { 0xCA, 0x01, 0x02 };
                         // These are set before the restart command is queued, so they are already
                         // in place when the restart reply is handled.
@@ -604,22 +604,22 @@ namespace DalteLin {
                 // The last item carries only the remaining bytes, file.Length - (items_count - 1)
                 // * item_data. In the example that is 1000 - 768 = 232.
                 if (item == items_count) {
-                    byte[] _item = new byte[start_cmd.Length
+                    byte[] last_item_cmd = new byte[start_cmd.Length
                         + (file.Length - (item - 1) * item_data)];
                     // The length field counts everything after the 5-byte header part (protocol,
                     // object, command, length): 2 counter bytes, 2 total bytes and the data. A
                     // full item is 9 + 256 = 265 bytes, so the field is 260, which equals
                     // block_size.
-                    start_cmd[3] = (byte)((_item.Length - 5) & 0xFF);       // младший байт длины данных
-                    start_cmd[4] = (byte)(((_item.Length - 5) >> 8) & 0xFF);// старший байт длины данных
+                    start_cmd[3] = (byte)((last_item_cmd.Length - 5) & 0xFF);       // младший байт длины данных
+                    start_cmd[4] = (byte)(((last_item_cmd.Length - 5) >> 8) & 0xFF);// старший байт длины данных
                     // The item counter starts at 1 and runs up to items_count, low byte first.
                     start_cmd[5] = (byte)(item & 0xFF);                     // младший байт счетчика данных
                     start_cmd[6] = (byte)((item >> 8) & 0xFF);              // старший байт счетчика данных
                     // start_cmd is reused and overwritten on each pass. Each queued item gets its
                     // own copy of the header, so later changes do not touch items already queued.
-                    Array.Copy(start_cmd, 0, _item, 0, start_cmd.Length);   // команда на передачу элемента данных
-                    Array.Copy(file, (item - 1) * item_data, _item, start_cmd.Length, file.Length - (item - 1) * item_data);
-                    device_interface.SendOneCmd(_item, chkOpticPort.Visible && chkOpticPort.Checked);
+                    Array.Copy(start_cmd, 0, last_item_cmd, 0, start_cmd.Length);   // команда на передачу элемента данных
+                    Array.Copy(file, (item - 1) * item_data, last_item_cmd, start_cmd.Length, file.Length - (item - 1) * item_data);
+                    device_interface.SendOneCmd(last_item_cmd, chkOpticPort.Visible && chkOpticPort.Checked);
                     continue;
                 }
                 byte[] item_cmd = new byte[start_cmd.Length + item_data];
