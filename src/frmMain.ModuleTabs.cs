@@ -232,7 +232,7 @@ namespace DalteLin
                 else if (connect_to_device(cboServerIP.Text, cboServerPort.Text, "00000" + cboDeviceSerialNumber.Text.Substring(5, 10), txtPassword.Text, Interface.SessionType.SINGLE_SESSION))
                 {
 					// формируем запрос настроек RF
-					IfaceObj [] objs = device_interface.get_objects(11);
+					IfaceObj [] objs = device_interface.get_objects((byte)Interface.IClasses.ICRF1);
 					// Cached RF values are cleared first, so fields the device does not return are
 					// not left holding values from an earlier read. Object 0 is skipped.
 					foreach (IfaceObj obj in objs)
@@ -253,12 +253,12 @@ namespace DalteLin
                         // The commands are only queued here. Access comes first, then the class
                         // request, then version_crc, and SendNext starts sending them in that
                         // order.
-                        device_interface.SendCmd((byte)192, (byte)1, (byte)7, (byte)2, buf, chkOpticPort.Visible && chkOpticPort.Checked);
+                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.ISet, buf, chkOpticPort.Visible && chkOpticPort.Checked);
                     }
-					device_interface.SendCmd((byte)192, (byte)1, (byte)1, (byte)1, null, chkOpticPort.Visible && chkOpticPort.Checked);
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, (byte)DIface.SOFT_VERSION, (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);
 					// запрос настроек RF
-					device_interface.SendCmd((byte)192, (byte)11, (byte)0, (byte)1, null, chkOpticPort.Visible && chkOpticPort.Checked);
-					device_interface.SendCmd((byte)192, (byte)1, (byte)7, (byte)3, null, chkOpticPort.Visible && chkOpticPort.Checked); // version_crc
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, (byte)Interface.IClasses.ICRF1, 0, (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.IClear, null, chkOpticPort.Visible && chkOpticPort.Checked); // version_crc
 					// оповещаем о выполнении
 					// инициализируем прогресс бар
 					progress_bar_init(device_interface.GetQueueCount());
@@ -307,12 +307,12 @@ namespace DalteLin
                         // access_level
                         buf[0] = (byte)cboAccessLevel.SelectedIndex;
                         Array.Copy(GetBytesFromString(txtPassword.Text), 0, buf, 1, 6);
-                        device_interface.SendCmd((byte)192, (byte)1, (byte)7, (byte)2, buf, chkOpticPort.Visible && chkOpticPort.Checked);
+                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.ISet, buf, chkOpticPort.Visible && chkOpticPort.Checked);
                     }
-					device_interface.SendCmd((byte)192, (byte)1, (byte)1, (byte)1, null, chkOpticPort.Visible && chkOpticPort.Checked);
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, (byte)DIface.SOFT_VERSION, (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);
 					// запись настроек RF
-					device_interface.SendCmd((byte)192, (byte)11, (byte)0, (byte)2, null, chkOpticPort.Visible && chkOpticPort.Checked);
-					device_interface.SendCmd((byte)192, (byte)1, (byte)7, (byte)3, null, chkOpticPort.Visible && chkOpticPort.Checked); // version_crc
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, (byte)Interface.IClasses.ICRF1, 0, (byte)Interface.IMethods.ISet, null, chkOpticPort.Visible && chkOpticPort.Checked);
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.IClear, null, chkOpticPort.Visible && chkOpticPort.Checked); // version_crc
 					// оповещаем о выполнении
 					// инициализируем прогресс бар
 					progress_bar_init(device_interface.GetQueueCount());
@@ -344,22 +344,22 @@ namespace DalteLin
 		/// </summary>
 		private bool IsRF_save_enable()
 		{
-			IfaceObj []	objs = device_interface.get_objects(11);
+			IfaceObj []	objs = device_interface.get_objects((byte)Interface.IClasses.ICRF1);
 			bool ret = true;
-			device_interface.GetRF1Class().set((byte)1, Encoding.ASCII.GetBytes(txtRFVersion.Text));
-			device_interface.GetRF1Class().set((byte)2, // серийный номер
+			device_interface.GetRF1Class().set((byte)RF_Iface.SOFT_VERSION, Encoding.ASCII.GetBytes(txtRFVersion.Text));
+			device_interface.GetRF1Class().set((byte)RF_Iface.SERIAL_NUMBER, // серийный номер
 				Encoding.ASCII.GetBytes(txtRFSerial.Text));
-			device_interface.GetRF1Class().set((byte)3, output_power_get()); // выходная мощность
-			device_interface.GetRF1Class().set((byte)4, frequency_channel_get()); // рабочий канал
-			device_interface.GetRF1Class().set((byte)5, frequency_nominal_get());
-			device_interface.GetRF1Class().set((byte)10, sync_bytes_num_get()); // длина служебной последовательности
-			device_interface.GetRF1Class().set((byte)11, header_bytes_num_get()); // длина служебной последовательности
-			device_interface.GetRF1Class().set((byte)12, get_use_address_table(chkRFTableEnable));
+			device_interface.GetRF1Class().set((byte)RF_Iface.RF_OUTPUT_POWER, output_power_get()); // выходная мощность
+			device_interface.GetRF1Class().set((byte)RF_Iface.RF_CHANNEL, frequency_channel_get()); // рабочий канал
+			device_interface.GetRF1Class().set((byte)RF_Iface.RF_NOMINAL_FREQUENCY, frequency_nominal_get());
+			device_interface.GetRF1Class().set((byte)RF_Iface.RF_NUM_SYNC_BYTES, sync_bytes_num_get()); // длина служебной последовательности
+			device_interface.GetRF1Class().set((byte)RF_Iface.RF_NUM_HEADER_BYTES, header_bytes_num_get()); // длина служебной последовательности
+			device_interface.GetRF1Class().set((byte)RF_Iface.RF_TABLE_MODE, get_use_address_table(chkRFTableEnable));
 			foreach (IfaceObj obj in objs)
 			{
 				// Object 12, the address-table flag, is excluded from these checks.
 				if (obj.Id != 0 &&
-					obj.Id != 12 &&
+					obj.Id != (byte)RF_Iface.RF_TABLE_MODE &&
 					obj.GenerationInclude <= device_interface.get_generation() &&
 					obj.GenerationExclude > device_interface.get_generation()
 				   )
@@ -381,9 +381,9 @@ namespace DalteLin
 					// value made only of zero bytes counts as empty.
 					string str = Encoding.ASCII.GetString(obj.AsBytes).Replace("\0", "");
 					// The RF serial number must be exactly 15 characters once NULs are removed.
-					if ((obj.Id == 2 && // серийный номер
+					if ((obj.Id == (byte)RF_Iface.SERIAL_NUMBER && // серийный номер
 						str.Length != 15) ||
-						(obj.Id == 5 && str.Length == 0))
+						(obj.Id == (byte)RF_Iface.RF_NOMINAL_FREQUENCY && str.Length == 0))
 					{
 						MessageBox.Show(
 							"Вкладка 'RF', поле '" + obj.Name + "' заполнено неверно", 
@@ -394,7 +394,7 @@ namespace DalteLin
 						ret = false;
 						break;
 					}
-					if (obj.Id == 8)
+					if (obj.Id == (byte)RF_Iface.RF_SYNCHRO_BYTE)
 					{
 						// The sync word must be exactly 4 bytes of hex. The bytes are reversed
 						// before storing, so the text is read most significant byte first.
@@ -411,9 +411,9 @@ namespace DalteLin
 							break;
 						}
 						Array.Reverse(bytes);
-						device_interface.GetRF1Class().set((byte)8, bytes);
+						device_interface.GetRF1Class().set((byte)RF_Iface.RF_SYNCHRO_BYTE, bytes);
 					}
-					if (obj.Id == 9)
+					if (obj.Id == (byte)RF_Iface.RF_MESSAGE_HEADER)
 					{
 						// The message header follows the same 4-byte, reversed-order rule as the
 						// sync word.
@@ -430,7 +430,7 @@ namespace DalteLin
 							break;
 						}
 						Array.Reverse(bytes);
-						device_interface.GetRF1Class().set((byte)9, bytes);
+						device_interface.GetRF1Class().set((byte)RF_Iface.RF_MESSAGE_HEADER, bytes);
 					}
 				}
 			}
@@ -502,7 +502,7 @@ namespace DalteLin
 				try
 				{
 					// получаем объекты RS485
-					IfaceObj [] objs = device_interface.get_objects(5);
+					IfaceObj [] objs = device_interface.get_objects(DevClass.RS485);
 					rs485_table = (DataTable)gridRS485.DataSource;
 					// перезаполняем коллекцию isp_buf для дальнейшей отправки
 					foreach (IfaceObj obj in objs)
@@ -614,7 +614,7 @@ namespace DalteLin
                 else if (connect_to_device(cboServerIP.Text, cboServerPort.Text, "00000" + cboDeviceSerialNumber.Text.Substring(5, 10), txtPassword.Text, Interface.SessionType.SINGLE_SESSION))
                 {
 					// формируем запрос настроек RS485
-					IfaceObj [] objs = device_interface.get_objects(5);
+					IfaceObj [] objs = device_interface.get_objects(DevClass.RS485);
 					foreach (IfaceObj obj in objs)
 					{
 						if (obj.Id != 0)
@@ -628,12 +628,12 @@ namespace DalteLin
                         // access_level
                         buf[0] = (byte)cboAccessLevel.SelectedIndex;
                         Array.Copy(GetBytesFromString(txtPassword.Text), 0, buf, 1, 6);
-                        device_interface.SendCmd((byte)192, (byte)1, (byte)7, (byte)2, buf, chkOpticPort.Visible && chkOpticPort.Checked);
+                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.ISet, buf, chkOpticPort.Visible && chkOpticPort.Checked);
                     }
-					device_interface.SendCmd((byte)192, (byte)1, (byte)1, (byte)1, null, chkOpticPort.Visible && chkOpticPort.Checked);
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, (byte)DIface.SOFT_VERSION, (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);
 					// запрос настроек RS485
-					device_interface.SendCmd((byte)192, (byte)5, (byte)0, (byte)1, null, chkOpticPort.Visible && chkOpticPort.Checked);
-					device_interface.SendCmd((byte)192, (byte)1, (byte)7, (byte)3, null, chkOpticPort.Visible && chkOpticPort.Checked); // version_crc
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.RS485, 0, (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.IClear, null, chkOpticPort.Visible && chkOpticPort.Checked); // version_crc
 					// оповещаем о выполнении
 					// инициализируем прогресс бар
 					progress_bar_init(device_interface.GetQueueCount());
@@ -680,12 +680,12 @@ namespace DalteLin
                         // access_level
                         buf[0] = (byte)cboAccessLevel.SelectedIndex;
                         Array.Copy(GetBytesFromString(txtPassword.Text), 0, buf, 1, 6);
-                        device_interface.SendCmd((byte)192, (byte)1, (byte)7, (byte)2, buf, chkOpticPort.Visible && chkOpticPort.Checked);
+                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.ISet, buf, chkOpticPort.Visible && chkOpticPort.Checked);
                     }
-					device_interface.SendCmd((byte)192, (byte)1, (byte)1, (byte)1, null, chkOpticPort.Visible && chkOpticPort.Checked);
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, (byte)DIface.SOFT_VERSION, (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);
 					// запись настроек RS485
-					device_interface.SendCmd((byte)192, (byte)5, (byte)0, (byte)2, null, chkOpticPort.Visible && chkOpticPort.Checked);
-					device_interface.SendCmd((byte)192, (byte)1, (byte)7, (byte)3, null, chkOpticPort.Visible && chkOpticPort.Checked); // version_crc
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.RS485, 0, (byte)Interface.IMethods.ISet, null, chkOpticPort.Visible && chkOpticPort.Checked);
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.IClear, null, chkOpticPort.Visible && chkOpticPort.Checked); // version_crc
 					// оповещаем о выполнении
 					// инициализируем прогресс бар
 					progress_bar_init(device_interface.GetQueueCount());
@@ -718,10 +718,10 @@ namespace DalteLin
 		private bool IsRS485_save_enable()
 		{
 			// таблица
-            device_interface.GetRS485Class().set((byte)4, get_rs485_bitrate());
-            device_interface.GetRS485Class().set((byte)6, get_use_address_table(chkRS485TableEnable));
+            device_interface.GetRS485Class().set((byte)COM_PORT.COM_SPEED, get_rs485_bitrate());
+            device_interface.GetRS485Class().set((byte)COM_PORT.COM_TABLE_MODE, get_use_address_table(chkRS485TableEnable));
 			// объекты
-			IfaceObj [] objs = device_interface.get_objects(5);
+			IfaceObj [] objs = device_interface.get_objects(DevClass.RS485);
 			bool ret = true;
 			foreach (IfaceObj obj in objs)
 			{
@@ -830,7 +830,7 @@ namespace DalteLin
 				try
 				{
 					// получаем объекты Ethernet
-					IfaceObj [] objs = device_interface.get_objects(6);
+					IfaceObj [] objs = device_interface.get_objects(DevClass.ETHERNET);
 					ethernet_table = (DataTable)gridEthernet.DataSource;				
 					// перезаполняем коллекцию isp_buf для дальнейшей отправки
 					IPAddress ip;
@@ -960,7 +960,7 @@ namespace DalteLin
                 else if (connect_to_device(cboServerIP.Text, cboServerPort.Text, "00000" + cboDeviceSerialNumber.Text.Substring(5, 10), txtPassword.Text, Interface.SessionType.SINGLE_SESSION))
                 {
 					// формируем запрос настроек Ethernet
-					IfaceObj [] objs = device_interface.get_objects(6);
+					IfaceObj [] objs = device_interface.get_objects(DevClass.ETHERNET);
 					// Cached Ethernet values are cleared before reading, so values from an earlier
 					// read are not shown.
 					foreach (IfaceObj obj in objs)
@@ -976,12 +976,12 @@ namespace DalteLin
                         // access_level
                         buf[0] = (byte)cboAccessLevel.SelectedIndex;
                         Array.Copy(GetBytesFromString(txtPassword.Text), 0, buf, 1, 6);
-                        device_interface.SendCmd((byte)192, (byte)1, (byte)7, (byte)2, buf, chkOpticPort.Visible && chkOpticPort.Checked);
+                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.ISet, buf, chkOpticPort.Visible && chkOpticPort.Checked);
                     }
-					device_interface.SendCmd((byte)192, (byte)1, (byte)1, (byte)1, null, chkOpticPort.Visible && chkOpticPort.Checked);
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, (byte)DIface.SOFT_VERSION, (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);
 					// запрос настроек Ethernet
-					device_interface.SendCmd((byte)192, (byte)6, (byte)0, (byte)1, null, chkOpticPort.Visible && chkOpticPort.Checked);
-					device_interface.SendCmd((byte)192, (byte)1, (byte)7, (byte)3, null, chkOpticPort.Visible && chkOpticPort.Checked); // version_crc
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.ETHERNET, 0, (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.IClear, null, chkOpticPort.Visible && chkOpticPort.Checked); // version_crc
 					// оповещаем о выполнении
 					// инициализируем прогресс бар
 					progress_bar_init(device_interface.GetQueueCount());
@@ -1030,12 +1030,12 @@ namespace DalteLin
                         // access_level
                         buf[0] = (byte)cboAccessLevel.SelectedIndex;
                         Array.Copy(GetBytesFromString(txtPassword.Text), 0, buf, 1, 6);
-                        device_interface.SendCmd((byte)192, (byte)1, (byte)7, (byte)2, buf, chkOpticPort.Visible && chkOpticPort.Checked);
+                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.ISet, buf, chkOpticPort.Visible && chkOpticPort.Checked);
                     }
-					device_interface.SendCmd((byte)192, (byte)1, (byte)1, (byte)1, null, chkOpticPort.Visible && chkOpticPort.Checked);
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, (byte)DIface.SOFT_VERSION, (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);
 					// запись настроек Ethernet
-					device_interface.SendCmd((byte)192, (byte)6, (byte)0, (byte)2, null, chkOpticPort.Visible && chkOpticPort.Checked);
-					device_interface.SendCmd((byte)192, (byte)1, (byte)7, (byte)3, null, chkOpticPort.Visible && chkOpticPort.Checked); // version_crc
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.ETHERNET, 0, (byte)Interface.IMethods.ISet, null, chkOpticPort.Visible && chkOpticPort.Checked);
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.IClear, null, chkOpticPort.Visible && chkOpticPort.Checked); // version_crc
 					// оповещаем о выполнении
 					// инициализируем прогресс бар
 					progress_bar_init(device_interface.GetQueueCount());
