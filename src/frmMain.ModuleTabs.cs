@@ -91,12 +91,12 @@ namespace DalteLin
 		{
 			// This is the inverse of frequency_channel_set. In the 866 MHz band, index 19 is sent
 			// as channel 43.
-			byte [] ret = new byte [1];
+			byte [] channel = new byte [1];
 			if (rbtn866MHz.Checked)
-				ret [0] = (byte)(cboFrequencyChannel.SelectedIndex + 24);
+				channel [0] = (byte)(cboFrequencyChannel.SelectedIndex + 24);
 			else
-				ret [0] = (byte)(cboFrequencyChannel.SelectedIndex);
-			return ret;
+				channel [0] = (byte)cboFrequencyChannel.SelectedIndex;
+			return channel;
 		}
 		/// <summary>
 		/// Получить значение мощности РЧ
@@ -115,8 +115,7 @@ namespace DalteLin
 		{
 			// BitConverter reads the bytes in the machine's byte order, so the value is taken as
 			// little-endian on Windows PCs.
-			double reg = BitConverter.ToUInt32(data, 0) / 1000.0;
-			txtNominalFrequency.Text = Math.Round(reg, 3).ToString();
+			txtNominalFrequency.Text = Math.Round(BitConverter.ToUInt32(data, 0) / 1000.0, 3).ToString();
 		}
 
 		private byte [] frequency_nominal_get()
@@ -147,8 +146,7 @@ namespace DalteLin
 				txtNominalFrequency.BackColor = txtNominalFrequency.Enabled ? Color.White : Control.DefaultBackColor;
 			// The value is scaled to thousandths and the cast truncates, so 867.8405 becomes
 			// 867840. This is the reverse of frequency_nominal_set.
-			uint ival = (uint)(freqValue * 1000);
-			return BitConverter.GetBytes(ival);
+			return BitConverter.GetBytes((uint)(freqValue * 1000));
 		}
 
 		/// <summary>
@@ -246,14 +244,14 @@ namespace DalteLin
                     {
                         // The access request carries 7 bytes: the access level index, then the
                         // first 6 bytes of the password.
-                        byte [] buf = new byte[7];
+                        byte [] auth_data = new byte[7];
                         // access_level
-                        buf[0] = (byte)cboAccessLevel.SelectedIndex;
-                        Array.Copy(GetBytesFromString(txtPassword.Text), 0, buf, 1, 6);
+                        auth_data[0] = (byte)cboAccessLevel.SelectedIndex;
+                        Array.Copy(GetBytesFromString(txtPassword.Text), 0, auth_data, 1, 6);
                         // The commands are only queued here. Access comes first, then the class
                         // request, then version_crc, and SendNext starts sending them in that
                         // order.
-                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.ISet, buf, chkOpticPort.Visible && chkOpticPort.Checked);
+                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.ISet, auth_data, chkOpticPort.Visible && chkOpticPort.Checked);
                     }
 					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, (byte)DIface.SOFT_VERSION, (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);
 					// запрос настроек RF
@@ -303,11 +301,11 @@ namespace DalteLin
 				{
 					// составляем запрос
                     {
-                        byte [] buf = new byte[7];
+                        byte [] auth_data = new byte[7];
                         // access_level
-                        buf[0] = (byte)cboAccessLevel.SelectedIndex;
-                        Array.Copy(GetBytesFromString(txtPassword.Text), 0, buf, 1, 6);
-                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.ISet, buf, chkOpticPort.Visible && chkOpticPort.Checked);
+                        auth_data[0] = (byte)cboAccessLevel.SelectedIndex;
+                        Array.Copy(GetBytesFromString(txtPassword.Text), 0, auth_data, 1, 6);
+                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.ISet, auth_data, chkOpticPort.Visible && chkOpticPort.Checked);
                     }
 					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, (byte)DIface.SOFT_VERSION, (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);
 					// запись настроек RF
@@ -345,7 +343,7 @@ namespace DalteLin
 		private bool IsRF_save_enable()
 		{
 			IfaceObj []	objs = device_interface.get_objects((byte)Interface.IClasses.ICRF1);
-			bool ret = true;
+			bool save_enable = true;
 			device_interface.GetRF1Class().set((byte)RF_Iface.SOFT_VERSION, Encoding.ASCII.GetBytes(txtRFVersion.Text));
 			device_interface.GetRF1Class().set((byte)RF_Iface.SERIAL_NUMBER, // серийный номер
 				Encoding.ASCII.GetBytes(txtRFSerial.Text));
@@ -374,7 +372,7 @@ namespace DalteLin
 							MessageBoxButtons.OK, 
 							MessageBoxIcon.Exclamation, 
 							MessageBoxDefaultButton.Button1);
-						ret = false;
+						save_enable = false;
 						break;
 					}
 					// Zero padding is removed before lengths are measured. This means a binary
@@ -391,15 +389,15 @@ namespace DalteLin
 							MessageBoxButtons.OK, 
 							MessageBoxIcon.Exclamation, 
 							MessageBoxDefaultButton.Button1);
-						ret = false;
+						save_enable = false;
 						break;
 					}
 					if (obj.Id == (byte)RF_Iface.RF_SYNCHRO_BYTE)
 					{
 						// The sync word must be exactly 4 bytes of hex. The bytes are reversed
 						// before storing, so the text is read most significant byte first.
-						byte [] bytes = HexToBytes(txtSynchroBytes.Text);
-						if (bytes.Length != 4)
+						byte [] sync_word = HexToBytes(txtSynchroBytes.Text);
+						if (sync_word.Length != 4)
 						{							
 							MessageBox.Show(
 								"Вкладка 'RF', поле '" + obj.Name + "' заполнено неверно", 
@@ -407,18 +405,18 @@ namespace DalteLin
 								MessageBoxButtons.OK, 
 								MessageBoxIcon.Exclamation, 
 								MessageBoxDefaultButton.Button1);
-							ret = false;
+							save_enable = false;
 							break;
 						}
-						Array.Reverse(bytes);
-						device_interface.GetRF1Class().set((byte)RF_Iface.RF_SYNCHRO_BYTE, bytes);
+						Array.Reverse(sync_word);
+						device_interface.GetRF1Class().set((byte)RF_Iface.RF_SYNCHRO_BYTE, sync_word);
 					}
 					if (obj.Id == (byte)RF_Iface.RF_MESSAGE_HEADER)
 					{
 						// The message header follows the same 4-byte, reversed-order rule as the
 						// sync word.
-						byte [] bytes = HexToBytes(txtMessageHeader.Text);
-						if (bytes.Length != 4)
+						byte [] message_header = HexToBytes(txtMessageHeader.Text);
+						if (message_header.Length != 4)
 						{
 							MessageBox.Show(
 								"Вкладка 'RF', поле '" + obj.Name + "' заполнено неверно", 
@@ -426,15 +424,15 @@ namespace DalteLin
 								MessageBoxButtons.OK, 
 								MessageBoxIcon.Exclamation, 
 								MessageBoxDefaultButton.Button1);
-							ret = false;
+							save_enable = false;
 							break;
 						}
-						Array.Reverse(bytes);
-						device_interface.GetRF1Class().set((byte)RF_Iface.RF_MESSAGE_HEADER, bytes);
+						Array.Reverse(message_header);
+						device_interface.GetRF1Class().set((byte)RF_Iface.RF_MESSAGE_HEADER, message_header);
 					}
 				}
 			}
-			return ret;
+			return save_enable;
 		}
 		#endregion
 
@@ -465,16 +463,16 @@ namespace DalteLin
 		/// </summary>
 		private byte [] get_rs485_bitrate()
 		{
-			byte [] v = new byte [1];
+			byte [] bitrate_index = new byte [1];
 			for (int i = 0; i < RS485_BitRates.Length; i++)
 			{
 				if (rs485_table.Rows [row_index_rs485_bitrate] ["RS485Value"].Equals(RS485_BitRates[i]))
 				{
-					v[0] = (byte)i;
+					bitrate_index[0] = (byte)i;
 					break;
 				}
 			}
-			return v;
+			return bitrate_index;
 		}
 		
 		#region двойной клик кнопки мыши для ComboBox
@@ -517,13 +515,13 @@ namespace DalteLin
 									break;
 								// Baud rate
 								case 3:
-									uint ispeedvalue;
+									uint device_address;
 									// The baud rate is stored as a 4-byte unsigned integer. Text
 									// that is not a non-negative integer is rejected, and the
 									// previous stored value is kept.
-									if (uint.TryParse(rs485_table.Rows [obj.Id-1] ["RS485Value"].ToString(), out ispeedvalue))
+									if (uint.TryParse(rs485_table.Rows [obj.Id-1] ["RS485Value"].ToString(), out device_address))
                                     {
-                                        device_interface.GetRS485Class().set(obj.Id, BitConverter.GetBytes(ispeedvalue));
+                                        device_interface.GetRS485Class().set(obj.Id, BitConverter.GetBytes(device_address));
 									}
 									else
 									{
@@ -541,11 +539,11 @@ namespace DalteLin
 									break;
 								// Маска адресов
 								case 5:
-									byte [] b1 = new byte [1];
+									byte [] delay_time = new byte [1];
 									// The address mask must fit in one byte, from 0 to 255.
-									if (byte.TryParse(rs485_table.Rows [obj.Id-1] ["RS485Value"].ToString(), out b1[0]))
+									if (byte.TryParse(rs485_table.Rows [obj.Id-1] ["RS485Value"].ToString(), out delay_time[0]))
                                     {
-                                        device_interface.GetRS485Class().set(obj.Id, b1);
+                                        device_interface.GetRS485Class().set(obj.Id, delay_time);
 									}
 									else
 									{
@@ -562,10 +560,10 @@ namespace DalteLin
 									// Text fields are stored as ASCII padded with zeros to
 									// obj.Len. Longer text is rejected and nothing is stored for
 									// it.
-									byte [] buf = new byte [obj.Len];
-									byte [] data = Encoding.ASCII.GetBytes(
+									byte [] padded_value = new byte [obj.Len];
+									byte [] text_bytes = Encoding.ASCII.GetBytes(
 										gridRS485.Rows [obj.Id-1].Cells ["RS485Value"].Value.ToString());
-									if (data.Length > buf.Length)
+									if (text_bytes.Length > padded_value.Length)
 									{
 										MessageBox.Show(
 											"Вкладка 'RS-485', поле '" + obj.Name + "' заполнено неверно", 
@@ -576,8 +574,8 @@ namespace DalteLin
 									}
 									else
 									{
-										Array.Copy(data, 0, buf, 0, data.Length);
-                                        device_interface.GetRS485Class().set(obj.Id, buf);
+										Array.Copy(text_bytes, 0, padded_value, 0, text_bytes.Length);
+                                        device_interface.GetRS485Class().set(obj.Id, padded_value);
 									}
 									break;
 							}
@@ -624,11 +622,11 @@ namespace DalteLin
                     }
                     // составляем запрос
                     {
-                        byte [] buf = new byte[7];
+                        byte [] auth_data = new byte[7];
                         // access_level
-                        buf[0] = (byte)cboAccessLevel.SelectedIndex;
-                        Array.Copy(GetBytesFromString(txtPassword.Text), 0, buf, 1, 6);
-                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.ISet, buf, chkOpticPort.Visible && chkOpticPort.Checked);
+                        auth_data[0] = (byte)cboAccessLevel.SelectedIndex;
+                        Array.Copy(GetBytesFromString(txtPassword.Text), 0, auth_data, 1, 6);
+                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.ISet, auth_data, chkOpticPort.Visible && chkOpticPort.Checked);
                     }
 					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, (byte)DIface.SOFT_VERSION, (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);
 					// запрос настроек RS485
@@ -676,11 +674,11 @@ namespace DalteLin
 				{
 					// составляем запрос
                     {
-                        byte[] buf = new byte[7];
+                        byte[] auth_data = new byte[7];
                         // access_level
-                        buf[0] = (byte)cboAccessLevel.SelectedIndex;
-                        Array.Copy(GetBytesFromString(txtPassword.Text), 0, buf, 1, 6);
-                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.ISet, buf, chkOpticPort.Visible && chkOpticPort.Checked);
+                        auth_data[0] = (byte)cboAccessLevel.SelectedIndex;
+                        Array.Copy(GetBytesFromString(txtPassword.Text), 0, auth_data, 1, 6);
+                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.ISet, auth_data, chkOpticPort.Visible && chkOpticPort.Checked);
                     }
 					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, (byte)DIface.SOFT_VERSION, (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);
 					// запись настроек RS485
@@ -722,7 +720,7 @@ namespace DalteLin
             device_interface.GetRS485Class().set((byte)COM_PORT.COM_TABLE_MODE, get_use_address_table(chkRS485TableEnable));
 			// объекты
 			IfaceObj [] objs = device_interface.get_objects(DevClass.RS485);
-			bool ret = true;
+			bool save_enable = true;
 			foreach (IfaceObj obj in objs)
 			{
 				if (obj.Id != 0 && // id
@@ -737,7 +735,7 @@ namespace DalteLin
 							MessageBoxButtons.OK, 
 							MessageBoxIcon.Exclamation, 
 							MessageBoxDefaultButton.Button1);
-						ret = false;
+						save_enable = false;
 						break;
 					}
 					string str = Encoding.ASCII.GetString(obj.AsBytes).Replace("\0", "");
@@ -750,7 +748,7 @@ namespace DalteLin
 							MessageBoxButtons.OK, 
 							MessageBoxIcon.Exclamation, 
 							MessageBoxDefaultButton.Button1);
-						ret = false;
+						save_enable = false;
 						break;
 					}
 					// Objects 3 to 6 hold binary values, so zero bytes removed by the NUL
@@ -768,12 +766,12 @@ namespace DalteLin
 							MessageBoxButtons.OK, 
 							MessageBoxIcon.Exclamation, 
 							MessageBoxDefaultButton.Button1);
-						ret = false;
+						save_enable = false;
 						break;
 					}
 				}
 			}
-			return ret;
+			return save_enable;
 		}
 		#endregion
 
@@ -797,16 +795,16 @@ namespace DalteLin
 		/// </summary>
 		private byte [] get_dhcp()
 		{
-			byte [] v = new byte [1];
+			byte [] dhcp_index = new byte [1];
 			for (int i = 0; i < Ethernet_DHCP.Length; i++)
 			{
 				if (ethernet_table.Rows [row_index_ethernet_dhcp] ["EthernetValue"].Equals(Ethernet_DHCP[i]))
 				{
-					v[0] = (byte)i;
+					dhcp_index[0] = (byte)i;
 					break;
 				}
 			}
-			return v;
+			return dhcp_index;
 		}
 		
 		#region двойной клик кнопки мыши для ComboBox
@@ -874,10 +872,10 @@ namespace DalteLin
 								case 9:
 								case 12:
                                 case 20:
-									ushort v1 = 0;
+									ushort port = 0;
                                     // Ports are stored as 2-byte unsigned values from 0 to 65535.
-                                    if (ushort.TryParse(ethernet_table.Rows[obj.Id - 1]["EthernetValue"].ToString(), out v1)) {
-                                        device_interface.GetETHERNETClass().set(obj.Id, BitConverter.GetBytes(v1));
+                                    if (ushort.TryParse(ethernet_table.Rows[obj.Id - 1]["EthernetValue"].ToString(), out port)) {
+                                        device_interface.GetETHERNETClass().set(obj.Id, BitConverter.GetBytes(port));
                                     } else {
 										MessageBox.Show(
 											"Вкладка 'Ethernet', поле '" + obj.Name + "' заполнено неверно", 
@@ -888,11 +886,11 @@ namespace DalteLin
 									}
 									break;
 								case 16:
-									byte [] b = new byte [1];
+									byte [] ping_period = new byte [1];
 									// Object 16 must fit in one byte, from 0 to 255.
-									if (byte.TryParse(ethernet_table.Rows [obj.Id-1] ["EthernetValue"].ToString(), out b[0]))
+									if (byte.TryParse(ethernet_table.Rows [obj.Id-1] ["EthernetValue"].ToString(), out ping_period[0]))
                                     {
-                                        device_interface.GetETHERNETClass().set(obj.Id, b);
+                                        device_interface.GetETHERNETClass().set(obj.Id, ping_period);
 									}
 									else
 									{
@@ -908,10 +906,10 @@ namespace DalteLin
 								default:
 									// Text fields are padded with zeros to obj.Len, and longer
 									// text is rejected without being stored.
-									byte [] buf = new byte [obj.Len];
-									byte [] data = Encoding.ASCII.GetBytes(
+									byte [] padded_value = new byte [obj.Len];
+									byte [] text_bytes = Encoding.ASCII.GetBytes(
 										gridEthernet.Rows [obj.Id-1].Cells ["EthernetValue"].Value.ToString());
-									if (data.Length > buf.Length)
+									if (text_bytes.Length > padded_value.Length)
 									{
 										MessageBox.Show(
 											"Вкладка 'Ethernet', поле '" + obj.Name + "' заполнено неверно", 
@@ -922,8 +920,8 @@ namespace DalteLin
 									}
 									else
 									{
-										Array.Copy(data, 0, buf, 0, data.Length);
-                                        device_interface.GetETHERNETClass().set(obj.Id, buf);
+										Array.Copy(text_bytes, 0, padded_value, 0, text_bytes.Length);
+                                        device_interface.GetETHERNETClass().set(obj.Id, padded_value);
 									}
 									break;
 							}
@@ -972,11 +970,11 @@ namespace DalteLin
                     }
                     // составляем запрос
                     {
-                        byte [] buf = new byte[7];
+                        byte [] auth_data = new byte[7];
                         // access_level
-                        buf[0] = (byte)cboAccessLevel.SelectedIndex;
-                        Array.Copy(GetBytesFromString(txtPassword.Text), 0, buf, 1, 6);
-                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.ISet, buf, chkOpticPort.Visible && chkOpticPort.Checked);
+                        auth_data[0] = (byte)cboAccessLevel.SelectedIndex;
+                        Array.Copy(GetBytesFromString(txtPassword.Text), 0, auth_data, 1, 6);
+                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.ISet, auth_data, chkOpticPort.Visible && chkOpticPort.Checked);
                     }
 					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, (byte)DIface.SOFT_VERSION, (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);
 					// запрос настроек Ethernet
@@ -1026,11 +1024,11 @@ namespace DalteLin
 				{
 					// составляем запрос
                     {
-                        byte [] buf = new byte[7];
+                        byte [] auth_data = new byte[7];
                         // access_level
-                        buf[0] = (byte)cboAccessLevel.SelectedIndex;
-                        Array.Copy(GetBytesFromString(txtPassword.Text), 0, buf, 1, 6);
-                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.ISet, buf, chkOpticPort.Visible && chkOpticPort.Checked);
+                        auth_data[0] = (byte)cboAccessLevel.SelectedIndex;
+                        Array.Copy(GetBytesFromString(txtPassword.Text), 0, auth_data, 1, 6);
+                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.ISet, auth_data, chkOpticPort.Visible && chkOpticPort.Checked);
                     }
 					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, (byte)DIface.SOFT_VERSION, (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);
 					// запись настроек Ethernet
