@@ -387,25 +387,24 @@ namespace DalteLin
 			{
 				for (UInt16 index = 0; index < list_array[list_index].Count; index++)
 				{
-					List<byte> byteList = new List<byte>();
-					FileManager.FMGR fmgrType = list_array[list_index].ElementAt(index);
+					List<byte> item_params = new List<byte>();
+					FileManager.FMGR list_item = list_array[list_index].ElementAt(index);
 					// Item request frame: 2-byte size (3), the type byte (0xFF for OTHER), then
 					// the 16-bit item index within its list, low byte first. Indexes restart at 0
 					// for each list.
-					byte type = (fmgrType.fmgr_type == Interface.FExt.OTHER ? (byte)0xFF : (byte)(int)fmgrType.fmgr_type);
-					byteList.Add(type);
-					byteList.Add((byte)(index & 0xFF));
-					byteList.Add((byte)((index >> 8) & 0xFF));
-					byte[] bytes = new byte[byteList.Count + 2];
-					bytes[0] = (byte)(byteList.Count & 0xFF);
-					bytes[1] = (byte)((byteList.Count >> 8) & 0xFF);
-					Array.Copy(byteList.ToArray(), 0, bytes, 2, byteList.Count);
+					item_params.Add(list_item.fmgr_type == Interface.FExt.OTHER ? (byte)0xFF : (byte)list_item.fmgr_type);
+					item_params.Add((byte)(index & 0xFF));
+					item_params.Add((byte)((index >> 8) & 0xFF));
+					byte[] frame = new byte[item_params.Count + 2];
+					frame[0] = (byte)(item_params.Count & 0xFF);
+					frame[1] = (byte)((item_params.Count >> 8) & 0xFF);
+					Array.Copy(item_params.ToArray(), 0, frame, 2, item_params.Count);
 
 					device_interface.SendCmd(	(byte)Interface.Command.MSG_ANSWER,
 												(byte)Interface.Subsystem.FILE_MANAGER,
 												(byte)Interface.FileManType.FMGR_MSG_GET_ITEM_INFO,
 												(byte)Interface.PackageType.ASK,
-												bytes.ToArray(), 
+												frame.ToArray(), 
 												(chkOpticPort.Visible && chkOpticPort.Checked));
 				}
 			}
@@ -415,15 +414,15 @@ namespace DalteLin
 
 		private void create_set_file_name_queue(string name, bool isEnabled)
 		{
-			byte[] name_list_size = BitConverter.GetBytes((UInt16)name.Length);
-			byte[] jointList = new byte[name.Length + name_list_size.Length];
-			Array.Copy(name_list_size, 0, jointList, 0, name_list_size.Length);
-			Array.Copy(Encoding.ASCII.GetBytes(name), 0, jointList, 2, name.Length);
+			byte[] name_size = BitConverter.GetBytes((UInt16)name.Length);
+			byte[] full_size_name = new byte[name.Length + name_size.Length];
+			Array.Copy(name_size, 0, full_size_name, 0, name_size.Length);
+			Array.Copy(Encoding.ASCII.GetBytes(name), 0, full_size_name, 2, name.Length);
 			device_interface.SendCmd(	(byte)Interface.Command.MSG_ANSWER,
 										(byte)Interface.Subsystem.FILE_MANAGER,
 										(byte)Interface.FileManType.FMGR_MSG_SET_FILE,
 										(byte)Interface.PackageType.DATA,
-										jointList,
+										full_size_name,
 										(chkOpticPort.Visible && chkOpticPort.Checked));
 			if (isEnabled)
 			{
@@ -463,8 +462,8 @@ namespace DalteLin
 				return;
 			}
 			
-			byte[] bytes = File.ReadAllBytes(full_path_file_name);
-			int total_length = bytes.Length;
+			byte[] file_bytes = File.ReadAllBytes(full_path_file_name);
+			int total_length = file_bytes.Length;
 			if (total_length > fm.GetDriveInfo().TotalFreeSpace)
 			{
 				MessageBox.Show("Недостаточно места на диске '" + fm.GetDriveInfo().VolumeLabel + "'", sw_name, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
@@ -472,7 +471,7 @@ namespace DalteLin
 			else
 			{
 				Crc32 crc32 = new Crc32();
-				byte[] crc32_array = crc32.ComputeHash(bytes.ToArray(), 0, bytes.Length);
+				byte[] crc32_array = crc32.ComputeHash(file_bytes.ToArray(), 0, file_bytes.Length);
 				// The CRC array is assembled most-significant byte first, so crc32_array[0]
 				// becomes the top byte of file_chksumm; the frame below then emits it
 				// least-significant byte first.
@@ -636,7 +635,7 @@ namespace DalteLin
 				// Each request is a 2-byte size (6) followed by the 4-byte little-endian block
 				// index and the 2-byte block size. For a 1000-byte file with a 256-byte block: 3
 				// full blocks (0..2) and a 232-byte remainder requested as block 3.
-				byte[] bytes = new byte[8] {
+				byte[] request = new byte[8] {
 					(byte)((8 - 2) & 0xFF), (byte)(((8 - 2) >> 8) & 0xFF),
 					(byte)(index & 0xFF), (byte)((index >> 8) & 0xFF), 
 					(byte)((index >> 16) & 0xFF), (byte)((index >> 24) & 0xFF), 
@@ -646,12 +645,12 @@ namespace DalteLin
 											(byte)Interface.Subsystem.FILE_MANAGER,
 											(byte)Interface.FileManType.FMGR_MSG_DOWNLOAD_FILE,
 											(byte)Interface.PackageType.ASK,
-											bytes,
+											request,
 											(chkOpticPort.Visible && chkOpticPort.Checked));
 			}
 			if (frac_size > 0)
 			{
-				byte[] bytes = new byte[8] {
+				byte[] request = new byte[8] {
 					(byte)((8 - 2) & 0xFF), (byte)(((8 - 2) >> 8) & 0xFF), 
 					(byte)(sectors & 0xFF), (byte)((sectors >> 8) & 0xFF), 
 					(byte)((sectors >> 16) & 0xFF), (byte)((sectors >> 24) & 0xFF), 
@@ -661,7 +660,7 @@ namespace DalteLin
 											(byte)Interface.Subsystem.FILE_MANAGER,
 											(byte)Interface.FileManType.FMGR_MSG_DOWNLOAD_FILE,
 											(byte)Interface.PackageType.ASK,
-											bytes,
+											request,
 											(chkOpticPort.Visible && chkOpticPort.Checked));
 			}
 			progress_bar_init(device_interface.GetQueueCount());
@@ -766,42 +765,42 @@ namespace DalteLin
 					// Upload frame: a 2-byte size equal to the frame length minus 2, the 4-byte
 					// block index, the 2-byte block size, then the data. With a 200-byte block the
 					// frame is 208 bytes and the size field is 206 (CE 00).
-					byte[] bytes = new byte[(real_size + 8)];
-					bytes[0] = (byte)((bytes.Length - 2) & 0xFF);
-					bytes[1] = (byte)(((bytes.Length - 2) >> 8) & 0xFF);
-					bytes[2] = (byte)(index & 0xFF);
-					bytes[3] = (byte)((index >> 8) & 0xFF);
-					bytes[4] = (byte)((index >> 16) & 0xFF);
-					bytes[5] = (byte)((index >> 24) & 0xFF);
-					bytes[6] = (byte)((real_size >> 0) & 0xFF);
-					bytes[7] = (byte)(((real_size >> 8) & 0xFF));
-					Array.Copy(file_bytes, (index * real_size), bytes, 8, real_size);
+					byte[] frame = new byte[(real_size + 8)];
+					frame[0] = (byte)((frame.Length - 2) & 0xFF);
+					frame[1] = (byte)(((frame.Length - 2) >> 8) & 0xFF);
+					frame[2] = (byte)(index & 0xFF);
+					frame[3] = (byte)((index >> 8) & 0xFF);
+					frame[4] = (byte)((index >> 16) & 0xFF);
+					frame[5] = (byte)((index >> 24) & 0xFF);
+					frame[6] = (byte)((real_size >> 0) & 0xFF);
+					frame[7] = (byte)((real_size >> 8) & 0xFF);
+					Array.Copy(file_bytes, (index * real_size), frame, 8, real_size);
 					device_interface.SendCmd(	(byte)Interface.Command.MSG_ANSWER, 
 												(byte)Interface.Subsystem.FILE_MANAGER, 
 												(byte)Interface.FileManType.FMGR_MSG_UPLOAD_FILE, 
 												(byte)Interface.PackageType.DATA, 
-												bytes, 
+												frame, 
 												(chkOpticPort.Visible && chkOpticPort.Checked));
 				}
 				// The remainder block carries the next index (sectors) and only frac_size data
 				// bytes; its size field reflects the shorter frame.
 				if (frac_size > 0)
 				{
-					byte[] bytes = new byte[(frac_size + 8)];
-					bytes[0] = (byte)((bytes.Length - 2) & 0xFF);
-					bytes[1] = (byte)(((bytes.Length - 2) >> 8) & 0xFF);
-					bytes[2] = (byte)(sectors & 0xFF);
-					bytes[3] = (byte)((sectors >> 8) & 0xFF);
-					bytes[4] = (byte)((sectors >> 16) & 0xFF);
-					bytes[5] = (byte)((sectors >> 24) & 0xFF);
-					bytes[6] = (byte)((real_size >> 0) & 0xFF);
-					bytes[7] = (byte)((real_size >> 8) & 0xFF);
-					Array.Copy(file_bytes, (sectors * real_size), bytes, 8, frac_size);
+					byte[] frame = new byte[(frac_size + 8)];
+					frame[0] = (byte)((frame.Length - 2) & 0xFF);
+					frame[1] = (byte)(((frame.Length - 2) >> 8) & 0xFF);
+					frame[2] = (byte)(sectors & 0xFF);
+					frame[3] = (byte)((sectors >> 8) & 0xFF);
+					frame[4] = (byte)((sectors >> 16) & 0xFF);
+					frame[5] = (byte)((sectors >> 24) & 0xFF);
+					frame[6] = (byte)((real_size >> 0) & 0xFF);
+					frame[7] = (byte)((real_size >> 8) & 0xFF);
+					Array.Copy(file_bytes, (sectors * real_size), frame, 8, frac_size);
 					device_interface.SendCmd(	(byte)Interface.Command.MSG_ANSWER, 
 												(byte)Interface.Subsystem.FILE_MANAGER, 
 												(byte)Interface.FileManType.FMGR_MSG_UPLOAD_FILE, 
 												(byte)Interface.PackageType.DATA, 
-												bytes, 
+												frame, 
 												(chkOpticPort.Visible && chkOpticPort.Checked));
 				}
 				// A drive-info request is queued after the data so the free space is reread once
