@@ -37,7 +37,7 @@ namespace DalteLin
                 // send it from there.
                 ICData data_obj = device_interface.GetDATAClass();
 
-                data_obj.set(2, Encoding.ASCII.GetBytes(this.txtPCBSerial.Text));
+                data_obj.set((byte)DIface.PCB_SERIAL_NUMBER, Encoding.ASCII.GetBytes(this.txtPCBSerial.Text));
 
                 // The session serial is always the selected serial with its first five characters
                 // replaced by zeros. The combo text must be at least 15 characters long. A shorter
@@ -53,20 +53,20 @@ namespace DalteLin
                     tx_buff[0] = (byte)cboAccessLevel.SelectedIndex;
                     Array.Copy(GetBytesFromString(txtPassword.Text), 0, tx_buff, 1, 6);
 
-                    device_interface.SendCmd(0xC0, 1, 7,
-                        2, tx_buff, chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7,
+                        (byte)Interface.IMethods.ISet, tx_buff, chkOpticPort.Visible && chkOpticPort.Checked);
 
                     //Поставить в очередь команду "Считывание кофигурации устройства"
-                    device_interface.SendCmd(0xC0, 1, 1,
-                        1, null, chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, (byte)DIface.SOFT_VERSION,
+                        (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);
 
                     //Поставить в очередь команду "Запись конфигурации в устройство"
-                    device_interface.SendCmd(0xC0, 1, 2,
-                        2, data_obj.get(2), chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DATA, (byte)DIface.PCB_SERIAL_NUMBER,
+                        (byte)Interface.IMethods.ISet, data_obj.get((byte)DIface.PCB_SERIAL_NUMBER), chkOpticPort.Visible && chkOpticPort.Checked);
 
                     //Поставить в очередь команду "Выход из режима программирования"
-                    device_interface.SendCmd(0xC0, 1, 7,
-                        3, null, chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7,
+                        (byte)Interface.IMethods.IClear, null, chkOpticPort.Visible && chkOpticPort.Checked);
 
                     // The bar length comes from the number of queued commands, so it must be set
                     // after the whole batch is queued and before the first send.
@@ -77,8 +77,7 @@ namespace DalteLin
                 }
                 else
                 {
-                    DialogResult result = MessageBox.Show(connect_failed, sw_name, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
-                    if (result == DialogResult.OK) return;
+                    if (MessageBox.Show(connect_failed, sw_name, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1) == DialogResult.OK) return;
                 }
             }
             catch (Exception ex)
@@ -110,7 +109,7 @@ namespace DalteLin
 
                 // Field 3 is later required by IsDATA_save_enable to be filled to its full length,
                 // so the 15-character check above keeps both paths consistent.
-                data_obj.set(3, Encoding.ASCII.GetBytes(this.txtDeviceSerial.Text));
+                data_obj.set((byte)DIface.DEVICE_SERIAL_NUMBER, Encoding.ASCII.GetBytes(this.txtDeviceSerial.Text));
 
                 if (connect_to_device(cboServerIP.Text, cboServerPort.Text, "00000" + cboDeviceSerialNumber.Text.Substring(5, 10), txtPassword.Text, Interface.SessionType.SINGLE_SESSION))
                 {
@@ -119,28 +118,27 @@ namespace DalteLin
                     tx_buff[0] = (byte)cboAccessLevel.SelectedIndex;
                     Array.Copy(GetBytesFromString(txtPassword.Text), 0, tx_buff, 1, 6);
 
-                    device_interface.SendCmd(0xC0, 1, 7,
-                        2, tx_buff, chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7,
+                        (byte)Interface.IMethods.ISet, tx_buff, chkOpticPort.Visible && chkOpticPort.Checked);
 
                     //Поставить в очередь команду "Считывание кофигурации устройства"
-                    device_interface.SendCmd(0xC0, 1, 1,
-                        1, null, chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, (byte)DIface.SOFT_VERSION,
+                        (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);
 
                     //Поставить в очередь команду "Запись конфигурации в устройство"
-                    device_interface.SendCmd(0xC0, 1, 3,
-                        2, data_obj.get(3), chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DATA, (byte)DIface.DEVICE_SERIAL_NUMBER,
+                        (byte)Interface.IMethods.ISet, data_obj.get((byte)DIface.DEVICE_SERIAL_NUMBER), chkOpticPort.Visible && chkOpticPort.Checked);
 
                     //Поставить в очередь команду "Выход из режима программирования"
-                    device_interface.SendCmd(0xC0, 1, 7,
-                        3, null, chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7,
+                        (byte)Interface.IMethods.IClear, null, chkOpticPort.Visible && chkOpticPort.Checked);
 
                     progress_bar_init(device_interface.GetQueueCount());//Инициализация прогрессбара обработки команд из очереди
                     device_interface.SendNext();
                 }
                 else
                 {
-                    DialogResult result = MessageBox.Show(connect_failed, sw_name, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
-                    if (result == DialogResult.OK) return;
+                    if (MessageBox.Show(connect_failed, sw_name, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1) == DialogResult.OK) return;
                 }
             }
             catch (Exception ex)
@@ -171,7 +169,7 @@ namespace DalteLin
                 ICData data_obj = device_interface.GetDATAClass();
 
                 // The model text is encoded as ASCII, so non-ASCII characters become '?' bytes.
-                data_obj.set(4, Encoding.ASCII.GetBytes(this.txtDeviceModel.Text));
+                data_obj.set((byte)DIface.TYPE_DEVICE, Encoding.ASCII.GetBytes(this.txtDeviceModel.Text));
 
                 if (connect_to_device(cboServerIP.Text, cboServerPort.Text, "00000" + cboDeviceSerialNumber.Text.Substring(5, 10), txtPassword.Text, Interface.SessionType.SINGLE_SESSION))
                 {
@@ -180,28 +178,27 @@ namespace DalteLin
                     tx_buff[0] = (byte)cboAccessLevel.SelectedIndex;
                     Array.Copy(GetBytesFromString(txtPassword.Text), 0, tx_buff, 1, 6);
 
-                    device_interface.SendCmd(0xC0, 1, 7,
-                        2, tx_buff, chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7,
+                        (byte)Interface.IMethods.ISet, tx_buff, chkOpticPort.Visible && chkOpticPort.Checked);
 
                     //Поставить в очередь команду "Считывание кофигурации устройства"
-                    device_interface.SendCmd(0xC0, 1, 1,
-                        1, null, chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, (byte)DIface.SOFT_VERSION,
+                        (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);
 
                     //Поставить в очередь команду "Запись конфигурации в устройство"
-                    device_interface.SendCmd(0xC0, 1, 4,
-                        2, data_obj.get(4), chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DATA, (byte)DIface.TYPE_DEVICE,
+                        (byte)Interface.IMethods.ISet, data_obj.get((byte)DIface.TYPE_DEVICE), chkOpticPort.Visible && chkOpticPort.Checked);
 
                     //Поставить в очередь команду "Выход из режима программирования"
-                    device_interface.SendCmd(0xC0, 1, 7,
-                        3, null, chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7,
+                        (byte)Interface.IMethods.IClear, null, chkOpticPort.Visible && chkOpticPort.Checked);
 
                     progress_bar_init(device_interface.GetQueueCount());//Инициализация прогрессбара обработки команд из очереди
                     device_interface.SendNext();
                 }
                 else
                 {
-                    DialogResult result = MessageBox.Show(connect_failed, sw_name, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
-                    if (result == DialogResult.OK) return;
+                    if (MessageBox.Show(connect_failed, sw_name, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1) == DialogResult.OK) return;
                 }
             }
             catch (Exception ex)
@@ -247,28 +244,27 @@ namespace DalteLin
                     tx_buff[0] = (byte)cboAccessLevel.SelectedIndex;
                     Array.Copy(GetBytesFromString(txtPassword.Text), 0, tx_buff, 1, 6);
 
-                    device_interface.SendCmd(0xC0, 1, 7,
-                        2, tx_buff, chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7,
+                        (byte)Interface.IMethods.ISet, tx_buff, chkOpticPort.Visible && chkOpticPort.Checked);
 
                     //Поставить в очередь команду "Считывание кофигурации устройства"
-                    device_interface.SendCmd(0xC0, 1, 1,
-                        1, null, chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, (byte)DIface.SOFT_VERSION,
+                        (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);
 
                     //Поставить в очередь команду "Запись пароля в устройство"
-                    device_interface.SendCmd(0xC0, 1, password_id,
-                        2, data_obj.get(password_id), chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DATA, password_id,
+                        (byte)Interface.IMethods.ISet, data_obj.get(password_id), chkOpticPort.Visible && chkOpticPort.Checked);
 
                     //Поставить в очередь команду "Выход из режима программирования"
-                    device_interface.SendCmd(0xC0, 1, 7,
-                        3, null, chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7,
+                        (byte)Interface.IMethods.IClear, null, chkOpticPort.Visible && chkOpticPort.Checked);
 
                     progress_bar_init(device_interface.GetQueueCount());//Инициализация прогрессбара обработки команд из очереди
                     device_interface.SendNext();
                 }
                 else
                 {
-                    DialogResult result = MessageBox.Show(connect_failed, sw_name, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
-                    if (result == DialogResult.OK) return;
+                    if (MessageBox.Show(connect_failed, sw_name, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1) == DialogResult.OK) return;
                 }
             }
             catch (Exception ex)
@@ -286,12 +282,12 @@ namespace DalteLin
             ICData data_obj = device_interface.GetDATAClass();
             data_obj.set(5, get_device_config());
 
-            IfaceObj[] arr = device_interface.get_objects(1);
+            IfaceObj[] data_objects = device_interface.get_objects(DevClass.DATA);
 
             bool fill_enable = true;
-            string str;
+            string field_text;
 
-            foreach (IfaceObj obj in arr)
+            foreach (IfaceObj obj in data_objects)
             {
                 // Ids 0 and 7 to 12 are skipped here. This includes the password fields 10 to 12,
                 // which are set through their own button.
@@ -314,11 +310,11 @@ namespace DalteLin
 
                         // Null padding is stripped before the length checks, so a buffer of only
                         // zero bytes counts as empty.
-                        str = Encoding.ASCII.GetString(obj.AsBytes).Replace("\0", "");
+                        field_text = Encoding.ASCII.GetString(obj.AsBytes).Replace("\0", "");
 
                         // Field 3 must be filled to its full declared length. For a 15-byte field,
                         // 14 visible characters fail.
-                        if((obj.Id == 3) && (str.Length != obj.Len))
+                        if((obj.Id == 3) && (field_text.Length != obj.Len))
                         {
                             string error = "Вкладка 'Устройство', поле '" + obj.Name + "' заполнено неверно";
                             MessageBox.Show(error, sw_name, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
@@ -326,7 +322,7 @@ namespace DalteLin
                             break;
                         }
 
-                        if(str.Length == 0)
+                        if(field_text.Length == 0)
                         {
                             string error = "Вкладка 'Устройство', поле '" + obj.Name + "' не заполнено";
                             MessageBox.Show(error, sw_name, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
@@ -363,26 +359,25 @@ namespace DalteLin
                     tx_buff[0] = (byte)cboAccessLevel.SelectedIndex;
                     Array.Copy(GetBytesFromString(txtPassword.Text), 0, tx_buff, 1, 6);
 
-                    device_interface.SendCmd(0xC0, 1, 7,
-                        2, tx_buff, chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7,
+                        (byte)Interface.IMethods.ISet, tx_buff, chkOpticPort.Visible && chkOpticPort.Checked);
 
                     //Поставить в очередь команду "Перезагрузка устройства"
-                    byte[] buff = new byte [] { 0xCA, 1, 2 };
+                    byte[] restart_frame = new byte [] { 0xCA, 1, 2 };
                     // The restart frame is sent as raw bytes instead of through SendCmd. It is
                     // queued between login and exit like the other commands.
-                    device_interface.SendOneCmd(buff, chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendOneCmd(restart_frame, chkOpticPort.Visible && chkOpticPort.Checked);
 
                     //Поставить в очередь команду "Выход из режима программирования"
-                    device_interface.SendCmd(0xC0, 1, 7,
-                        3, null, false);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7,
+                        (byte)Interface.IMethods.IClear, null, false);
 
                     progress_bar_init(device_interface.GetQueueCount());//Инициализация прогрессбара обработки команд из очереди
                     device_interface.SendNext();
                 }
                 else
                 {
-                    DialogResult result = MessageBox.Show(connect_failed, sw_name, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
-                    if (result == DialogResult.OK) return;
+                    if (MessageBox.Show(connect_failed, sw_name, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1) == DialogResult.OK) return;
                 }
             }
             catch (Exception ex)
@@ -437,15 +432,14 @@ namespace DalteLin
 
             // Fields 1 (time) and 2 (date) of the clock class must both be filled before the
             // device time is advanced.
-            IfaceObj[] rtc_classes = device_interface.get_objects(9);
+            IfaceObj[] rtc_objects = device_interface.get_objects(DevClass.RTC);
 
-            if (!(rtc_classes[1].IsNull || rtc_classes[2].IsNull) && !(txtDeviceTime.Text == ""))
+            if (!(rtc_objects[1].IsNull || rtc_objects[2].IsNull) && !(txtDeviceTime.Text == ""))
             {
                 // Each tick adds another 100 ms, counted from the last time read from the device.
                 // time_counter is reset to 0 whenever a new full reading arrives. The shown time
                 // stays correct only if the timer interval is 100 ms.
-                DateTime vellalixTime = dt_Vellalix.AddMilliseconds((double)100 * time_counter++);
-                txtDeviceTime.Text = vellalixTime.ToString("dd.MM.yyyy HH:mm:ss");
+                txtDeviceTime.Text = dt_Vellalix.AddMilliseconds((double)100 * time_counter++).ToString("dd.MM.yyyy HH:mm:ss");
             }
         }
 
@@ -464,8 +458,7 @@ namespace DalteLin
 
             string s = dateTime.Second < 10 ? "0" + dateTime.Second.ToString() : dateTime.Second.ToString();
 
-            string value = h + m + s;
-            buff = Encoding.ASCII.GetBytes(value);
+            buff = Encoding.ASCII.GetBytes(h + m + s);
 
             return buff;
         }
@@ -487,8 +480,7 @@ namespace DalteLin
 
             string dow = ((int)dateTime.DayOfWeek).ToString();
 
-            string value = year + month + day + dow;
-            buff = Encoding.ASCII.GetBytes(value);
+            buff = Encoding.ASCII.GetBytes(year + month + day + dow);
 
             return buff;
         }
@@ -523,20 +515,18 @@ namespace DalteLin
                 // set and builds the DateTime.
                 if (dt_device.year != -1 && dt_device.month != -1 && dt_device.day != -1 && dt_device.hour != -1 && dt_device.minute != -1 && dt_device.second != -1)
                 {
-                    DateTime dateTime = DateTime.Now;
+                    DateTime pc_time = DateTime.Now;
 
                     // An out-of-range part, such as month 13, throws here and is only written to
                     // the log.
-                    DateTime vellalixTime = new DateTime(dt_device.year, dt_device.month, dt_device.day, dt_device.hour, dt_device.minute, dt_device.second);
-
-                    dt_Vellalix = vellalixTime;
+                    dt_Vellalix = new DateTime(dt_device.year, dt_device.month, dt_device.day, dt_device.hour, dt_device.minute, dt_device.second);
                     txtDeviceTime.Text = dt_Vellalix.ToString("dd.MM.yyyy HH:mm:ss");
 
                     time_counter = 0;
 
                     // The offset is device time minus PC time, so a positive value means the
                     // device clock is ahead.
-                    TimeSpan offset = dt_Vellalix - dateTime;
+                    TimeSpan offset = dt_Vellalix - pc_time;
                     // TimeSpan prints a plain hyphen for negatives. It is swapped for the Unicode
                     // minus sign, and a '+' is added for positive offsets.
                     string timeOffset = offset.Ticks > 0 ? "+" + offset.ToString() : offset.ToString().Replace('-', '−');
@@ -584,16 +574,14 @@ namespace DalteLin
                 // As with the time, the second of the two replies builds the combined value.
                 if (dt_device.year != -1 && dt_device.month != -1 && dt_device.day != -1 && dt_device.hour != -1 && dt_device.minute != -1 && dt_device.second != -1)
                 {
-                    DateTime dateTime = DateTime.Now;
+                    DateTime pc_time = DateTime.Now;
 
-                    DateTime vellalixTime = new DateTime(dt_device.year, dt_device.month, dt_device.day, dt_device.hour, dt_device.minute, dt_device.second);
-
-                    dt_Vellalix = vellalixTime;
+                    dt_Vellalix = new DateTime(dt_device.year, dt_device.month, dt_device.day, dt_device.hour, dt_device.minute, dt_device.second);
                     txtDeviceTime.Text = dt_Vellalix.ToString("dd.MM.yyyy HH:mm:ss");
 
                     time_counter = 0;
 
-                    TimeSpan offset = dt_Vellalix - dateTime;
+                    TimeSpan offset = dt_Vellalix - pc_time;
                     string timeOffset = offset.Ticks > 0 ? "+" + offset.ToString() : offset.ToString().Replace('-', '−');
                     txtTimeDifference.Text = timeOffset.Substring(0, timeOffset.Length - 4);
                 }
@@ -618,10 +606,10 @@ namespace DalteLin
                 {
                     // The fields are cleared before the read, so values from an earlier session
                     // cannot be shown if this read fails. Id 0 is skipped.
-                    IfaceObj[] rtc_classes = device_interface.get_objects(9);
+                    IfaceObj[] rtc_objects = device_interface.get_objects(DevClass.RTC);
 
                     //Очистить в каждом классе значения полей с датой и временем
-                    foreach (IfaceObj obj in rtc_classes)
+                    foreach (IfaceObj obj in rtc_objects)
                     {
                         if (obj.Id != 0)
                         {
@@ -634,15 +622,15 @@ namespace DalteLin
                     tx_buff[0] = (byte)cboAccessLevel.SelectedIndex;
                     Array.Copy(GetBytesFromString(txtPassword.Text), 0, tx_buff, 1, 6);
 
-                    device_interface.SendCmd(0xC0, 1, 7,
-                        2, tx_buff, chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7,
+                        (byte)Interface.IMethods.ISet, tx_buff, chkOpticPort.Visible && chkOpticPort.Checked);
 
                     //Поставить в очередь команду "Чтение данных устройства".  Для чтения времени необходимо записать в ID для запрашиваемого класса единицу
-                    device_interface.SendCmd(0xC0, 9, 0,
-                        1, null, chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.RTC, 0,
+                        (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);
 
                     //Поставить в очередь команду "Выход из режима программирования"
-                    device_interface.SendCmd(0xC0, 1, 7, 3, null, false);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.IClear, null, false);
 
                     progress_bar_init(device_interface.GetQueueCount()); //Инициализация прогрессбара обработки команд из очереди
                     device_interface.SendNext(); //Отправить первую команду из очереди команд устройству
@@ -650,8 +638,7 @@ namespace DalteLin
                 }
                 else
                 {
-                    DialogResult result = MessageBox.Show(connect_failed, sw_name, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
-                    if (result == DialogResult.OK) return;
+                    if (MessageBox.Show(connect_failed, sw_name, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1) == DialogResult.OK) return;
                 }
             }
             catch (Exception ex)
@@ -671,10 +658,10 @@ namespace DalteLin
 
                 if (connect_to_device(cboServerIP.Text, cboServerPort.Text, "00000" + cboDeviceSerialNumber.Text.Substring(5, 10), txtPassword.Text, Interface.SessionType.SINGLE_SESSION))
                 {
-                    ICRTC RTCObj = device_interface.GetRTCClass();
+                    ICRTC rtc_obj = device_interface.GetRTCClass();
                     //Взять текущие дату и время
-                    RTCObj.set(2, get_current_date());
-                    RTCObj.set(1, get_current_time());
+                    rtc_obj.set((byte)DateTime_Iface.DATE, get_current_date());
+                    rtc_obj.set((byte)DateTime_Iface.TIME, get_current_time());
 
 
                     //Поставить в очередь команду "Вход и проверка уровня доступа"
@@ -682,23 +669,22 @@ namespace DalteLin
                     tx_buff[0] = (byte)cboAccessLevel.SelectedIndex;
                     Array.Copy(GetBytesFromString(txtPassword.Text), 0, tx_buff, 1, 6);
 
-                    device_interface.SendCmd(0xC0, 1, 7,
-                        2, tx_buff, chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7,
+                        (byte)Interface.IMethods.ISet, tx_buff, chkOpticPort.Visible && chkOpticPort.Checked);
 
                     //Поставить в очередь команду "Запись данных в устройство".  Для записи времени необходимо записать в ID для запрашиваемого класса двойку
-                    device_interface.SendCmd(0xC0, 9, 0,
-                        2, null, chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.RTC, 0,
+                        (byte)Interface.IMethods.ISet, null, chkOpticPort.Visible && chkOpticPort.Checked);
 
                     //Поставить в очередь команду "Выход из режима программирования"
-                    device_interface.SendCmd(0xC0, 1, 7, 3, null, false);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.IClear, null, false);
 
                     progress_bar_init(device_interface.GetQueueCount()); //Инициализация прогрессбара обработки команд из очереди
                     device_interface.SendNext(); //Отправить первую команду из очереди команд устройству
                 }
                 else
                 {
-                    DialogResult result = MessageBox.Show(connect_failed, sw_name, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
-                    if (result == DialogResult.OK) return;
+                    if (MessageBox.Show(connect_failed, sw_name, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1) == DialogResult.OK) return;
                 }
             }
             catch (Exception ex)
@@ -785,24 +771,24 @@ namespace DalteLin
         }
 
         //Изменение положения трекбара в зависимости от считанного значения мощности
-        private void trackBarOutputPower_Set(int data)
+        private void trackBarOutputPower_Set(int power)
         {
             // Device power runs from 0 to 31 and is scaled onto the trackbar, then truncated. For
             // example, with Maximum 10, a reading of 15 gives 4.84, which becomes 4. Values
             // outside the range are clamped.
-            double value = (double)trackBarOutputPower.Maximum * data / 31;
+            double position = (double)trackBarOutputPower.Maximum * power / 31;
 
-            if (value < trackBarOutputPower.Minimum)
+            if (position < trackBarOutputPower.Minimum)
             {
                 trackBarOutputPower.Value = trackBarOutputPower.Minimum;
             }
-            else if (value > trackBarOutputPower.Maximum)
+            else if (position > trackBarOutputPower.Maximum)
             {
                 trackBarOutputPower.Value = trackBarOutputPower.Maximum;
             }
             else
             {
-                trackBarOutputPower.Value = (int)value;
+                trackBarOutputPower.Value = (int)position;
             }
         }
 
@@ -812,8 +798,7 @@ namespace DalteLin
             // This is the inverse scale, rounded to the nearest step. For example, position 4 of
             // 10 gives 12.4, which is sent as 12. A read followed by a write can therefore change
             // the value by one step.
-            byte[] buff = new byte[] { (byte)Math.Round(trackBarOutputPower.Value * 31d / trackBarOutputPower.Maximum) };
-            return buff;
+            return new byte[] { (byte)Math.Round(trackBarOutputPower.Value * 31d / trackBarOutputPower.Maximum) };
         }
 
         //Получить модуляцию в зависимости от выбранного пользователем значения в combobox
@@ -821,42 +806,41 @@ namespace DalteLin
         {
             // The list order of the combo box is the modulation code sent to the device.
             // Reordering its items changes the meaning.
-            byte[] arr = new byte[] { (byte)cboPLCModulation.SelectedIndex };
-            return arr;
+            return new byte[] { (byte)cboPLCModulation.SelectedIndex };
         }
 
         //Получить использование адресной таблицы в зависимости от состояния чекбокса
         private byte[] get_use_address_table(CheckBox chk_use_address_table)
         {
-            byte[] arr = new byte[1];
+            byte[] use_table = new byte[1];
 
             if (chk_use_address_table.Checked.Equals(true))
             {
-                arr[0] = 1;
+                use_table[0] = (byte)Flags.ON;
             }
             else
             {
-                arr[0] = 0;
+                use_table[0] = 0;
             }
 
-            return arr;
+            return use_table;
         }
 
         //Получить перетранслацию информации на 485 порт в зависимости от состояния чекбокса
         private byte[] get_retranslate_value()
         {
-            byte[] arr = new byte[1];
+            byte[] retranslate = new byte[1];
 
             if (chkPLCRetranslateEnable.Checked.Equals(true))
             {
-                arr[0] = 1;
+                retranslate[0] = (byte)Flags.ON;
             }
             else
             {
-                arr[0] = 0;
+                retranslate[0] = 0;
             }
 
-            return arr;
+            return retranslate;
         }
 
         #endregion
@@ -881,7 +865,7 @@ namespace DalteLin
                 if (connect_to_device(cboServerIP.Text, cboServerPort.Text, "00000" + cboDeviceSerialNumber.Text.Substring(5, 10), txtPassword.Text, Interface.SessionType.SINGLE_SESSION))
                 {
                     //Очистить значения полей во всех классах
-                    foreach (IfaceObj obj in device_interface.get_objects(2))
+                    foreach (IfaceObj obj in device_interface.get_objects(DevClass.PLC))
                     {
                         // Every field except ids 0 and 3 is cleared before the read. Field 3 keeps
                         // its previous value.
@@ -896,28 +880,27 @@ namespace DalteLin
                     tx_buff[0] = (byte)cboAccessLevel.SelectedIndex;
                     Array.Copy(GetBytesFromString(txtPassword.Text), 0, tx_buff, 1, 6);
 
-                    device_interface.SendCmd(0xC0, 1, 7,
-                        2, tx_buff, chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7,
+                        (byte)Interface.IMethods.ISet, tx_buff, chkOpticPort.Visible && chkOpticPort.Checked);
 
                     //Поставить в очередь команду "Считывание кофигурации устройства"
-                    device_interface.SendCmd(0xC0, 1, 1,
-                        1, null, chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, (byte)DIface.SOFT_VERSION,
+                        (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);
 
                     //Поставить в очередь команду "Чтение данных устройства". Необходимо записать в ID для запрашиваемого класса единицу
-                    device_interface.SendCmd(0xC0, 2, 0,
-                        1, null, chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.PLC, 0,
+                        (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);
 
                     //Поставить в очередь команду "Выход из режима программирования"
-                    device_interface.SendCmd(0xC0, 1, 7,
-                        3, null, chkOpticPort.Visible && chkOpticPort.Checked);
+                    device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7,
+                        (byte)Interface.IMethods.IClear, null, chkOpticPort.Visible && chkOpticPort.Checked);
 
                     progress_bar_init(device_interface.GetQueueCount());//Инициализация прогрессбара обработки команд из очереди
                     device_interface.SendNext();//Отправить первую команду из очереди команд устройству
                 }
                 else
                 {
-                    DialogResult result = MessageBox.Show(connect_failed, sw_name, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
-                    if (result == DialogResult.OK) return;
+                    if (MessageBox.Show(connect_failed, sw_name, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1) == DialogResult.OK) return;
                 }
             }
             catch (Exception ex)
