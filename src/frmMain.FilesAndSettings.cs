@@ -32,11 +32,11 @@ namespace DalteLin
 						{
 							1,
 							0,
-							5
+							(byte)Interface.FMAction.DELETE_FOLDER
 						};
 						// The optical port is used only when its checkbox is both visible and
 						// checked. A hidden checked box still sends over the network link.
-						device_interface.SendCmd(192, 20, 51, 2, dataToSend, chkOpticPort.Visible && chkOpticPort.Checked);
+						device_interface.SendCmd((byte)Interface.IServices.ISARequest, (byte)Interface.IClasses.ICFiles, 51, (byte)Interface.IMethods.ISet, dataToSend, chkOpticPort.Visible && chkOpticPort.Checked);
 						// Drive info is queued after the command so the listing shows the result.
 						create_drive_info_queue(b: false);
 						// This restores the working path to the folder on screen. It is the only
@@ -106,9 +106,9 @@ namespace DalteLin
 					{
 						1,
 						0,
-						3
+						(byte)Interface.FMAction.DELETE_FILE
 					};
-					device_interface.SendCmd(192, 20, 51, 2, dataToSend, chkOpticPort.Visible && chkOpticPort.Checked);
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, (byte)Interface.IClasses.ICFiles, 51, (byte)Interface.IMethods.ISet, dataToSend, chkOpticPort.Visible && chkOpticPort.Checked);
 					create_drive_info_queue(b: false);
 					create_set_path_queue(cboFolderPath.Text, isEnabled: true);
 				}
@@ -126,24 +126,24 @@ namespace DalteLin
 
 		private void change_item_properies()
 		{
-			ushort num = 0;
-			ushort num2 = 0;
+			ushort currentAttributes = 0;
+			ushort newAttributes = 0;
 			// Only the low 14 attribute bits are copied. For example, Attributes 0x4005 becomes
 			// 0x0005.
 			for (int i = 0; i < 14; i++)
 			{
 				if (((int)currentItem.Attributes & (1 << i)) != 0)
 				{
-					num = (ushort)(num | (ushort)(1 << i));
+					currentAttributes = (ushort)(currentAttributes | (1 << i));
 				}
 			}
 			FilesProperties filesProperties = new FilesProperties();
-			filesProperties.set_attibutes(currentItem.item_name, num);
+			filesProperties.set_attibutes(currentItem.item_name, currentAttributes);
 			if (filesProperties.ShowDialog() == DialogResult.OK)
 			{
 				if (IsDalteLinDiskSelected())
 				{
-					num2 = filesProperties.get_attributes();
+					newAttributes = filesProperties.get_attributes();
 					if (currentItem.IsFolder)
 					{
 						// For a folder, the working path points into the folder and no file name
@@ -159,10 +159,10 @@ namespace DalteLin
 					{
 						2,
 						0,
-						currentItem.IsFolder ? ((byte)6) : ((byte)7),
-						(byte)num2
+						currentItem.IsFolder ? (byte)Interface.FMAction.SET_ATTRIB_FOLDER : (byte)Interface.FMAction.SET_ATTRIB_FILE,
+						(byte)newAttributes
 					};
-					device_interface.SendCmd(192, 20, 51, 2, dataToSend, chkOpticPort.Visible && chkOpticPort.Checked);
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, (byte)Interface.IClasses.ICFiles, 51, (byte)Interface.IMethods.ISet, dataToSend, chkOpticPort.Visible && chkOpticPort.Checked);
 					create_drive_info_queue(b: false);
 					create_set_path_queue(cboFolderPath.Text, isEnabled: true);
 				}
@@ -202,25 +202,25 @@ namespace DalteLin
 		{
 			if (e.Data.GetDataPresent(DataFormats.FileDrop))
 			{
-				string[] array = (string[])e.Data.GetData(DataFormats.FileDrop);
+				string[] droppedFiles = (string[])e.Data.GetData(DataFormats.FileDrop);
 				// Only one file can be dropped at a time. Dropping several files, or none, shows a
 				// message and writes nothing.
-				if (array.Length != 1)
+				if (droppedFiles.Length != 1)
 				{
 					MessageBox.Show("В этой версии конфигуратора можно копировать в устройство только по одному файлу", sw_name, MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
 					return;
 				}
-				string[] array2 = array[0].Split(new string[2]
+				string[] pathSegments = droppedFiles[0].Split(new string[2]
 				{
 					"\\",
 					"/"
 				}, StringSplitOptions.RemoveEmptyEntries);
 				// The device file name is the last segment after a backslash or slash. For example,
 				// C:\data\load.bin or /data/load.bin gives load.bin.
-				string safeFileName = array2[array2.Length - 1];
+				string safeFileName = pathSegments[pathSegments.Length - 1];
 				try
 				{
-					write_file_to_device(array[0], safeFileName);
+					write_file_to_device(droppedFiles[0], safeFileName);
 				}
 				catch (Exception ex)
 				{
@@ -253,8 +253,7 @@ namespace DalteLin
 			// index 5 onward are read as a uint; any other length gives 0.
 			if (cboDeviceSerialNumber.Text.Length == cboDeviceSerialNumber.MaxLength)
 			{
-				string value = cboDeviceSerialNumber.Text.Substring(5, cboDeviceSerialNumber.Text.Length - 5);
-				return Convert.ToUInt32(value);
+				return Convert.ToUInt32(cboDeviceSerialNumber.Text.Substring(5, cboDeviceSerialNumber.Text.Length - 5));
 			}
 			return 0u;
 		}
@@ -268,29 +267,27 @@ namespace DalteLin
 					".",
 					","
 				};
-				int num = 0;
-				byte[] array = new byte[0];
-				string[] array2 = str.Split(separator, StringSplitOptions.RemoveEmptyEntries);
-				byte[] array3 = new byte[array2.Length];
-				for (int i = 0; i < array2.Length; i++)
+				int count = 0;
+				byte[] result = new byte[0];
+				string[] parts = str.Split(separator, StringSplitOptions.RemoveEmptyEntries);
+				byte[] parsed = new byte[parts.Length];
+				for (int i = 0; i < parts.Length; i++)
 				{
-					if (!(array2[i] == "   ") && !(array2[i] == ""))
+					if (!(parts[i] == "   ") && !(parts[i] == ""))
 					{
-						int num2 = Convert.ToInt32(array2[i]);
-						if (num2 <= 255)
+						if (Convert.ToInt32(parts[i]) <= 255)
 						{
-							byte b = Convert.ToByte(array2[i]);
-							array3[num] = b;
-							num++;
+							parsed[count] = Convert.ToByte(parts[i]);
+							count++;
 						}
 					}
 				}
-				array = new byte[num];
-				for (int j = 0; j < num; j++)
+				result = new byte[count];
+				for (int j = 0; j < count; j++)
 				{
-					array[j] = array3[j];
+					result[j] = parsed[j];
 				}
-				return array;
+				return result;
 			}
 			catch (Exception)
 			{
@@ -303,29 +300,29 @@ namespace DalteLin
 		/// </summary>
 		private string GetStringFromBytes(byte[] data)
 		{
-			string text = "";
+			string digits = "";
 			try
 			{
 				for (int i = 0; i < data.Length; i++)
 				{
 					if (data[i] < 10)
 					{
-						text = text + "00" + data[i];
+						digits = digits + "00" + data[i];
 					}
 					else if (data[i] < 100)
 					{
-						text = text + "0" + data[i];
+						digits = digits + "0" + data[i];
 					}
 					else if (data[i] <= 255)
 					{
-						text += data[i];
+						digits += data[i];
 					}
 					else
 					{
-						text = "";
+						digits = "";
 					}
 				}
-				return text;
+				return digits;
 			}
 			catch (Exception)
 			{
@@ -341,17 +338,17 @@ namespace DalteLin
 		{
 			try
 			{
-				string[] array = hex.Split(new char[2]
+				string[] tokens = hex.Split(new char[2]
 				{
 					' ',
 					'\t'
 				}, StringSplitOptions.RemoveEmptyEntries);
-				byte[] array2 = new byte[array.Length];
-				for (int i = 0; i < array.Length; i++)
+				byte[] bytes = new byte[tokens.Length];
+				for (int i = 0; i < tokens.Length; i++)
 				{
-					array2[i] = byte.Parse(array[i], System.Globalization.NumberStyles.AllowHexSpecifier);
+					bytes[i] = byte.Parse(tokens[i], System.Globalization.NumberStyles.AllowHexSpecifier);
 				}
-				return array2;
+				return bytes;
 			}
 			catch (Exception)
 			{
@@ -366,68 +363,68 @@ namespace DalteLin
 		/// </summary>
 		private string SaveSettings(IEnumerable items)
 		{
-			string text = "";
+			string settings = "";
 			foreach (object item in items)
 			{
 				if (item is ToolStripMenuItem)
 				{
 					ToolStripMenuItem toolStripMenuItem = item as ToolStripMenuItem;
-					text = text + toolStripMenuItem.Name + "," + toolStripMenuItem.Checked + ";";
-					text += SaveSettings(toolStripMenuItem.DropDownItems);
+					settings = settings + toolStripMenuItem.Name + "," + toolStripMenuItem.Checked + ";";
+					settings += SaveSettings(toolStripMenuItem.DropDownItems);
 				}
 				if (item is ToolStripComboBox)
 				{
 					ToolStripComboBox toolStripComboBox = item as ToolStripComboBox;
 					// A drop-down list stores its selected index instead of its text.
-					string text2 = (toolStripComboBox.DropDownStyle != ComboBoxStyle.DropDownList) ? Convert.ToBase64String(Encoding.Default.GetBytes(toolStripComboBox.Text)) : toolStripComboBox.SelectedIndex.ToString();
-					text = text + toolStripComboBox.Name + "," + text2 + ";";
+					string value = (toolStripComboBox.DropDownStyle != ComboBoxStyle.DropDownList) ? Convert.ToBase64String(Encoding.Default.GetBytes(toolStripComboBox.Text)) : toolStripComboBox.SelectedIndex.ToString();
+					settings = settings + toolStripComboBox.Name + "," + value + ";";
 				}
 				if (item is CheckBox)
 				{
 					CheckBox checkBox = item as CheckBox;
-					text = text + checkBox.Name + "," + checkBox.CheckState + ";";
+					settings = settings + checkBox.Name + "," + checkBox.CheckState + ";";
 				}
 				if (item is NumericUpDown)
 				{
 					NumericUpDown numericUpDown = item as NumericUpDown;
 					// The invariant culture keeps the decimal separator the same on every machine.
-					text = text + numericUpDown.Name + "," + numericUpDown.Value.ToString(System.Globalization.NumberFormatInfo.InvariantInfo) + ";";
+					settings = settings + numericUpDown.Name + "," + numericUpDown.Value.ToString(System.Globalization.NumberFormatInfo.InvariantInfo) + ";";
 				}
 				if (item is TextBox)
 				{
 					TextBox textBox = item as TextBox;
-					string text3 = Convert.ToBase64String(Encoding.Default.GetBytes(textBox.Text));
-					text = text + textBox.Name + "," + text3 + ";";
+					string value = Convert.ToBase64String(Encoding.Default.GetBytes(textBox.Text));
+					settings = settings + textBox.Name + "," + value + ";";
 				}
 				if (item is MaskedTextBox)
 				{
 					MaskedTextBox maskedTextBox = item as MaskedTextBox;
-					string text4 = Convert.ToBase64String(Encoding.Default.GetBytes(maskedTextBox.Text));
-					text = text + maskedTextBox.Name + "," + text4 + ";";
+					string value = Convert.ToBase64String(Encoding.Default.GetBytes(maskedTextBox.Text));
+					settings = settings + maskedTextBox.Name + "," + value + ";";
 				}
 				if (item is ComboBox)
 				{
 					ComboBox comboBox = item as ComboBox;
-					string text5 = (comboBox.DropDownStyle != ComboBoxStyle.DropDownList) ? Convert.ToBase64String(Encoding.Default.GetBytes(comboBox.Text)) : comboBox.SelectedIndex.ToString();
+					string value = (comboBox.DropDownStyle != ComboBoxStyle.DropDownList) ? Convert.ToBase64String(Encoding.Default.GetBytes(comboBox.Text)) : comboBox.SelectedIndex.ToString();
 					// For these three combos, the history list is also stored, under Name0, Name1
 					// and so on, after the current value.
 					if (comboBox.Name.Equals(cboServerIP.Name) || comboBox.Name.Equals(cboServerPort.Name) || comboBox.Name.Equals(cboDeviceSerialNumber.Name))
 					{
-						string text6 = "";
+						string history = "";
 						for (int i = 0; i < comboBox.Items.Count; i++)
 						{
-							text6 = text6 + comboBox.Name + i + "," + Convert.ToBase64String(Encoding.Default.GetBytes(comboBox.Items[i].ToString())) + ";";
+							history = history + comboBox.Name + i + "," + Convert.ToBase64String(Encoding.Default.GetBytes(comboBox.Items[i].ToString())) + ";";
 						}
-						text = text + comboBox.Name + "," + text5 + ";";
-						text += text6;
+						settings = settings + comboBox.Name + "," + value + ";";
+						settings += history;
 					}
 					else
 					{
-						text = text + comboBox.Name + "," + text5 + ";";
+						settings = settings + comboBox.Name + "," + value + ";";
 					}
 				}
 			}
-			return text;
+			return settings;
 		}
 
 		private void SaveSettings()
@@ -563,27 +560,27 @@ namespace DalteLin
 		{
 			try
 			{
-				char[] array = new char[2]
+				char[] separators = new char[2]
 				{
 					',',
 					';'
 				};
 				string grpSessionValues = Settings.Default.grpSessionValues;
 				// Both separators split the string into one flat key, value, key, value list.
-				string[] array2 = grpSessionValues.Split(array, StringSplitOptions.None);
-				Dictionary<string, string> dictionary = new Dictionary<string, string>(array2.Length / 2);
+				string[] parts = grpSessionValues.Split(separators, StringSplitOptions.None);
+				Dictionary<string, string> values = new Dictionary<string, string>(parts.Length / 2);
 				// The count is rounded down to an even number, which drops the empty tail after
 				// the final ';'. For example, "a,1;b,2;" splits into 5 parts and uses 4.
-				int count = array2.Length / 2 * 2;
+				int count = parts.Length / 2 * 2;
 				for (int i = 0; i < count; i += 2)
 				{
 					// A duplicate key throws here and is caught, so no settings are applied.
-					dictionary.Add(array2[i], array2[i + 1]);
+					values.Add(parts[i], parts[i + 1]);
 				}
-				LoadSettings(grpSession.Controls, dictionary);
+				LoadSettings(grpSession.Controls, values);
 				// Restoring the connection type put that type's default timeout over the restored one.
-				if (dictionary.ContainsKey(txtConnectionTimeout.Name))
-					txtConnectionTimeout.Text = Encoding.Default.GetString(Convert.FromBase64String(dictionary[txtConnectionTimeout.Name]));
+				if (values.ContainsKey(txtConnectionTimeout.Name))
+					txtConnectionTimeout.Text = Encoding.Default.GetString(Convert.FromBase64String(values[txtConnectionTimeout.Name]));
 			}
 			catch (Exception ex)
 			{
