@@ -153,17 +153,17 @@ namespace DalteLin
 			        list_view_subitem = new ListViewItem.ListViewSubItem {Text = ""};
 			        list_view_item.SubItems.Add(list_view_subitem);
 			        list_view_subitem = new ListViewItem.ListViewSubItem();
-			        var str = "";
+			        var attr_text = "";
 			        // Bits 0 to 14 of the attributes each add one txtFileAttrib entry, in bit
 			        // order. For example, 0x21 gives txtFileAttrib[0] followed by
 			        // txtFileAttrib[5]. txtFileAttrib must therefore have at least 15 entries.
 			        for (int i = 0; i < 15; i++)
 			        {
 				        if ((dir_dir.Attributes & (FileAttributes) (1 << i)) != 0)
-					        str += txtFileAttrib[i];
+					        attr_text += txtFileAttrib[i];
 			        }
 
-			        list_view_subitem.Text = str;
+			        list_view_subitem.Text = attr_text;
 
 			        list_view_item.SubItems.Add(list_view_subitem);
 
@@ -217,14 +217,14 @@ namespace DalteLin
 			        list_view_item.SubItems.Add(list_view_subitem);
 
 			        list_view_subitem = new ListViewItem.ListViewSubItem();
-			        string str = "";
+			        string attr_text = "";
 			        for (int i = 0; i < 15; i++)
 			        {
 				        if ((dir_file.Attributes & (FileAttributes) (1 << i)) != 0)
-					        str += txtFileAttrib[i];
+					        attr_text += txtFileAttrib[i];
 			        }
 
-			        list_view_subitem.Text = str;
+			        list_view_subitem.Text = attr_text;
 			        list_view_item.SubItems.Add(list_view_subitem);
 
 			        ListViewFilesFolders.Items.Add(list_view_item);
@@ -397,7 +397,7 @@ namespace DalteLin
 					break;
 				default:
 					for (int i = 0; i < 8; i++)
-						if ((byte) (item & (byte) (1 << i)) == 0x04 || (byte) (item & (byte) (1 << i)) == 0x02)
+						if ((item & (1 << i)) == 0x04 || (item & (1 << i)) == 0x02)
 						{
 							visible = false;
 							break;
@@ -727,18 +727,18 @@ namespace DalteLin
 			// A single segment stays as it is. A local folder is left for its parent ("/tmp" for
 			// "/tmp/a" under Mono); a drive root stays as it is.
 			char[] separator = new char[] { '\\' };
-			string[] strlist = cboFolderPath.Text.Split(separator, StringSplitOptions.RemoveEmptyEntries);
+			string[] segments = cboFolderPath.Text.Split(separator, StringSplitOptions.RemoveEmptyEntries);
 
-			if (strlist.Length > 0)
+			if (segments.Length > 0)
 			{
 				string local_parent = Path.GetDirectoryName(cboFolderPath.Text) ?? cboFolderPath.Text;
-				cboFolderPath.Text = strlist[0];
-				for (int i = 1; i < strlist.Length - 1; i++)
+				cboFolderPath.Text = segments[0];
+				for (int i = 1; i < segments.Length - 1; i++)
 				{
-					cboFolderPath.Text += @"\" + strlist[i];
+					cboFolderPath.Text += @"\" + segments[i];
 				}
 
-				if (strlist.Length > 0)
+				if (segments.Length > 0)
 				{
 					if (IsDalteLinDiskSelected())
 					{
@@ -772,8 +772,8 @@ namespace DalteLin
                         // The commands are queued in order: access level first, then serial
                         // signature, drive info, and finally the root listing. Later requests
                         // depend on the access level already being set.
-                        device_interface.SendCmd(0xC0, 0x01, 0x07, Interface.PacketType.SET_ACCESS_LEVEL_SEQUENCE, attr,chkOpticPort.Visible && chkOpticPort.Checked);
-                        device_interface.SendCmd(0xC0, 0x01, 0x01, Interface.PacketType.GET_SN_SIGNATURE, null, chkOpticPort.Visible && chkOpticPort.Checked);
+                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 0x07, Interface.PacketType.SET_ACCESS_LEVEL_SEQUENCE, attr,chkOpticPort.Visible && chkOpticPort.Checked);
+                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, (byte)DIface.SOFT_VERSION, Interface.PacketType.GET_SN_SIGNATURE, null, chkOpticPort.Visible && chkOpticPort.Checked);
                         create_drive_info_queue(false);
                         create_set_path_queue(DalteLin_drive_name, true);
                     }
@@ -808,13 +808,13 @@ namespace DalteLin
 				{
 					fm.ListArrayClear();
 
-					FileManager.DRIVE l__file_manager = fm.GetDriveInfo();
+					FileManager.DRIVE l__device_drive = fm.GetDriveInfo();
 					// Walks downward so that removing an entry does not shift indices still to be
 					// checked. Index 0 is never removed. drive_list and the path box items share
 					// indices and are removed together.
 					for (int i = drive_list.Count - 1; i > 0; i--)
 					{
-						if (drive_list.ElementAt(i).RootPath == l__file_manager.RootPath)
+						if (drive_list.ElementAt(i).RootPath == l__device_drive.RootPath)
 						{
 							drive_list.RemoveAt(i);
 							cboFolderPath.Items.RemoveAt(i);
@@ -882,7 +882,7 @@ namespace DalteLin
 				return;
 		    }
 		    // The name is read before the dialog is disposed.
-		    var l__directive = createFolder.NewFolderName;
+		    var l__folder_name = createFolder.NewFolderName;
 
 			if (!device_interface.AssertEmptyQueue()) { createFolder.Dispose(); return; }
 			try
@@ -892,10 +892,10 @@ namespace DalteLin
 					// The path is first set to the new folder, the create command is sent, and
 					// then drive info is refreshed and the current folder is listed again. That
 					// last listing repaints the view.
-					create_set_path_queue(cboFolderPath.Text + @"\" + l__directive, false);
-					byte[] file_attr = { 1, 0, 4 };
+					create_set_path_queue(cboFolderPath.Text + @"\" + l__folder_name, false);
+					byte[] command_bytes = { 1, 0, (byte)Interface.FMAction.CREATE_FOLDER };
 
-					device_interface.SendCmd(0xC0, 0x14, 0x33, Interface.PacketType.SINGLE_PACKET, file_attr, chkOpticPort.Visible && chkOpticPort.Checked);
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, (byte)Interface.IClasses.ICFiles, 0x33, Interface.PacketType.SINGLE_PACKET, command_bytes, chkOpticPort.Visible && chkOpticPort.Checked);
 					create_drive_info_queue(false);
 					create_set_path_queue(cboFolderPath.Text, true);
 				}
