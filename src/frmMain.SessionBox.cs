@@ -186,7 +186,7 @@ namespace DalteLin
         {
             // The first three tabs are always kept. Every tab from this index onward is detached
             // and then re-added as the configuration byte requires.
-            int i = 3; // Номер первой вкладки для удаления
+            int first_tab_to_remove = 3; // Номер первой вкладки для удаления
             TabPage curr_tab = tabControl.SelectedTab;
             // The byte is stored even when the tabs do not change. The array must hold at least
             // one element.
@@ -196,12 +196,12 @@ namespace DalteLin
             {
                 // Admin keeps five fixed tabs. Download and monitoring are inserted at positions 3
                 // and 4 so they sit ahead of the module tabs.
-                i = 5;
+                first_tab_to_remove = 5;
                 if (!tabControl.TabPages.Contains(tabDownload)) tabControl.TabPages.Insert(3, tabDownload);
                 if (!tabControl.TabPages.Contains(tabMonitoring)) tabControl.TabPages.Insert(4, tabMonitoring);
             }
 
-            while (tabControl.TabPages.Count > i) tabControl.TabPages[i].Parent = null; //отцепление вкладки
+            while (tabControl.TabPages.Count > first_tab_to_remove) tabControl.TabPages[first_tab_to_remove].Parent = null; //отцепление вкладки
 
             // И снова прицепляем
             if (((device_config[0]) & 0x01) == 0x01) { if (!tabControl.TabPages.Contains(tabPLC)) tabControl.TabPages.Insert(tabControl.TabPages.Count, tabPLC); }
@@ -289,8 +289,8 @@ namespace DalteLin
             {
                 try
                 {
-                    string[] formelPorts = new string[cboCOMPort.Items.Count]; // формируем массив из портов в списке
-                    cboCOMPort.Items.CopyTo(formelPorts, 0);
+                    string[] listed_ports = new string[cboCOMPort.Items.Count]; // формируем массив из портов в списке
+                    cboCOMPort.Items.CopyTo(listed_ports, 0);
 
                     // Controls are reset only while the connection type can be changed. That state
                     // marks no running exchange with the device.
@@ -301,11 +301,11 @@ namespace DalteLin
 
                     // A different count forces a full reload, which resets the selection to the
                     // first port.
-                    if (formelPorts.Length != port_names.Length) // проверяем загружены ли COM порты
+                    if (listed_ports.Length != port_names.Length) // проверяем загружены ли COM порты
                     {
-                        string[] pname = SerialPort.GetPortNames();
+                        string[] new_port_names = SerialPort.GetPortNames();
                         cboCOMPort.Items.Clear();
-                        cboCOMPort.Items.AddRange(pname);
+                        cboCOMPort.Items.AddRange(new_port_names);
                         cboCOMPort.SelectedIndex = 0;
                         set_controls_device_tab(true);
 
@@ -317,7 +317,7 @@ namespace DalteLin
                             // has not reappeared, the flag stays set for the next tick.
                             for (int i = 0; i < cboCOMPort.Items.Count; i++)
                             {
-                                if (current_com_port_name == pname[i]) { cboCOMPort.SelectedIndex = i; restart_was_send = false; break; }
+                                if (current_com_port_name == new_port_names[i]) { cboCOMPort.SelectedIndex = i; restart_was_send = false; break; }
                             }
                         }
                     }
@@ -325,7 +325,7 @@ namespace DalteLin
                         {
                             // With equal counts the names are compared position by position. The
                             // first mismatch reloads the list and selects index 0.
-                            if (formelPorts[i] != port_names[i])
+                            if (listed_ports[i] != port_names[i])
                             {
                                 cboCOMPort.Items.Clear();
                                 cboCOMPort.Items.AddRange(SerialPort.GetPortNames());
@@ -402,19 +402,19 @@ namespace DalteLin
         {
             if (txtPingPeriod.Focused)
             {
-                int v = 0;
+                int period = 0;
                 try
                 {
                     // Unparsable input returns before clamping, and the field stays pink.
-                    if (!Int32.TryParse(txtPingPeriod.Text, out v))
+                    if (!Int32.TryParse(txtPingPeriod.Text, out period))
                     {
                         txtPingPeriod.BackColor = Color.Pink;
                         if (MessageBox.Show("Некорректное значение. Введите число от 0 до 10", sw_name, MessageBoxButtons.OK, MessageBoxIcon.Warning) == DialogResult.OK) return; ;
                     }
                     // Clamping rewrites the text, which raises this handler again. The second pass
                     // sees a value inside 0 to 10.
-                    if (v < 0) txtPingPeriod.Text = "0";
-                    if (v > 10) txtPingPeriod.Text = "10";
+                    if (period < 0) txtPingPeriod.Text = "0";
+                    if (period > 10) txtPingPeriod.Text = "10";
 
                     txtPingPeriod.BackColor = Color.White;
                 }
@@ -428,10 +428,10 @@ namespace DalteLin
             {
                 try
                 {
-                    ushort v;
+                    ushort port;
                     // UInt16 parsing caps the value at 65535. Zero is rejected separately, giving
                     // the range 1 to 65535.
-                    if (!UInt16.TryParse(cboServerPort.Text, out v) || v == 0 || cboServerPort.Text.Length == 0 || cboServerPort.Text.Length > 5)
+                    if (!UInt16.TryParse(cboServerPort.Text, out port) || port == 0 || cboServerPort.Text.Length == 0 || cboServerPort.Text.Length > 5)
                     {
                         cboServerPort.BackColor = Color.Pink;
                         if (MessageBox.Show("Некорректное значение. IP порт должен быть в интервале 1-65535", sw_name, MessageBoxButtons.OK, MessageBoxIcon.Warning) == DialogResult.OK) return; ;
@@ -446,8 +446,8 @@ namespace DalteLin
         {
             try
             {
-                IPAddress tmp; // экземпляр для проверки введённого IP
-                if (!IPAddress.TryParse(cboServerIP.Text, out tmp))
+                IPAddress ip_address; // экземпляр для проверки введённого IP
+                if (!IPAddress.TryParse(cboServerIP.Text, out ip_address))
                 {
                     cboServerIP.BackColor = Color.Pink;
                     if (MessageBox.Show("Некорректное значение. IP Адрес должен состоять из 4 чисел 0-255, разделённых точкой", sw_name, MessageBoxButtons.OK, MessageBoxIcon.Warning) == DialogResult.OK) return; ;
@@ -466,8 +466,8 @@ namespace DalteLin
         {
             try
             {
-                ushort v;
-                if (!UInt16.TryParse(cboServerPort.Text, out v) || v == 0 || cboServerPort.Text.Length == 0 || cboServerPort.Text.Length > 5)
+                ushort port;
+                if (!UInt16.TryParse(cboServerPort.Text, out port) || port == 0 || cboServerPort.Text.Length == 0 || cboServerPort.Text.Length > 5)
                 {
                     cboServerPort.BackColor = Color.Pink;
                     if (MessageBox.Show("Некорректное значение. IP порт должен быть в интервале 1-65535", sw_name, MessageBoxButtons.OK, MessageBoxIcon.Warning) == DialogResult.OK) return; ;
@@ -481,18 +481,18 @@ namespace DalteLin
         {
             if (txtConnectionTimeout.Focused)
             {
-                int v = 0;
+                int timeout = 0;
                 try
                 {
-                    if (!Int32.TryParse(txtConnectionTimeout.Text, out v))
+                    if (!Int32.TryParse(txtConnectionTimeout.Text, out timeout))
                     {
                         txtConnectionTimeout.BackColor = Color.Pink;
                         if (MessageBox.Show("Некорректное значение. Введите число от 1 до 20", sw_name, MessageBoxButtons.OK, MessageBoxIcon.Warning) == DialogResult.OK) return; ;
                     }
                     // Values outside 1 to 20 are rewritten to the nearest bound, and that rewrite
                     // raises this handler again.
-                    if (v < 1) txtConnectionTimeout.Text = "1";
-                    if (v > 20) txtConnectionTimeout.Text = "20";
+                    if (timeout < 1) txtConnectionTimeout.Text = "1";
+                    if (timeout > 20) txtConnectionTimeout.Text = "20";
 
                     txtConnectionTimeout.BackColor = Color.White;
                 }
@@ -547,8 +547,8 @@ namespace DalteLin
                 // Проверяем правильность ввода IP адреса
                 try
                 {
-                    IPAddress tmp; // Экземпляр класса для проверки введённого IP адреса
-                    if (!IPAddress.TryParse(cboServerIP.Text, out tmp))
+                    IPAddress ip_address; // Экземпляр класса для проверки введённого IP адреса
+                    if (!IPAddress.TryParse(cboServerIP.Text, out ip_address))
                     {
                         cboServerIP.BackColor = Color.Pink;
                         if (MessageBox.Show("Некорректное значение. IP Адрес должен состоять из 4 чисел 0-255, разделённых точкой", sw_name, MessageBoxButtons.OK, MessageBoxIcon.Warning) == DialogResult.OK) retVal = false;
@@ -565,8 +565,8 @@ namespace DalteLin
                 // Проверяем правильность ввода IP порта
                 try
                 {
-                    ushort v;
-                    if (!UInt16.TryParse(cboServerPort.Text, out v) || v == 0 || cboServerPort.Text.Length == 0 || cboServerPort.Text.Length > 5)
+                    ushort port;
+                    if (!UInt16.TryParse(cboServerPort.Text, out port) || port == 0 || cboServerPort.Text.Length == 0 || cboServerPort.Text.Length > 5)
                     {
                         cboServerPort.BackColor = Color.Pink;
                         if (MessageBox.Show("Некорректное значение. IP порт должен быть в интервале 1-65535", sw_name, MessageBoxButtons.OK, MessageBoxIcon.Warning) == DialogResult.OK) retVal = false;
@@ -585,68 +585,68 @@ namespace DalteLin
         private void clear_all_objects_for_all_classes()
         {
             // DATA OBIS //////////////
-            foreach (IfaceObj i in device_interface.get_objects(1))
+            foreach (IfaceObj obj in device_interface.get_objects(DevClass.DATA))
             {
                 // Object Id 0 is skipped in every group. In the GSMModem application, data object
                 // 5 is also kept.
-                if (i.Id != 0 && !(m_application == frmMain.AppCFG.GSMModem && i.Id == 5))
-                    device_interface.GetDATAClass().clear(i.Id);
+                if (obj.Id != 0 && !(m_application == frmMain.AppCFG.GSMModem && obj.Id == 5))
+                    device_interface.GetDATAClass().clear(obj.Id);
             }
             //////////////////////////
 
             // PLC OBIS ////////////////
-            foreach (IfaceObj i in device_interface.get_objects(2))
+            foreach (IfaceObj obj in device_interface.get_objects(DevClass.PLC))
             {
-                if (i.Id != 0)
-                    device_interface.GetPLCClass().clear(i.Id);
+                if (obj.Id != 0)
+                    device_interface.GetPLCClass().clear(obj.Id);
             }
             ////////////////////////////
 
             // GSM OBIS ///////////////
-            foreach (IfaceObj i in device_interface.get_objects(3))
+            foreach (IfaceObj obj in device_interface.get_objects(DevClass.GSM))
             {
-                if (i.Id != 0)
-                    device_interface.GetGSMClass().clear(i.Id);
+                if (obj.Id != 0)
+                    device_interface.GetGSMClass().clear(obj.Id);
             }
             ///////////////////////////
 
             // RF1 OBIS //////////////
-            foreach (IfaceObj i in device_interface.get_objects(4))
+            foreach (IfaceObj obj in device_interface.get_objects(DevClass.RF))
             {
-                if (i.Id != 0)
-                    device_interface.GetRF1Class().clear(i.Id);
+                if (obj.Id != 0)
+                    device_interface.GetRF1Class().clear(obj.Id);
             }
             /////////////////////////
 
             // RS485 OBIS ///////////
-            foreach (IfaceObj i in device_interface.get_objects(5))
+            foreach (IfaceObj obj in device_interface.get_objects(DevClass.RS485))
             {
-                if (i.Id != 0)
-                    device_interface.GetRS485Class().clear(i.Id);
+                if (obj.Id != 0)
+                    device_interface.GetRS485Class().clear(obj.Id);
             }
             /////////////////////////
 
             // ETHERNET OBIS /////////////
-            foreach (IfaceObj i in device_interface.get_objects(6))
+            foreach (IfaceObj obj in device_interface.get_objects(DevClass.ETHERNET))
             {
-                if (i.Id != 0)
-                    device_interface.GetETHERNETClass().clear(i.Id);
+                if (obj.Id != 0)
+                    device_interface.GetETHERNETClass().clear(obj.Id);
             }
             //////////////////////////////
 
             // RTC OBIS /////////////
-            foreach (IfaceObj i in device_interface.get_objects(9))
+            foreach (IfaceObj obj in device_interface.get_objects(DevClass.RTC))
             {
-                if (i.Id != 0)
-                    device_interface.GetRTCClass().clear(i.Id);
+                if (obj.Id != 0)
+                    device_interface.GetRTCClass().clear(obj.Id);
             }
             ////////////////////
 
-            foreach (IfaceObj i in device_interface.get_objects(11))
+            foreach (IfaceObj obj in device_interface.get_objects((byte)Interface.IClasses.ICRF1))
             {
                 // Group 11 is cleared through the RF1 class, the same class used for group 4.
-                if (i.Id != 0)
-                    device_interface.GetRF1Class().clear(i.Id);
+                if (obj.Id != 0)
+                    device_interface.GetRF1Class().clear(obj.Id);
             }
 
             // The module enable checkboxes are unchecked after all objects are cleared.
