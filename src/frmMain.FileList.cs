@@ -387,7 +387,7 @@ namespace DalteLin
 		/// bit 0x02 or 0x04 set. For example, 0x06 or 0x02 is hidden and 0x01 is shown. The loop
 		/// tests each single bit, so only those two values can match.
 		/// </summary>
-		private bool IsItemVisible(byte item, int access_level)
+		private bool IsItemVisible(byte attributes, int access_level)
 		{
 			bool visible = true;
 
@@ -397,7 +397,7 @@ namespace DalteLin
 					break;
 				default:
 					for (int i = 0; i < 8; i++)
-						if ((item & (1 << i)) == 0x04 || (item & (1 << i)) == 0x02)
+						if ((attributes & (1 << i)) == 0x04 || (attributes & (1 << i)) == 0x02)
 						{
 							visible = false;
 							break;

@@ -355,8 +355,8 @@ namespace DalteLin
                 {
                     // The text must convert to at least 6 bytes. Any exception raised by the
                     // conversion also marks the field pink.
-                    string hex_string_to_check = Encoding.Default.GetString(GetBytesFromString(txtPassword.Text));
-                    if (hex_string_to_check.Length < 6) throw new ApplicationException();
+                    string password_text = Encoding.Default.GetString(GetBytesFromString(txtPassword.Text));
+                    if (password_text.Length < 6) throw new ApplicationException();
                     txtPassword.BackColor = SystemColors.Window;
                 }
                 catch (Exception) { txtPassword.BackColor = Color.Pink; }
