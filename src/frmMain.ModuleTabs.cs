@@ -91,12 +91,12 @@ namespace DalteLin
 		{
 			// This is the inverse of frequency_channel_set. In the 866 MHz band, index 19 is sent
 			// as channel 43.
-			byte [] ret = new byte [1];
+			byte [] channel = new byte [1];
 			if (rbtn866MHz.Checked)
-				ret [0] = (byte)(cboFrequencyChannel.SelectedIndex + 24);
+				channel [0] = (byte)(cboFrequencyChannel.SelectedIndex + 24);
 			else
-				ret [0] = (byte)(cboFrequencyChannel.SelectedIndex);
-			return ret;
+				channel [0] = (byte)cboFrequencyChannel.SelectedIndex;
+			return channel;
 		}
 		/// <summary>
 		/// Получить значение мощности РЧ
@@ -115,8 +115,7 @@ namespace DalteLin
 		{
 			// BitConverter reads the bytes in the machine's byte order, so the value is taken as
 			// little-endian on Windows PCs.
-			double reg = BitConverter.ToUInt32(data, 0) / 1000.0;
-			txtNominalFrequency.Text = Math.Round(reg, 3).ToString();
+			txtNominalFrequency.Text = Math.Round(BitConverter.ToUInt32(data, 0) / 1000.0, 3).ToString();
 		}
 
 		private byte [] frequency_nominal_get()
@@ -147,8 +146,7 @@ namespace DalteLin
 				txtNominalFrequency.BackColor = txtNominalFrequency.Enabled ? Color.White : Control.DefaultBackColor;
 			// The value is scaled to thousandths and the cast truncates, so 867.8405 becomes
 			// 867840. This is the reverse of frequency_nominal_set.
-			uint ival = (uint)(freqValue * 1000);
-			return BitConverter.GetBytes(ival);
+			return BitConverter.GetBytes((uint)(freqValue * 1000));
 		}
 
 		/// <summary>
@@ -232,7 +230,7 @@ namespace DalteLin
                 else if (connect_to_device(cboServerIP.Text, cboServerPort.Text, "00000" + cboDeviceSerialNumber.Text.Substring(5, 10), txtPassword.Text, Interface.SessionType.SINGLE_SESSION))
                 {
 					// формируем запрос настроек RF
-					IfaceObj [] objs = device_interface.get_objects(11);
+					IfaceObj [] objs = device_interface.get_objects((byte)Interface.IClasses.ICRF1);
 					// Cached RF values are cleared first, so fields the device does not return are
 					// not left holding values from an earlier read. Object 0 is skipped.
 					foreach (IfaceObj obj in objs)
@@ -246,19 +244,19 @@ namespace DalteLin
                     {
                         // The access request carries 7 bytes: the access level index, then the
                         // first 6 bytes of the password.
-                        byte [] buf = new byte[7];
+                        byte [] auth_data = new byte[7];
                         // access_level
-                        buf[0] = (byte)cboAccessLevel.SelectedIndex;
-                        Array.Copy(GetBytesFromString(txtPassword.Text), 0, buf, 1, 6);
+                        auth_data[0] = (byte)cboAccessLevel.SelectedIndex;
+                        Array.Copy(GetBytesFromString(txtPassword.Text), 0, auth_data, 1, 6);
                         // The commands are only queued here. Access comes first, then the class
                         // request, then version_crc, and SendNext starts sending them in that
                         // order.
-                        device_interface.SendCmd((byte)192, (byte)1, (byte)7, (byte)2, buf, chkOpticPort.Visible && chkOpticPort.Checked);
+                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.ISet, auth_data, chkOpticPort.Visible && chkOpticPort.Checked);
                     }
-					device_interface.SendCmd((byte)192, (byte)1, (byte)1, (byte)1, null, chkOpticPort.Visible && chkOpticPort.Checked);
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, (byte)DIface.SOFT_VERSION, (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);
 					// запрос настроек RF
-					device_interface.SendCmd((byte)192, (byte)11, (byte)0, (byte)1, null, chkOpticPort.Visible && chkOpticPort.Checked);
-					device_interface.SendCmd((byte)192, (byte)1, (byte)7, (byte)3, null, chkOpticPort.Visible && chkOpticPort.Checked); // version_crc
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, (byte)Interface.IClasses.ICRF1, 0, (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.IClear, null, chkOpticPort.Visible && chkOpticPort.Checked); // version_crc
 					// оповещаем о выполнении
 					// инициализируем прогресс бар
 					progress_bar_init(device_interface.GetQueueCount());
@@ -303,16 +301,16 @@ namespace DalteLin
 				{
 					// составляем запрос
                     {
-                        byte [] buf = new byte[7];
+                        byte [] auth_data = new byte[7];
                         // access_level
-                        buf[0] = (byte)cboAccessLevel.SelectedIndex;
-                        Array.Copy(GetBytesFromString(txtPassword.Text), 0, buf, 1, 6);
-                        device_interface.SendCmd((byte)192, (byte)1, (byte)7, (byte)2, buf, chkOpticPort.Visible && chkOpticPort.Checked);
+                        auth_data[0] = (byte)cboAccessLevel.SelectedIndex;
+                        Array.Copy(GetBytesFromString(txtPassword.Text), 0, auth_data, 1, 6);
+                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.ISet, auth_data, chkOpticPort.Visible && chkOpticPort.Checked);
                     }
-					device_interface.SendCmd((byte)192, (byte)1, (byte)1, (byte)1, null, chkOpticPort.Visible && chkOpticPort.Checked);
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, (byte)DIface.SOFT_VERSION, (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);
 					// запись настроек RF
-					device_interface.SendCmd((byte)192, (byte)11, (byte)0, (byte)2, null, chkOpticPort.Visible && chkOpticPort.Checked);
-					device_interface.SendCmd((byte)192, (byte)1, (byte)7, (byte)3, null, chkOpticPort.Visible && chkOpticPort.Checked); // version_crc
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, (byte)Interface.IClasses.ICRF1, 0, (byte)Interface.IMethods.ISet, null, chkOpticPort.Visible && chkOpticPort.Checked);
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.IClear, null, chkOpticPort.Visible && chkOpticPort.Checked); // version_crc
 					// оповещаем о выполнении
 					// инициализируем прогресс бар
 					progress_bar_init(device_interface.GetQueueCount());
@@ -344,22 +342,22 @@ namespace DalteLin
 		/// </summary>
 		private bool IsRF_save_enable()
 		{
-			IfaceObj []	objs = device_interface.get_objects(11);
-			bool ret = true;
-			device_interface.GetRF1Class().set((byte)1, Encoding.ASCII.GetBytes(txtRFVersion.Text));
-			device_interface.GetRF1Class().set((byte)2, // серийный номер
+			IfaceObj []	objs = device_interface.get_objects((byte)Interface.IClasses.ICRF1);
+			bool save_enable = true;
+			device_interface.GetRF1Class().set((byte)RF_Iface.SOFT_VERSION, Encoding.ASCII.GetBytes(txtRFVersion.Text));
+			device_interface.GetRF1Class().set((byte)RF_Iface.SERIAL_NUMBER, // серийный номер
 				Encoding.ASCII.GetBytes(txtRFSerial.Text));
-			device_interface.GetRF1Class().set((byte)3, output_power_get()); // выходная мощность
-			device_interface.GetRF1Class().set((byte)4, frequency_channel_get()); // рабочий канал
-			device_interface.GetRF1Class().set((byte)5, frequency_nominal_get());
-			device_interface.GetRF1Class().set((byte)10, sync_bytes_num_get()); // длина служебной последовательности
-			device_interface.GetRF1Class().set((byte)11, header_bytes_num_get()); // длина служебной последовательности
-			device_interface.GetRF1Class().set((byte)12, get_use_address_table(chkRFTableEnable));
+			device_interface.GetRF1Class().set((byte)RF_Iface.RF_OUTPUT_POWER, output_power_get()); // выходная мощность
+			device_interface.GetRF1Class().set((byte)RF_Iface.RF_CHANNEL, frequency_channel_get()); // рабочий канал
+			device_interface.GetRF1Class().set((byte)RF_Iface.RF_NOMINAL_FREQUENCY, frequency_nominal_get());
+			device_interface.GetRF1Class().set((byte)RF_Iface.RF_NUM_SYNC_BYTES, sync_bytes_num_get()); // длина служебной последовательности
+			device_interface.GetRF1Class().set((byte)RF_Iface.RF_NUM_HEADER_BYTES, header_bytes_num_get()); // длина служебной последовательности
+			device_interface.GetRF1Class().set((byte)RF_Iface.RF_TABLE_MODE, get_use_address_table(chkRFTableEnable));
 			foreach (IfaceObj obj in objs)
 			{
 				// Object 12, the address-table flag, is excluded from these checks.
 				if (obj.Id != 0 &&
-					obj.Id != 12 &&
+					obj.Id != (byte)RF_Iface.RF_TABLE_MODE &&
 					obj.GenerationInclude <= device_interface.get_generation() &&
 					obj.GenerationExclude > device_interface.get_generation()
 				   )
@@ -374,16 +372,16 @@ namespace DalteLin
 							MessageBoxButtons.OK, 
 							MessageBoxIcon.Exclamation, 
 							MessageBoxDefaultButton.Button1);
-						ret = false;
+						save_enable = false;
 						break;
 					}
 					// Zero padding is removed before lengths are measured. This means a binary
 					// value made only of zero bytes counts as empty.
 					string str = Encoding.ASCII.GetString(obj.AsBytes).Replace("\0", "");
 					// The RF serial number must be exactly 15 characters once NULs are removed.
-					if ((obj.Id == 2 && // серийный номер
+					if ((obj.Id == (byte)RF_Iface.SERIAL_NUMBER && // серийный номер
 						str.Length != 15) ||
-						(obj.Id == 5 && str.Length == 0))
+						(obj.Id == (byte)RF_Iface.RF_NOMINAL_FREQUENCY && str.Length == 0))
 					{
 						MessageBox.Show(
 							"Вкладка 'RF', поле '" + obj.Name + "' заполнено неверно", 
@@ -391,15 +389,15 @@ namespace DalteLin
 							MessageBoxButtons.OK, 
 							MessageBoxIcon.Exclamation, 
 							MessageBoxDefaultButton.Button1);
-						ret = false;
+						save_enable = false;
 						break;
 					}
-					if (obj.Id == 8)
+					if (obj.Id == (byte)RF_Iface.RF_SYNCHRO_BYTE)
 					{
 						// The sync word must be exactly 4 bytes of hex. The bytes are reversed
 						// before storing, so the text is read most significant byte first.
-						byte [] bytes = HexToBytes(txtSynchroBytes.Text);
-						if (bytes.Length != 4)
+						byte [] sync_word = HexToBytes(txtSynchroBytes.Text);
+						if (sync_word.Length != 4)
 						{							
 							MessageBox.Show(
 								"Вкладка 'RF', поле '" + obj.Name + "' заполнено неверно", 
@@ -407,18 +405,18 @@ namespace DalteLin
 								MessageBoxButtons.OK, 
 								MessageBoxIcon.Exclamation, 
 								MessageBoxDefaultButton.Button1);
-							ret = false;
+							save_enable = false;
 							break;
 						}
-						Array.Reverse(bytes);
-						device_interface.GetRF1Class().set((byte)8, bytes);
+						Array.Reverse(sync_word);
+						device_interface.GetRF1Class().set((byte)RF_Iface.RF_SYNCHRO_BYTE, sync_word);
 					}
-					if (obj.Id == 9)
+					if (obj.Id == (byte)RF_Iface.RF_MESSAGE_HEADER)
 					{
 						// The message header follows the same 4-byte, reversed-order rule as the
 						// sync word.
-						byte [] bytes = HexToBytes(txtMessageHeader.Text);
-						if (bytes.Length != 4)
+						byte [] message_header = HexToBytes(txtMessageHeader.Text);
+						if (message_header.Length != 4)
 						{
 							MessageBox.Show(
 								"Вкладка 'RF', поле '" + obj.Name + "' заполнено неверно", 
@@ -426,15 +424,15 @@ namespace DalteLin
 								MessageBoxButtons.OK, 
 								MessageBoxIcon.Exclamation, 
 								MessageBoxDefaultButton.Button1);
-							ret = false;
+							save_enable = false;
 							break;
 						}
-						Array.Reverse(bytes);
-						device_interface.GetRF1Class().set((byte)9, bytes);
+						Array.Reverse(message_header);
+						device_interface.GetRF1Class().set((byte)RF_Iface.RF_MESSAGE_HEADER, message_header);
 					}
 				}
 			}
-			return ret;
+			return save_enable;
 		}
 		#endregion
 
@@ -465,16 +463,16 @@ namespace DalteLin
 		/// </summary>
 		private byte [] get_rs485_bitrate()
 		{
-			byte [] v = new byte [1];
+			byte [] bitrate_index = new byte [1];
 			for (int i = 0; i < RS485_BitRates.Length; i++)
 			{
 				if (rs485_table.Rows [row_index_rs485_bitrate] ["RS485Value"].Equals(RS485_BitRates[i]))
 				{
-					v[0] = (byte)i;
+					bitrate_index[0] = (byte)i;
 					break;
 				}
 			}
-			return v;
+			return bitrate_index;
 		}
 		
 		#region двойной клик кнопки мыши для ComboBox
@@ -502,7 +500,7 @@ namespace DalteLin
 				try
 				{
 					// получаем объекты RS485
-					IfaceObj [] objs = device_interface.get_objects(5);
+					IfaceObj [] objs = device_interface.get_objects(DevClass.RS485);
 					rs485_table = (DataTable)gridRS485.DataSource;
 					// перезаполняем коллекцию isp_buf для дальнейшей отправки
 					foreach (IfaceObj obj in objs)
@@ -517,13 +515,13 @@ namespace DalteLin
 									break;
 								// Baud rate
 								case 3:
-									uint ispeedvalue;
+									uint device_address;
 									// The baud rate is stored as a 4-byte unsigned integer. Text
 									// that is not a non-negative integer is rejected, and the
 									// previous stored value is kept.
-									if (uint.TryParse(rs485_table.Rows [obj.Id-1] ["RS485Value"].ToString(), out ispeedvalue))
+									if (uint.TryParse(rs485_table.Rows [obj.Id-1] ["RS485Value"].ToString(), out device_address))
                                     {
-                                        device_interface.GetRS485Class().set(obj.Id, BitConverter.GetBytes(ispeedvalue));
+                                        device_interface.GetRS485Class().set(obj.Id, BitConverter.GetBytes(device_address));
 									}
 									else
 									{
@@ -541,11 +539,11 @@ namespace DalteLin
 									break;
 								// Маска адресов
 								case 5:
-									byte [] b1 = new byte [1];
+									byte [] delay_time = new byte [1];
 									// The address mask must fit in one byte, from 0 to 255.
-									if (byte.TryParse(rs485_table.Rows [obj.Id-1] ["RS485Value"].ToString(), out b1[0]))
+									if (byte.TryParse(rs485_table.Rows [obj.Id-1] ["RS485Value"].ToString(), out delay_time[0]))
                                     {
-                                        device_interface.GetRS485Class().set(obj.Id, b1);
+                                        device_interface.GetRS485Class().set(obj.Id, delay_time);
 									}
 									else
 									{
@@ -562,10 +560,10 @@ namespace DalteLin
 									// Text fields are stored as ASCII padded with zeros to
 									// obj.Len. Longer text is rejected and nothing is stored for
 									// it.
-									byte [] buf = new byte [obj.Len];
-									byte [] data = Encoding.ASCII.GetBytes(
+									byte [] padded_value = new byte [obj.Len];
+									byte [] text_bytes = Encoding.ASCII.GetBytes(
 										gridRS485.Rows [obj.Id-1].Cells ["RS485Value"].Value.ToString());
-									if (data.Length > buf.Length)
+									if (text_bytes.Length > padded_value.Length)
 									{
 										MessageBox.Show(
 											"Вкладка 'RS-485', поле '" + obj.Name + "' заполнено неверно", 
@@ -576,8 +574,8 @@ namespace DalteLin
 									}
 									else
 									{
-										Array.Copy(data, 0, buf, 0, data.Length);
-                                        device_interface.GetRS485Class().set(obj.Id, buf);
+										Array.Copy(text_bytes, 0, padded_value, 0, text_bytes.Length);
+                                        device_interface.GetRS485Class().set(obj.Id, padded_value);
 									}
 									break;
 							}
@@ -614,7 +612,7 @@ namespace DalteLin
                 else if (connect_to_device(cboServerIP.Text, cboServerPort.Text, "00000" + cboDeviceSerialNumber.Text.Substring(5, 10), txtPassword.Text, Interface.SessionType.SINGLE_SESSION))
                 {
 					// формируем запрос настроек RS485
-					IfaceObj [] objs = device_interface.get_objects(5);
+					IfaceObj [] objs = device_interface.get_objects(DevClass.RS485);
 					foreach (IfaceObj obj in objs)
 					{
 						if (obj.Id != 0)
@@ -624,16 +622,16 @@ namespace DalteLin
                     }
                     // составляем запрос
                     {
-                        byte [] buf = new byte[7];
+                        byte [] auth_data = new byte[7];
                         // access_level
-                        buf[0] = (byte)cboAccessLevel.SelectedIndex;
-                        Array.Copy(GetBytesFromString(txtPassword.Text), 0, buf, 1, 6);
-                        device_interface.SendCmd((byte)192, (byte)1, (byte)7, (byte)2, buf, chkOpticPort.Visible && chkOpticPort.Checked);
+                        auth_data[0] = (byte)cboAccessLevel.SelectedIndex;
+                        Array.Copy(GetBytesFromString(txtPassword.Text), 0, auth_data, 1, 6);
+                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.ISet, auth_data, chkOpticPort.Visible && chkOpticPort.Checked);
                     }
-					device_interface.SendCmd((byte)192, (byte)1, (byte)1, (byte)1, null, chkOpticPort.Visible && chkOpticPort.Checked);
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, (byte)DIface.SOFT_VERSION, (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);
 					// запрос настроек RS485
-					device_interface.SendCmd((byte)192, (byte)5, (byte)0, (byte)1, null, chkOpticPort.Visible && chkOpticPort.Checked);
-					device_interface.SendCmd((byte)192, (byte)1, (byte)7, (byte)3, null, chkOpticPort.Visible && chkOpticPort.Checked); // version_crc
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.RS485, 0, (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.IClear, null, chkOpticPort.Visible && chkOpticPort.Checked); // version_crc
 					// оповещаем о выполнении
 					// инициализируем прогресс бар
 					progress_bar_init(device_interface.GetQueueCount());
@@ -676,16 +674,16 @@ namespace DalteLin
 				{
 					// составляем запрос
                     {
-                        byte[] buf = new byte[7];
+                        byte[] auth_data = new byte[7];
                         // access_level
-                        buf[0] = (byte)cboAccessLevel.SelectedIndex;
-                        Array.Copy(GetBytesFromString(txtPassword.Text), 0, buf, 1, 6);
-                        device_interface.SendCmd((byte)192, (byte)1, (byte)7, (byte)2, buf, chkOpticPort.Visible && chkOpticPort.Checked);
+                        auth_data[0] = (byte)cboAccessLevel.SelectedIndex;
+                        Array.Copy(GetBytesFromString(txtPassword.Text), 0, auth_data, 1, 6);
+                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.ISet, auth_data, chkOpticPort.Visible && chkOpticPort.Checked);
                     }
-					device_interface.SendCmd((byte)192, (byte)1, (byte)1, (byte)1, null, chkOpticPort.Visible && chkOpticPort.Checked);
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, (byte)DIface.SOFT_VERSION, (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);
 					// запись настроек RS485
-					device_interface.SendCmd((byte)192, (byte)5, (byte)0, (byte)2, null, chkOpticPort.Visible && chkOpticPort.Checked);
-					device_interface.SendCmd((byte)192, (byte)1, (byte)7, (byte)3, null, chkOpticPort.Visible && chkOpticPort.Checked); // version_crc
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.RS485, 0, (byte)Interface.IMethods.ISet, null, chkOpticPort.Visible && chkOpticPort.Checked);
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.IClear, null, chkOpticPort.Visible && chkOpticPort.Checked); // version_crc
 					// оповещаем о выполнении
 					// инициализируем прогресс бар
 					progress_bar_init(device_interface.GetQueueCount());
@@ -718,11 +716,11 @@ namespace DalteLin
 		private bool IsRS485_save_enable()
 		{
 			// таблица
-            device_interface.GetRS485Class().set((byte)4, get_rs485_bitrate());
-            device_interface.GetRS485Class().set((byte)6, get_use_address_table(chkRS485TableEnable));
+            device_interface.GetRS485Class().set((byte)COM_PORT.COM_SPEED, get_rs485_bitrate());
+            device_interface.GetRS485Class().set((byte)COM_PORT.COM_TABLE_MODE, get_use_address_table(chkRS485TableEnable));
 			// объекты
-			IfaceObj [] objs = device_interface.get_objects(5);
-			bool ret = true;
+			IfaceObj [] objs = device_interface.get_objects(DevClass.RS485);
+			bool save_enable = true;
 			foreach (IfaceObj obj in objs)
 			{
 				if (obj.Id != 0 && // id
@@ -737,7 +735,7 @@ namespace DalteLin
 							MessageBoxButtons.OK, 
 							MessageBoxIcon.Exclamation, 
 							MessageBoxDefaultButton.Button1);
-						ret = false;
+						save_enable = false;
 						break;
 					}
 					string str = Encoding.ASCII.GetString(obj.AsBytes).Replace("\0", "");
@@ -750,7 +748,7 @@ namespace DalteLin
 							MessageBoxButtons.OK, 
 							MessageBoxIcon.Exclamation, 
 							MessageBoxDefaultButton.Button1);
-						ret = false;
+						save_enable = false;
 						break;
 					}
 					// Objects 3 to 6 hold binary values, so zero bytes removed by the NUL
@@ -768,12 +766,12 @@ namespace DalteLin
 							MessageBoxButtons.OK, 
 							MessageBoxIcon.Exclamation, 
 							MessageBoxDefaultButton.Button1);
-						ret = false;
+						save_enable = false;
 						break;
 					}
 				}
 			}
-			return ret;
+			return save_enable;
 		}
 		#endregion
 
@@ -797,16 +795,16 @@ namespace DalteLin
 		/// </summary>
 		private byte [] get_dhcp()
 		{
-			byte [] v = new byte [1];
+			byte [] dhcp_index = new byte [1];
 			for (int i = 0; i < Ethernet_DHCP.Length; i++)
 			{
 				if (ethernet_table.Rows [row_index_ethernet_dhcp] ["EthernetValue"].Equals(Ethernet_DHCP[i]))
 				{
-					v[0] = (byte)i;
+					dhcp_index[0] = (byte)i;
 					break;
 				}
 			}
-			return v;
+			return dhcp_index;
 		}
 		
 		#region двойной клик кнопки мыши для ComboBox
@@ -830,7 +828,7 @@ namespace DalteLin
 				try
 				{
 					// получаем объекты Ethernet
-					IfaceObj [] objs = device_interface.get_objects(6);
+					IfaceObj [] objs = device_interface.get_objects(DevClass.ETHERNET);
 					ethernet_table = (DataTable)gridEthernet.DataSource;				
 					// перезаполняем коллекцию isp_buf для дальнейшей отправки
 					IPAddress ip;
@@ -874,10 +872,10 @@ namespace DalteLin
 								case 9:
 								case 12:
                                 case 20:
-									ushort v1 = 0;
+									ushort port = 0;
                                     // Ports are stored as 2-byte unsigned values from 0 to 65535.
-                                    if (ushort.TryParse(ethernet_table.Rows[obj.Id - 1]["EthernetValue"].ToString(), out v1)) {
-                                        device_interface.GetETHERNETClass().set(obj.Id, BitConverter.GetBytes(v1));
+                                    if (ushort.TryParse(ethernet_table.Rows[obj.Id - 1]["EthernetValue"].ToString(), out port)) {
+                                        device_interface.GetETHERNETClass().set(obj.Id, BitConverter.GetBytes(port));
                                     } else {
 										MessageBox.Show(
 											"Вкладка 'Ethernet', поле '" + obj.Name + "' заполнено неверно", 
@@ -888,11 +886,11 @@ namespace DalteLin
 									}
 									break;
 								case 16:
-									byte [] b = new byte [1];
+									byte [] ping_period = new byte [1];
 									// Object 16 must fit in one byte, from 0 to 255.
-									if (byte.TryParse(ethernet_table.Rows [obj.Id-1] ["EthernetValue"].ToString(), out b[0]))
+									if (byte.TryParse(ethernet_table.Rows [obj.Id-1] ["EthernetValue"].ToString(), out ping_period[0]))
                                     {
-                                        device_interface.GetETHERNETClass().set(obj.Id, b);
+                                        device_interface.GetETHERNETClass().set(obj.Id, ping_period);
 									}
 									else
 									{
@@ -908,10 +906,10 @@ namespace DalteLin
 								default:
 									// Text fields are padded with zeros to obj.Len, and longer
 									// text is rejected without being stored.
-									byte [] buf = new byte [obj.Len];
-									byte [] data = Encoding.ASCII.GetBytes(
+									byte [] padded_value = new byte [obj.Len];
+									byte [] text_bytes = Encoding.ASCII.GetBytes(
 										gridEthernet.Rows [obj.Id-1].Cells ["EthernetValue"].Value.ToString());
-									if (data.Length > buf.Length)
+									if (text_bytes.Length > padded_value.Length)
 									{
 										MessageBox.Show(
 											"Вкладка 'Ethernet', поле '" + obj.Name + "' заполнено неверно", 
@@ -922,8 +920,8 @@ namespace DalteLin
 									}
 									else
 									{
-										Array.Copy(data, 0, buf, 0, data.Length);
-                                        device_interface.GetETHERNETClass().set(obj.Id, buf);
+										Array.Copy(text_bytes, 0, padded_value, 0, text_bytes.Length);
+                                        device_interface.GetETHERNETClass().set(obj.Id, padded_value);
 									}
 									break;
 							}
@@ -960,7 +958,7 @@ namespace DalteLin
                 else if (connect_to_device(cboServerIP.Text, cboServerPort.Text, "00000" + cboDeviceSerialNumber.Text.Substring(5, 10), txtPassword.Text, Interface.SessionType.SINGLE_SESSION))
                 {
 					// формируем запрос настроек Ethernet
-					IfaceObj [] objs = device_interface.get_objects(6);
+					IfaceObj [] objs = device_interface.get_objects(DevClass.ETHERNET);
 					// Cached Ethernet values are cleared before reading, so values from an earlier
 					// read are not shown.
 					foreach (IfaceObj obj in objs)
@@ -972,16 +970,16 @@ namespace DalteLin
                     }
                     // составляем запрос
                     {
-                        byte [] buf = new byte[7];
+                        byte [] auth_data = new byte[7];
                         // access_level
-                        buf[0] = (byte)cboAccessLevel.SelectedIndex;
-                        Array.Copy(GetBytesFromString(txtPassword.Text), 0, buf, 1, 6);
-                        device_interface.SendCmd((byte)192, (byte)1, (byte)7, (byte)2, buf, chkOpticPort.Visible && chkOpticPort.Checked);
+                        auth_data[0] = (byte)cboAccessLevel.SelectedIndex;
+                        Array.Copy(GetBytesFromString(txtPassword.Text), 0, auth_data, 1, 6);
+                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.ISet, auth_data, chkOpticPort.Visible && chkOpticPort.Checked);
                     }
-					device_interface.SendCmd((byte)192, (byte)1, (byte)1, (byte)1, null, chkOpticPort.Visible && chkOpticPort.Checked);
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, (byte)DIface.SOFT_VERSION, (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);
 					// запрос настроек Ethernet
-					device_interface.SendCmd((byte)192, (byte)6, (byte)0, (byte)1, null, chkOpticPort.Visible && chkOpticPort.Checked);
-					device_interface.SendCmd((byte)192, (byte)1, (byte)7, (byte)3, null, chkOpticPort.Visible && chkOpticPort.Checked); // version_crc
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.ETHERNET, 0, (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.IClear, null, chkOpticPort.Visible && chkOpticPort.Checked); // version_crc
 					// оповещаем о выполнении
 					// инициализируем прогресс бар
 					progress_bar_init(device_interface.GetQueueCount());
@@ -1026,16 +1024,16 @@ namespace DalteLin
 				{
 					// составляем запрос
                     {
-                        byte [] buf = new byte[7];
+                        byte [] auth_data = new byte[7];
                         // access_level
-                        buf[0] = (byte)cboAccessLevel.SelectedIndex;
-                        Array.Copy(GetBytesFromString(txtPassword.Text), 0, buf, 1, 6);
-                        device_interface.SendCmd((byte)192, (byte)1, (byte)7, (byte)2, buf, chkOpticPort.Visible && chkOpticPort.Checked);
+                        auth_data[0] = (byte)cboAccessLevel.SelectedIndex;
+                        Array.Copy(GetBytesFromString(txtPassword.Text), 0, auth_data, 1, 6);
+                        device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.ISet, auth_data, chkOpticPort.Visible && chkOpticPort.Checked);
                     }
-					device_interface.SendCmd((byte)192, (byte)1, (byte)1, (byte)1, null, chkOpticPort.Visible && chkOpticPort.Checked);
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, (byte)DIface.SOFT_VERSION, (byte)Interface.IMethods.IGet, null, chkOpticPort.Visible && chkOpticPort.Checked);
 					// запись настроек Ethernet
-					device_interface.SendCmd((byte)192, (byte)6, (byte)0, (byte)2, null, chkOpticPort.Visible && chkOpticPort.Checked);
-					device_interface.SendCmd((byte)192, (byte)1, (byte)7, (byte)3, null, chkOpticPort.Visible && chkOpticPort.Checked); // version_crc
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.ETHERNET, 0, (byte)Interface.IMethods.ISet, null, chkOpticPort.Visible && chkOpticPort.Checked);
+					device_interface.SendCmd((byte)Interface.IServices.ISARequest, DevClass.DEVICE, 7, (byte)Interface.IMethods.IClear, null, chkOpticPort.Visible && chkOpticPort.Checked); // version_crc
 					// оповещаем о выполнении
 					// инициализируем прогресс бар
 					progress_bar_init(device_interface.GetQueueCount());
