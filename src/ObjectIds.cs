@@ -59,15 +59,14 @@ namespace DalteLin
         PLC_MODULATION = 5,
         RF_OUTPUT_POWER = 6,
         PLC_TABLE_MODE = 7,
-        // Object 8 is the upper frequency: its handler fills numUpDownHighFreq, which writes object 8 back.
-        PLC_LOW_FREQUENCY = 8,
-        PLC_HIGHT_FREQUENCY = 9
+        PLC_HIGH_FREQUENCY = 8,
+        PLC_LOW_FREQUENCY = 9
     }
 
     enum GSM_Iface
     {
-        QUINTET_1 = 1,
-        QUINTET_2 = 2,
+        SOFT_VERSION = 1,
+        SERIAL_NUMBER = 2,
         MODE_TYPE = 3,
         PHONE_1 = 4,
         APN_LOGIN = 5,
@@ -75,23 +74,23 @@ namespace DalteLin
         APN_NAME = 7,
         ADDRESS_1 = 8,
         PORT = 9,
-        SELECT_1 = 10,
-        SELECT_2 = 11,
-        PHONE_2 = 12,
-        ADDRESS_2 = 13,
-        COUNT_REPEATED = 14,
+        SERVER_LOGIN = 10,
+        SERVER_PASSWORD = 11,
+        IMEI = 12,
+        SERVER_ACCOUNT = 13,
+        PING_PERIOD = 14,
         ADDRESS_3 = 15,
-        AUTO_CLOSE_TIME = 16,
+        NO_METER_ID = 16,
         GPRS_SERVER = 17
     }
 
     /// <summary>
     /// Rows of gsm_table: the constructor skips objects 0 and 18, so object n sits in row n - 1.
     /// </summary>
-    enum GSMMilitaryRows
+    enum GSMTableRows
     {
-        QUINTET_1 = GSM_Iface.QUINTET_1 - 1,
-        QUINTET_2 = GSM_Iface.QUINTET_2 - 1,
+        SOFT_VERSION = GSM_Iface.SOFT_VERSION - 1,
+        SERIAL_NUMBER = GSM_Iface.SERIAL_NUMBER - 1,
         MODE_TYPE = GSM_Iface.MODE_TYPE - 1,
         PHONE_1 = GSM_Iface.PHONE_1 - 1,
         APN_LOGIN = GSM_Iface.APN_LOGIN - 1,
@@ -99,13 +98,13 @@ namespace DalteLin
         APN_NAME = GSM_Iface.APN_NAME - 1,
         ADDRESS_1 = GSM_Iface.ADDRESS_1 - 1,
         PORT = GSM_Iface.PORT - 1,
-        SELECT_1 = GSM_Iface.SELECT_1 - 1,
-        SELECT_2 = GSM_Iface.SELECT_2 - 1,
-        PHONE_2 = GSM_Iface.PHONE_2 - 1,
-        ADDRESS_2 = GSM_Iface.ADDRESS_2 - 1,
-        COUNT_REPEATED = GSM_Iface.COUNT_REPEATED - 1,
+        SERVER_LOGIN = GSM_Iface.SERVER_LOGIN - 1,
+        SERVER_PASSWORD = GSM_Iface.SERVER_PASSWORD - 1,
+        IMEI = GSM_Iface.IMEI - 1,
+        SERVER_ACCOUNT = GSM_Iface.SERVER_ACCOUNT - 1,
+        PING_PERIOD = GSM_Iface.PING_PERIOD - 1,
         ADDRESS_3 = GSM_Iface.ADDRESS_3 - 1,
-        AUTO_CLOSE_TIME = GSM_Iface.AUTO_CLOSE_TIME - 1,
+        NO_METER_ID = GSM_Iface.NO_METER_ID - 1,
         GPRS_SERVER = GSM_Iface.GPRS_SERVER - 1
     }
 
@@ -138,7 +137,7 @@ namespace DalteLin
     /// <summary>
     /// Rows of rs485_table: the constructor skips objects 0 and 6, so object n sits in row n - 1.
     /// </summary>
-    enum RS485MilitaryRows
+    enum RS485TableRows
     {
         COM_SOFT_VERSION = COM_PORT.SOFT_VERSION - 1,
         COM_SERIAL_NUMBER = COM_PORT.SERIAL_NUMBER - 1,
@@ -157,24 +156,24 @@ namespace DalteLin
         ETH_CUR_DNS1 = 6,
         ETH_CUR_DNS2 = 7,
         ETH_DHCP = 8,
-        ETH_STATIC_IP = 9,
-        ETH_STATIC_SUBNET = 10,
-        ETH_STATIC_GATEWAY = 11,
-        ETH_STATIC_DNS1 = 12,
-        ETH_STATIC_DNS2 = 13,
-        ETH_SERVER_IP = 14,
-        MAC5 = 15,
-        MAC4 = 16,
-        MAC3 = 17,
-        MAC2 = 18,
-        MAC1 = 19,
-        MAC0 = 20
+        ETH_FTP_PORT = 9,
+        ETH_MAC = 10,
+        ETH_SERVER_IP = 11,
+        ETH_SERVER_PORT = 12,
+        ETH_SERVER_LOGIN = 13,
+        ETH_SERVER_PASSWORD = 14,
+        ETH_SERVER_ACCOUNT = 15,
+        ETH_PING_PERIOD = 16,
+        ETH_FTP_PASSWORD = 17,
+        ETH_HTTP_PASSWORD = 18,
+        ETH_RESERVE_SERVER_IP = 19,
+        ETH_RESERVE_SERVER_PORT = 20
     }
 
     /// <summary>
     /// Rows of ethernet_table: the constructor skips object 0 only, so object n sits in row n - 1.
     /// </summary>
-    enum EthernetMilitaryRows
+    enum EthernetTableRows
     {
         SOFT_VERSION = ETH.SOFT_VERSION - 1,
         SERIAL_NUMBER = ETH.SERIAL_NUMBER - 1,
@@ -184,18 +183,18 @@ namespace DalteLin
         ETH_CUR_DNS1 = ETH.ETH_CUR_DNS1 - 1,
         ETH_CUR_DNS2 = ETH.ETH_CUR_DNS2 - 1,
         ETH_DHCP = ETH.ETH_DHCP - 1,
-        ETH_STATIC_IP = ETH.ETH_STATIC_IP - 1,
-        ETH_STATIC_SUBNET = ETH.ETH_STATIC_SUBNET - 1,
-        ETH_STATIC_GATEWAY = ETH.ETH_STATIC_GATEWAY - 1,
-        ETH_STATIC_DNS1 = ETH.ETH_STATIC_DNS1 - 1,
-        ETH_STATIC_DNS2 = ETH.ETH_STATIC_DNS2 - 1,
+        ETH_FTP_PORT = ETH.ETH_FTP_PORT - 1,
+        ETH_MAC = ETH.ETH_MAC - 1,
         ETH_SERVER_IP = ETH.ETH_SERVER_IP - 1,
-        MAC5 = ETH.MAC5 - 1,
-        MAC4 = ETH.MAC4 - 1,
-        MAC3 = ETH.MAC3 - 1,
-        MAC2 = ETH.MAC2 - 1,
-        MAC1 = ETH.MAC1 - 1,
-        MAC0 = ETH.MAC0 - 1
+        ETH_SERVER_PORT = ETH.ETH_SERVER_PORT - 1,
+        ETH_SERVER_LOGIN = ETH.ETH_SERVER_LOGIN - 1,
+        ETH_SERVER_PASSWORD = ETH.ETH_SERVER_PASSWORD - 1,
+        ETH_SERVER_ACCOUNT = ETH.ETH_SERVER_ACCOUNT - 1,
+        ETH_PING_PERIOD = ETH.ETH_PING_PERIOD - 1,
+        ETH_FTP_PASSWORD = ETH.ETH_FTP_PASSWORD - 1,
+        ETH_HTTP_PASSWORD = ETH.ETH_HTTP_PASSWORD - 1,
+        ETH_RESERVE_SERVER_IP = ETH.ETH_RESERVE_SERVER_IP - 1,
+        ETH_RESERVE_SERVER_PORT = ETH.ETH_RESERVE_SERVER_PORT - 1
     }
 
     enum DateTime_Iface
@@ -213,7 +212,7 @@ namespace DalteLin
     }
 
     /// <summary>
-    /// Files class objects whose replies drive the firmware update (frmMain.7.cs): the prepare replies
+    /// Files class objects whose replies drive the firmware update (frmMain.Firmware.cs): the prepare replies
     /// (objects 5 and 3) carry ready flag and block size, the write replies (objects 6 and 4) carry status
     /// and the received and accepted counts.
     /// </summary>
@@ -238,10 +237,10 @@ namespace DalteLin
     /// the first level sets no passwords, the second sets the two lower ones, the third all three and
     /// alone sees the download and monitoring tabs, whose buttons only it may use.
     /// </summary>
-    enum access_level
+    enum AccessLevel
     {
-        NONE = 0,
-        USER = 1,
-        ADMIN = 2
+        USER = 0,
+        ADMIN = 1,
+        DEVELOPER = 2
     }
 }

@@ -34,7 +34,7 @@ namespace DalteLin
 
             switch (cboAccessLevel.SelectedIndex)
             {
-                case 0: //user
+                case (int)AccessLevel.USER: //user
                     // At user level every write control stays disabled, even when enabled is true.
                     btnSend.Enabled = false;
                     btnDATAWrite.Enabled = false;
@@ -68,7 +68,7 @@ namespace DalteLin
                     lblHighFreqHz.Enabled = false;
                     break;
 
-                case 1: //dispatcher
+                case (int)AccessLevel.ADMIN: //dispatcher
                     // Dispatchers may write settings and passwords, but btnSend, calibration,
                     // firmware update and factory serial or model stay off.
                     btnSend.Enabled = false;
@@ -103,7 +103,7 @@ namespace DalteLin
                     lblHighFreqHz.Enabled = false;
                     break;
 
-                case 2: //developer
+                case (int)AccessLevel.DEVELOPER: //developer
                     btnSend.Enabled = enabled;
                     btnDATAWrite.Enabled = enabled;
                     btnWriteDateTime.Enabled = enabled;
@@ -170,7 +170,7 @@ namespace DalteLin
             chkEthernetModuleEnable.Enabled = enabled;
             switch (cboAccessLevel.SelectedIndex)
             {
-                case 0: //user
+                case (int)AccessLevel.USER: //user
                     toolStripGetSerial.Enabled = false;
                     txtPCBSerial.ReadOnly = true;
                     txtDeviceSerial.ReadOnly = true;
@@ -213,7 +213,7 @@ namespace DalteLin
                     lblNumHeaderBytes.Enabled = false;
                     break;
 
-                case 1: //dispatcher
+                case (int)AccessLevel.ADMIN: //dispatcher
                     toolStripGetSerial.Enabled = true;
                     txtPCBSerial.ReadOnly = true;
                     txtDeviceSerial.ReadOnly = true;
@@ -254,7 +254,7 @@ namespace DalteLin
                     lblNumHeaderBytes.Enabled = false;
                     break;
 
-                case 2: //developer
+                case (int)AccessLevel.DEVELOPER: //developer
                     toolStripGetSerial.Enabled = true;
                     // Developers get editable serial and model fields only while enabled is true.
                     txtPCBSerial.ReadOnly = !enabled;

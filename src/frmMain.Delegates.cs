@@ -63,98 +63,98 @@ namespace DalteLin
 			// 9000 and 150000 themselves, shows 115000. The low-frequency object feeds
 			// numUpDownHighFreq. The boxes' ValueChanged rules are detached while a device value is
 			// shown: the upper value arrives before the lower one, and the rules are for the user's edits.
-			iface_plc_objects[(int)PLC_Iface.PLC_LOW_FREQUENCY].Change += (obj) => Invoke(new MethodInvoker(() => { numUpDownHighFreq.ValueChanged -= numUpDownHighFreq_ValueChanged; numUpDownHighFreq.Value = (obj.AsInt > 9000) && (obj.AsInt < 150000) ? obj.AsInt : 115000; numUpDownHighFreq.ValueChanged += numUpDownHighFreq_ValueChanged; }));
+			iface_plc_objects[(int)PLC_Iface.PLC_HIGH_FREQUENCY].Change += (obj) => Invoke(new MethodInvoker(() => { numUpDownHighFreq.ValueChanged -= numUpDownHighFreq_ValueChanged; numUpDownHighFreq.Value = (obj.AsInt > 9000) && (obj.AsInt < 150000) ? obj.AsInt : 115000; numUpDownHighFreq.ValueChanged += numUpDownHighFreq_ValueChanged; }));
 			// Same range rule, with 98000 as the fallback. The high-frequency object feeds
 			// numUpDownLowFreq.
-			iface_plc_objects[(int)PLC_Iface.PLC_HIGHT_FREQUENCY].Change += (obj) => Invoke(new MethodInvoker(() => { numUpDownLowFreq.ValueChanged -= numUpDownLowFreq_ValueChanged; numUpDownLowFreq.Value = (obj.AsInt > 9000) && (obj.AsInt < 150000) ? obj.AsInt : 98000; numUpDownLowFreq.ValueChanged += numUpDownLowFreq_ValueChanged; }));
+			iface_plc_objects[(int)PLC_Iface.PLC_LOW_FREQUENCY].Change += (obj) => Invoke(new MethodInvoker(() => { numUpDownLowFreq.ValueChanged -= numUpDownLowFreq_ValueChanged; numUpDownLowFreq.Value = (obj.AsInt > 9000) && (obj.AsInt < 150000) ? obj.AsInt : 98000; numUpDownLowFreq.ValueChanged += numUpDownLowFreq_ValueChanged; }));
 			#endregion
 			#region GSM
 			IfaceObj[] iface_gsm_objects = device_interface.get_objects((int)InterfaceObj.GSM);
-			iface_gsm_objects[(int)GSM_Iface.QUINTET_1].Change		+= (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMMilitaryRows.QUINTET_1]["GSMValue"] = obj.AsString; }));
-			iface_gsm_objects[(int)GSM_Iface.QUINTET_2].Change		+= (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMMilitaryRows.QUINTET_2]["GSMValue"] = obj.AsString; }));
+			iface_gsm_objects[(int)GSM_Iface.SOFT_VERSION].Change		+= (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMTableRows.SOFT_VERSION]["GSMValue"] = obj.AsString; }));
+			iface_gsm_objects[(int)GSM_Iface.SERIAL_NUMBER].Change		+= (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMTableRows.SERIAL_NUMBER]["GSMValue"] = obj.AsString; }));
 			// The value is used as an index into GSM_modes. A value outside that array throws
 			// inside Invoke.
-			iface_gsm_objects[(int)GSM_Iface.MODE_TYPE].Change		+= (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMMilitaryRows.MODE_TYPE]["GSMValue"] = GSM_modes[obj.AsInt]; }));
+			iface_gsm_objects[(int)GSM_Iface.MODE_TYPE].Change		+= (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMTableRows.MODE_TYPE]["GSMValue"] = GSM_modes[obj.AsInt]; }));
 			iface_gsm_objects[(int)GSM_Iface.APN_NAME].Change		+= (obj) => Invoke(new MethodInvoker(() =>
 			{
-				gsm_table.Rows[(int)GSMMilitaryRows.APN_NAME]["GSMValue"] = obj.AsString;
+				gsm_table.Rows[(int)GSMTableRows.APN_NAME]["GSMValue"] = obj.AsString;
 				// The grid is put into edit mode only when it already has rows. The caret is then
 				// moved to the end of the active editor's text. The cast yields null for non-text
 				// editors, which the null-conditional call skips.
 				if (gridGSM.Rows.Count > 0)
 				{
 					gridGSM.BeginEdit(true);
-					DataGridViewTextBoxEditingControl textBox = gridGSM.Rows[(int)GSMMilitaryRows.APN_PASSWORD].Cells[1].DataGridView.EditingControl as DataGridViewTextBoxEditingControl;
+					DataGridViewTextBoxEditingControl textBox = gridGSM.Rows[(int)GSMTableRows.APN_PASSWORD].Cells[1].DataGridView.EditingControl as DataGridViewTextBoxEditingControl;
 					textBox?.Select(textBox.TextLength, 0);
 				}
 			}));
-			iface_gsm_objects[(int)GSM_Iface.APN_PASSWORD].Change	+= (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMMilitaryRows.APN_PASSWORD]["GSMValue"] = obj.AsString; }));
-			iface_gsm_objects[(int)GSM_Iface.APN_LOGIN].Change		+= (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMMilitaryRows.APN_LOGIN]["GSMValue"] = obj.AsString; }));
-			iface_gsm_objects[(int)GSM_Iface.COUNT_REPEATED].Change	+= (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMMilitaryRows.COUNT_REPEATED]["GSMValue"] = obj.AsString; }));
-			iface_gsm_objects[(int)GSM_Iface.ADDRESS_1].Change		+= (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMMilitaryRows.ADDRESS_1]["GSMValue"] = obj.AsString; }));
-			iface_gsm_objects[(int)GSM_Iface.SELECT_1].Change		+= (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMMilitaryRows.SELECT_1]["GSMValue"] = obj.AsString; }));
-			iface_gsm_objects[(int)GSM_Iface.PHONE_1].Change		+= (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMMilitaryRows.PHONE_1]["GSMValue"] = obj.AsString; }));
-			iface_gsm_objects[(int)GSM_Iface.ADDRESS_2].Change		+= (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMMilitaryRows.ADDRESS_2]["GSMValue"] = obj.AsString; }));
-			iface_gsm_objects[(int)GSM_Iface.ADDRESS_3].Change		+= (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMMilitaryRows.ADDRESS_3]["GSMValue"] = obj.AsString; }));
-			iface_gsm_objects[(int)GSM_Iface.SELECT_2].Change		+= (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMMilitaryRows.SELECT_2]["GSMValue"] = obj.AsString; }));
-			iface_gsm_objects[(int)GSM_Iface.PHONE_2].Change		+= (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMMilitaryRows.PHONE_2]["GSMValue"] = obj.AsString; }));
-			iface_gsm_objects[(int)GSM_Iface.PORT].Change			+= (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMMilitaryRows.PORT]["GSMValue"] = obj.AsString; }));
-			iface_gsm_objects[(int)GSM_Iface.AUTO_CLOSE_TIME].Change += (obj) => Invoke(new MethodInvoker(() =>
+			iface_gsm_objects[(int)GSM_Iface.APN_PASSWORD].Change	+= (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMTableRows.APN_PASSWORD]["GSMValue"] = obj.AsString; }));
+			iface_gsm_objects[(int)GSM_Iface.APN_LOGIN].Change		+= (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMTableRows.APN_LOGIN]["GSMValue"] = obj.AsString; }));
+			iface_gsm_objects[(int)GSM_Iface.PING_PERIOD].Change	+= (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMTableRows.PING_PERIOD]["GSMValue"] = obj.AsString; }));
+			iface_gsm_objects[(int)GSM_Iface.ADDRESS_1].Change		+= (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMTableRows.ADDRESS_1]["GSMValue"] = obj.AsString; }));
+			iface_gsm_objects[(int)GSM_Iface.SERVER_LOGIN].Change		+= (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMTableRows.SERVER_LOGIN]["GSMValue"] = obj.AsString; }));
+			iface_gsm_objects[(int)GSM_Iface.PHONE_1].Change		+= (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMTableRows.PHONE_1]["GSMValue"] = obj.AsString; }));
+			iface_gsm_objects[(int)GSM_Iface.SERVER_ACCOUNT].Change		+= (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMTableRows.SERVER_ACCOUNT]["GSMValue"] = obj.AsString; }));
+			iface_gsm_objects[(int)GSM_Iface.ADDRESS_3].Change		+= (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMTableRows.ADDRESS_3]["GSMValue"] = obj.AsString; }));
+			iface_gsm_objects[(int)GSM_Iface.SERVER_PASSWORD].Change		+= (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMTableRows.SERVER_PASSWORD]["GSMValue"] = obj.AsString; }));
+			iface_gsm_objects[(int)GSM_Iface.IMEI].Change		+= (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMTableRows.IMEI]["GSMValue"] = obj.AsString; }));
+			iface_gsm_objects[(int)GSM_Iface.PORT].Change			+= (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMTableRows.PORT]["GSMValue"] = obj.AsString; }));
+			iface_gsm_objects[(int)GSM_Iface.NO_METER_ID].Change += (obj) => Invoke(new MethodInvoker(() =>
 			{
 				// Only "0" and "1" are kept. Every other value, including an empty string, is
 				// shown as "1".
 				if ((obj.AsString == "0") || (obj.AsString == "1"))
 				{
-					gsm_table.Rows[(int)GSMMilitaryRows.AUTO_CLOSE_TIME]["GSMValue"] = obj.AsString;
+					gsm_table.Rows[(int)GSMTableRows.NO_METER_ID]["GSMValue"] = obj.AsString;
 				}
 				else
 				{
-					gsm_table.Rows[(int)GSMMilitaryRows.AUTO_CLOSE_TIME]["GSMValue"] = "1";
+					gsm_table.Rows[(int)GSMTableRows.NO_METER_ID]["GSMValue"] = "1";
 				}
 			}));
 			// The value is an index into GSM_server, with the same range requirement as the mode
 			// lookup.
-			iface_gsm_objects[(int)GSM_Iface.GPRS_SERVER].Change += (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMMilitaryRows.GPRS_SERVER]["GSMValue"] = GSM_server[obj.AsInt]; }));
+			iface_gsm_objects[(int)GSM_Iface.GPRS_SERVER].Change += (obj) => Invoke(new MethodInvoker(() => { gsm_table.Rows[(int)GSMTableRows.GPRS_SERVER]["GSMValue"] = GSM_server[obj.AsInt]; }));
             #endregion
             #region EMU
             IfaceObj[] iface_emu_objects = device_interface.get_objects((int)InterfaceObj.EMU);
             #endregion
             #region COM
             IfaceObj[] iface_com_objects = device_interface.get_objects((int)InterfaceObj.COM_Port);
-			iface_com_objects[(int)COM_PORT.SOFT_VERSION].Change		+= (obj) => Invoke(new MethodInvoker(() => { rs485_table.Rows[(int)RS485MilitaryRows.COM_SOFT_VERSION]["RS485Value"] = obj.AsString; }));
-			iface_com_objects[(int)COM_PORT.SERIAL_NUMBER].Change		+= (obj) => Invoke(new MethodInvoker(() => { rs485_table.Rows[(int)RS485MilitaryRows.COM_SERIAL_NUMBER]["RS485Value"] = obj.AsString; }));
-			iface_com_objects[(int)COM_PORT.COM_DEVICE_ADDRESS].Change += (obj) => Invoke(new MethodInvoker(() => { rs485_table.Rows[(int)RS485MilitaryRows.COM_DEVICE_ADDRESS]["RS485Value"] = obj.AsString; }));
+			iface_com_objects[(int)COM_PORT.SOFT_VERSION].Change		+= (obj) => Invoke(new MethodInvoker(() => { rs485_table.Rows[(int)RS485TableRows.COM_SOFT_VERSION]["RS485Value"] = obj.AsString; }));
+			iface_com_objects[(int)COM_PORT.SERIAL_NUMBER].Change		+= (obj) => Invoke(new MethodInvoker(() => { rs485_table.Rows[(int)RS485TableRows.COM_SERIAL_NUMBER]["RS485Value"] = obj.AsString; }));
+			iface_com_objects[(int)COM_PORT.COM_DEVICE_ADDRESS].Change += (obj) => Invoke(new MethodInvoker(() => { rs485_table.Rows[(int)RS485TableRows.COM_DEVICE_ADDRESS]["RS485Value"] = obj.AsString; }));
 			// The value is an index into RS485_BitRates, so it must be less than that array's
 			// length.
-			iface_com_objects[(int)COM_PORT.COM_SPEED].Change			+= (obj) => Invoke(new MethodInvoker(() => { rs485_table.Rows[(int)RS485MilitaryRows.COM_SPEED]["RS485Value"] = RS485_BitRates[obj.AsInt]; }));
-			iface_com_objects[(int)COM_PORT.COM_DELAY_TIME_RESPONSE].Change += (obj) => Invoke(new MethodInvoker(() => { rs485_table.Rows[(int)RS485MilitaryRows.COM_DELAY_TIME_RESPONSE]["RS485Value"] = obj.AsInt; }));
+			iface_com_objects[(int)COM_PORT.COM_SPEED].Change			+= (obj) => Invoke(new MethodInvoker(() => { rs485_table.Rows[(int)RS485TableRows.COM_SPEED]["RS485Value"] = RS485_BitRates[obj.AsInt]; }));
+			iface_com_objects[(int)COM_PORT.COM_DELAY_TIME_RESPONSE].Change += (obj) => Invoke(new MethodInvoker(() => { rs485_table.Rows[(int)RS485TableRows.COM_DELAY_TIME_RESPONSE]["RS485Value"] = obj.AsInt; }));
 			// Same tri-state rule as the PLC route mode. A null object is Indeterminate, and only
 			// byte 0 is compared with Flags.ON.
 			iface_com_objects[(int)COM_PORT.COM_TABLE_MODE].Change		+= (obj) => Invoke(new MethodInvoker(() => { chkRS485TableEnable.CheckState = obj.IsNull ? CheckState.Indeterminate : obj.AsBytes[0] == (byte)Flags.ON ? CheckState.Checked : CheckState.Unchecked; }));
 			#endregion
 			#region ETH
 			IfaceObj[] iface_eth_objects = device_interface.get_objects((int)InterfaceObj.ETH);
-			iface_eth_objects[(int)ETH.SOFT_VERSION].Change			+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetMilitaryRows.SOFT_VERSION]["EthernetValue"] = obj.AsString; }));
-			iface_eth_objects[(int)ETH.SERIAL_NUMBER].Change		+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetMilitaryRows.SERIAL_NUMBER]["EthernetValue"] = obj.AsString; }));
-			iface_eth_objects[(int)ETH.ETH_CUR_IP].Change			+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetMilitaryRows.ETH_CUR_IP]["EthernetValue"] = obj.AsString; }));
-			iface_eth_objects[(int)ETH.ETH_CUR_SUBNET].Change		+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetMilitaryRows.ETH_CUR_SUBNET]["EthernetValue"] = obj.AsString; }));
-			iface_eth_objects[(int)ETH.ETH_CUR_GATEWAY].Change		+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetMilitaryRows.ETH_CUR_GATEWAY]["EthernetValue"] = obj.AsString; }));
-			iface_eth_objects[(int)ETH.ETH_CUR_DNS1].Change			+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetMilitaryRows.ETH_CUR_DNS1]["EthernetValue"] = obj.AsString; }));
-			iface_eth_objects[(int)ETH.ETH_CUR_DNS2].Change			+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetMilitaryRows.ETH_CUR_DNS2]["EthernetValue"] = obj.AsString; }));
+			iface_eth_objects[(int)ETH.SOFT_VERSION].Change			+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetTableRows.SOFT_VERSION]["EthernetValue"] = obj.AsString; }));
+			iface_eth_objects[(int)ETH.SERIAL_NUMBER].Change		+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetTableRows.SERIAL_NUMBER]["EthernetValue"] = obj.AsString; }));
+			iface_eth_objects[(int)ETH.ETH_CUR_IP].Change			+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetTableRows.ETH_CUR_IP]["EthernetValue"] = obj.AsString; }));
+			iface_eth_objects[(int)ETH.ETH_CUR_SUBNET].Change		+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetTableRows.ETH_CUR_SUBNET]["EthernetValue"] = obj.AsString; }));
+			iface_eth_objects[(int)ETH.ETH_CUR_GATEWAY].Change		+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetTableRows.ETH_CUR_GATEWAY]["EthernetValue"] = obj.AsString; }));
+			iface_eth_objects[(int)ETH.ETH_CUR_DNS1].Change			+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetTableRows.ETH_CUR_DNS1]["EthernetValue"] = obj.AsString; }));
+			iface_eth_objects[(int)ETH.ETH_CUR_DNS2].Change			+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetTableRows.ETH_CUR_DNS2]["EthernetValue"] = obj.AsString; }));
 			// The value is an index into Ethernet_DHCP.
-			iface_eth_objects[(int)ETH.ETH_DHCP].Change				+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetMilitaryRows.ETH_DHCP]["EthernetValue"] = Ethernet_DHCP[obj.AsInt]; }));
-			iface_eth_objects[(int)ETH.ETH_STATIC_IP].Change		+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetMilitaryRows.ETH_STATIC_IP]["EthernetValue"] = obj.AsString; }));
-			iface_eth_objects[(int)ETH.ETH_STATIC_SUBNET].Change	+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetMilitaryRows.ETH_STATIC_SUBNET]["EthernetValue"] = obj.AsString; }));
-			iface_eth_objects[(int)ETH.ETH_STATIC_GATEWAY].Change	+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetMilitaryRows.ETH_STATIC_GATEWAY]["EthernetValue"] = obj.AsString; }));
-			iface_eth_objects[(int)ETH.ETH_STATIC_DNS1].Change		+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetMilitaryRows.ETH_STATIC_DNS1]["EthernetValue"] = obj.AsString; }));
-			iface_eth_objects[(int)ETH.ETH_STATIC_DNS2].Change		+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetMilitaryRows.ETH_STATIC_DNS2]["EthernetValue"] = obj.AsString; }));
-			iface_eth_objects[(int)ETH.ETH_SERVER_IP].Change		+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetMilitaryRows.ETH_SERVER_IP]["EthernetValue"] = obj.AsString; }));
-			iface_eth_objects[(int)ETH.MAC5].Change					+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetMilitaryRows.MAC5]["EthernetValue"] = obj.AsString; }));
-			iface_eth_objects[(int)ETH.MAC4].Change					+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetMilitaryRows.MAC4]["EthernetValue"] = obj.AsInt; }));
-			iface_eth_objects[(int)ETH.MAC3].Change					+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetMilitaryRows.MAC3]["EthernetValue"] = obj.AsString; }));
-			iface_eth_objects[(int)ETH.MAC2].Change					+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetMilitaryRows.MAC2]["EthernetValue"] = obj.AsString; }));
-			iface_eth_objects[(int)ETH.MAC1].Change					+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetMilitaryRows.MAC1]["EthernetValue"] = obj.AsString; }));
-			iface_eth_objects[(int)ETH.MAC0].Change					+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetMilitaryRows.MAC0]["EthernetValue"] = obj.AsString; }));
+			iface_eth_objects[(int)ETH.ETH_DHCP].Change				+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetTableRows.ETH_DHCP]["EthernetValue"] = Ethernet_DHCP[obj.AsInt]; }));
+			iface_eth_objects[(int)ETH.ETH_FTP_PORT].Change		+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetTableRows.ETH_FTP_PORT]["EthernetValue"] = obj.AsString; }));
+			iface_eth_objects[(int)ETH.ETH_MAC].Change	+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetTableRows.ETH_MAC]["EthernetValue"] = obj.AsString; }));
+			iface_eth_objects[(int)ETH.ETH_SERVER_IP].Change	+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetTableRows.ETH_SERVER_IP]["EthernetValue"] = obj.AsString; }));
+			iface_eth_objects[(int)ETH.ETH_SERVER_PORT].Change		+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetTableRows.ETH_SERVER_PORT]["EthernetValue"] = obj.AsString; }));
+			iface_eth_objects[(int)ETH.ETH_SERVER_LOGIN].Change		+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetTableRows.ETH_SERVER_LOGIN]["EthernetValue"] = obj.AsString; }));
+			iface_eth_objects[(int)ETH.ETH_SERVER_PASSWORD].Change		+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetTableRows.ETH_SERVER_PASSWORD]["EthernetValue"] = obj.AsString; }));
+			iface_eth_objects[(int)ETH.ETH_SERVER_ACCOUNT].Change					+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetTableRows.ETH_SERVER_ACCOUNT]["EthernetValue"] = obj.AsString; }));
+			iface_eth_objects[(int)ETH.ETH_PING_PERIOD].Change					+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetTableRows.ETH_PING_PERIOD]["EthernetValue"] = obj.AsInt; }));
+			iface_eth_objects[(int)ETH.ETH_FTP_PASSWORD].Change					+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetTableRows.ETH_FTP_PASSWORD]["EthernetValue"] = obj.AsString; }));
+			iface_eth_objects[(int)ETH.ETH_HTTP_PASSWORD].Change					+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetTableRows.ETH_HTTP_PASSWORD]["EthernetValue"] = obj.AsString; }));
+			iface_eth_objects[(int)ETH.ETH_RESERVE_SERVER_IP].Change					+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetTableRows.ETH_RESERVE_SERVER_IP]["EthernetValue"] = obj.AsString; }));
+			iface_eth_objects[(int)ETH.ETH_RESERVE_SERVER_PORT].Change					+= (obj) => Invoke(new MethodInvoker(() => { ethernet_table.Rows[(int)EthernetTableRows.ETH_RESERVE_SERVER_PORT]["EthernetValue"] = obj.AsString; }));
 			#endregion
 			#region TPC
 			IfaceObj[] iface_tpc_objects = device_interface.get_objects((int)InterfaceObj.TPC);

@@ -2,7 +2,7 @@ namespace DalteLin
 {
     partial class frmMain
     {
-        // Fields of the components that InitializeComponent (frmMain.11.cs) creates.
+        // Fields of the components that InitializeComponent (frmMain.InitializeComponent.cs) creates.
         private System.ComponentModel.IContainer components;
         private System.IO.Ports.SerialPort port;
         private System.Windows.Forms.GroupBox grpSession;

@@ -393,7 +393,7 @@ namespace DalteLin
 
 			switch (access_level)
 			{
-				case 2:
+				case (int)AccessLevel.DEVELOPER:
 					break;
 				default:
 					for (int i = 0; i < 8; i++)
@@ -548,7 +548,7 @@ namespace DalteLin
 					// buttons.
 					switch (access_level)
 					{
-						case 0: //Ăîńňü/Ďîëüçîâŕňĺëü
+						case (int)AccessLevel.USER: //Ăîńňü/Ďîëüçîâŕňĺëü
 						default:
 							toolStripBtnCreateFolder.Enabled = false;
 							toolStripBtnDeleteFolder.Enabled = false;
@@ -559,7 +559,7 @@ namespace DalteLin
 							toolStripBtnDeleteFile.Enabled = false;
 							toolStripBtnChangeAttrFile.Enabled = false;
 							break;
-						case 1: //Ďîëüçîâŕňĺëü
+						case (int)AccessLevel.ADMIN: //Ďîëüçîâŕňĺëü
 							toolStripBtnCreateFolder.Enabled = true;
 							toolStripBtnDeleteFolder.Enabled = true;
 							toolStripBtnChangeAttrFolder.Enabled = false;
@@ -569,7 +569,7 @@ namespace DalteLin
 							toolStripBtnDeleteFile.Enabled = false;
 							toolStripBtnChangeAttrFile.Enabled = false;
 							break;
-						case 2://Admin
+						case (int)AccessLevel.DEVELOPER://Admin
 							toolStripBtnCreateFolder.Enabled = true;
 							toolStripBtnDeleteFolder.Enabled = true;
 							toolStripBtnChangeAttrFolder.Enabled = true;
@@ -585,7 +585,7 @@ namespace DalteLin
 				{
 					switch (access_level)
 					{
-						case 0: //Ăîńňü/Ďîëüçîâŕňĺëü
+						case (int)AccessLevel.USER: //Ăîńňü/Ďîëüçîâŕňĺëü
 						default:
 							toolStripBtnCreateFolder.Enabled = false;
 							toolStripBtnDeleteFolder.Enabled = false;
@@ -596,7 +596,7 @@ namespace DalteLin
 							toolStripBtnDeleteFile.Enabled = false;
 							toolStripBtnChangeAttrFile.Enabled = false;
 							break;
-						case 1: //Ďîëüçîâŕňĺëü
+						case (int)AccessLevel.ADMIN: //Ďîëüçîâŕňĺëü
 							toolStripBtnCreateFolder.Enabled = true;
 							toolStripBtnDeleteFolder.Enabled = false;
 							toolStripBtnChangeAttrFolder.Enabled = false;
@@ -606,7 +606,7 @@ namespace DalteLin
 							toolStripBtnDeleteFile.Enabled = true;
 							toolStripBtnChangeAttrFile.Enabled = false;
 							break;
-						case 2://Admin
+						case (int)AccessLevel.DEVELOPER://Admin
 							toolStripBtnCreateFolder.Enabled = true;
 							toolStripBtnDeleteFolder.Enabled = false;
 							toolStripBtnChangeAttrFolder.Enabled = false;
@@ -622,7 +622,7 @@ namespace DalteLin
 				{
 					switch (access_level)
 					{
-						case 0: //Ăîńňü
+						case (int)AccessLevel.USER: //Ăîńňü
 						default:
 							toolStripBtnCreateFolder.Enabled = false;
 							toolStripBtnDeleteFolder.Enabled = false;
@@ -633,7 +633,7 @@ namespace DalteLin
 							toolStripBtnDeleteFile.Enabled = false;
 							toolStripBtnChangeAttrFile.Enabled = false;
 							break;
-						case 1: //Ďîëüçîâŕňĺëü
+						case (int)AccessLevel.ADMIN: //Ďîëüçîâŕňĺëü
 							toolStripBtnCreateFolder.Enabled = true;
 							toolStripBtnDeleteFolder.Enabled = false;
 							toolStripBtnChangeAttrFolder.Enabled = false;
@@ -643,7 +643,7 @@ namespace DalteLin
 							toolStripBtnDeleteFile.Enabled = false;
 							toolStripBtnChangeAttrFile.Enabled = false;
 							break;
-						case 2://Admin
+						case (int)AccessLevel.DEVELOPER://Admin
 							toolStripBtnCreateFolder.Enabled = true;
 							toolStripBtnDeleteFolder.Enabled = false;
 							toolStripBtnChangeAttrFolder.Enabled = false;

@@ -89,8 +89,8 @@ namespace DalteLin
             this.device_interface.GetPLCClass().set((byte)PLC_Iface.PLC_MODULATION, get_modulation_value());
             this.device_interface.GetPLCClass().set((byte)PLC_Iface.RF_OUTPUT_POWER, get_trackBarOutputPower());
             this.device_interface.GetPLCClass().set((byte)PLC_Iface.PLC_TABLE_MODE, get_use_address_table(this.chkPLCTableEnable));
-            this.device_interface.GetPLCClass().set(8, BitConverter.GetBytes((uint)(this.numUpDownHighFreq.Value)));
-            this.device_interface.GetPLCClass().set(9, BitConverter.GetBytes((uint)(this.numUpDownLowFreq.Value)));
+            this.device_interface.GetPLCClass().set((byte)PLC_Iface.PLC_HIGH_FREQUENCY, BitConverter.GetBytes((uint)(this.numUpDownHighFreq.Value)));
+            this.device_interface.GetPLCClass().set((byte)PLC_Iface.PLC_LOW_FREQUENCY, BitConverter.GetBytes((uint)(this.numUpDownLowFreq.Value)));
 
             IfaceObj[] ifaceObjects = this.device_interface.get_objects(DevClass.PLC);
 

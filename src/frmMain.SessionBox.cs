@@ -64,13 +64,13 @@ namespace DalteLin
                     chkPLCTableEnable.Enabled = true;
                     chkRFTableEnable.Enabled = true;
                     chkRS485TableEnable.Enabled = true;
-                    lblWorkFreqPLC.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
-                    lblLowFreq.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
-                    numUpDownLowFreq.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
-                    lblLowFreqHz.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
-                    lblHighFreq.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
-                    numUpDownHighFreq.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
-                    lblHighFreqHz.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
+                    lblWorkFreqPLC.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
+                    lblLowFreq.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
+                    numUpDownLowFreq.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
+                    lblLowFreqHz.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
+                    lblHighFreq.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
+                    numUpDownHighFreq.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
+                    lblHighFreqHz.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
                     // Only generation 1 and the default branch enable the PLC version and serial
                     // fields.
                     lblPLCVersion.Enabled = true;
@@ -82,13 +82,13 @@ namespace DalteLin
                     chkPLCTableEnable.Enabled = true;
                     chkRFTableEnable.Enabled = true;
                     chkRS485TableEnable.Enabled = true;
-                    lblWorkFreqPLC.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
-                    lblLowFreq.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
-                    numUpDownLowFreq.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
-                    lblLowFreqHz.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
-                    lblHighFreq.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
-                    numUpDownHighFreq.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
-                    lblHighFreqHz.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
+                    lblWorkFreqPLC.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
+                    lblLowFreq.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
+                    numUpDownLowFreq.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
+                    lblLowFreqHz.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
+                    lblHighFreq.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
+                    numUpDownHighFreq.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
+                    lblHighFreqHz.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
                     lblPLCVersion.Enabled = false;
                     txtPLCVersion.Enabled = false;
                     lblPLCSerial.Enabled = false;
@@ -98,13 +98,13 @@ namespace DalteLin
                     chkPLCTableEnable.Enabled = true;
                     chkRFTableEnable.Enabled = true;
                     chkRS485TableEnable.Enabled = true;
-                    lblWorkFreqPLC.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
-                    lblLowFreq.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
-                    numUpDownLowFreq.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
-                    lblLowFreqHz.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
-                    lblHighFreq.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
-                    numUpDownHighFreq.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
-                    lblHighFreqHz.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
+                    lblWorkFreqPLC.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
+                    lblLowFreq.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
+                    numUpDownLowFreq.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
+                    lblLowFreqHz.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
+                    lblHighFreq.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
+                    numUpDownHighFreq.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
+                    lblHighFreqHz.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
                     lblPLCVersion.Enabled = false;
                     txtPLCVersion.Enabled = false;
                     lblPLCSerial.Enabled = false;
@@ -114,13 +114,13 @@ namespace DalteLin
                     chkPLCTableEnable.Enabled = true;
                     chkRFTableEnable.Enabled = true;
                     chkRS485TableEnable.Enabled = true;
-                    lblWorkFreqPLC.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
-                    lblLowFreq.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
-                    numUpDownLowFreq.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
-                    lblLowFreqHz.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
-                    lblHighFreq.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
-                    numUpDownHighFreq.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
-                    lblHighFreqHz.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
+                    lblWorkFreqPLC.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
+                    lblLowFreq.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
+                    numUpDownLowFreq.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
+                    lblLowFreqHz.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
+                    lblHighFreq.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
+                    numUpDownHighFreq.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
+                    lblHighFreqHz.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
                     lblPLCVersion.Enabled = false;
                     txtPLCVersion.Enabled = false;
                     lblPLCSerial.Enabled = false;
@@ -130,13 +130,13 @@ namespace DalteLin
                     chkPLCTableEnable.Enabled = true;
                     chkRFTableEnable.Enabled = true;
                     chkRS485TableEnable.Enabled = true;
-                    lblWorkFreqPLC.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
-                    lblLowFreq.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
-                    numUpDownLowFreq.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
-                    lblLowFreqHz.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
-                    lblHighFreq.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
-                    numUpDownHighFreq.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
-                    lblHighFreqHz.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
+                    lblWorkFreqPLC.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
+                    lblLowFreq.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
+                    numUpDownLowFreq.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
+                    lblLowFreqHz.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
+                    lblHighFreq.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
+                    numUpDownHighFreq.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
+                    lblHighFreqHz.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
                     lblPLCVersion.Enabled = false;
                     txtPLCVersion.Enabled = false;
                     lblPLCSerial.Enabled = false;
@@ -148,13 +148,13 @@ namespace DalteLin
                     chkPLCTableEnable.Enabled = false;
                     chkRFTableEnable.Enabled = false;
                     chkRS485TableEnable.Enabled = false;
-                    lblWorkFreqPLC.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
-                    lblLowFreq.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
-                    numUpDownLowFreq.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
-                    lblLowFreqHz.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
-                    lblHighFreq.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
-                    numUpDownHighFreq.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
-                    lblHighFreqHz.Enabled = cboAccessLevel.SelectedIndex == 2 ? true : false;
+                    lblWorkFreqPLC.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
+                    lblLowFreq.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
+                    numUpDownLowFreq.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
+                    lblLowFreqHz.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
+                    lblHighFreq.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
+                    numUpDownHighFreq.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
+                    lblHighFreqHz.Enabled = cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER;
                     lblPLCVersion.Enabled = true;
                     txtPLCVersion.Enabled = true;
                     lblPLCSerial.Enabled = true;
@@ -192,9 +192,9 @@ namespace DalteLin
             // one element.
             device_interface.device_config = device_config[0]; // Всегда кладём в device_config
             
-            if (cboAccessLevel.SelectedIndex == (int)access_level.ADMIN)
+            if (cboAccessLevel.SelectedIndex == (int)AccessLevel.DEVELOPER)
             {
-                // Admin keeps five fixed tabs. Download and monitoring are inserted at positions 3
+                // The developer level keeps five fixed tabs. Download and monitoring are inserted at positions 3
                 // and 4 so they sit ahead of the module tabs.
                 first_tab_to_remove = 5;
                 if (!tabControl.TabPages.Contains(tabDownload)) tabControl.TabPages.Insert(3, tabDownload);
@@ -218,20 +218,20 @@ namespace DalteLin
             // level. Any unknown index clears the list.
             switch (cboAccessLevel.SelectedIndex)
             {
-                case (int)access_level.NONE:
+                case (int)AccessLevel.USER:
                 default:
                     cboAccLevelForPaswSet.Items.Clear();
                     cboAccLevelForPaswSet.Text = "";
                     txtPasswordToSet.Text = "";
                     break;
-                case (int)access_level.USER:
+                case (int)AccessLevel.ADMIN:
                     cboAccLevelForPaswSet.Items.Clear();
                     cboAccLevelForPaswSet.Items.Add("Пользователь");
                     cboAccLevelForPaswSet.Items.Add("Администратор");
                     cboAccLevelForPaswSet.Text = "";
                     txtPasswordToSet.Text = "";
                     break;
-                case (int)access_level.ADMIN:
+                case (int)AccessLevel.DEVELOPER:
                     cboAccLevelForPaswSet.Items.Clear();
                     cboAccLevelForPaswSet.Items.Add("Пользователь");
                     cboAccLevelForPaswSet.Items.Add("Администратор");

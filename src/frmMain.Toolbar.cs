@@ -778,21 +778,21 @@ namespace DalteLin
             switch (cboAccessLevel.SelectedIndex)
             {
                 default:
-                case 0:
+                case (int)AccessLevel.USER:
                     toolStripSave.Enabled = false;
                     toolStripSaveToFlash.Enabled = false;
                     toolStripReset.Enabled = false;
                     toolStripEraseFlash.Enabled = false;
                     toolStripSetSerial.Enabled = false;
                     break;
-                case 1:
+                case (int)AccessLevel.ADMIN:
                     toolStripSave.Enabled = enabled;
                     toolStripSaveToFlash.Enabled = enabled;
                     toolStripReset.Enabled = false;
                     toolStripEraseFlash.Enabled = false;
                     toolStripSetSerial.Enabled = false;
                     break;
-                case 2:
+                case (int)AccessLevel.DEVELOPER:
                     toolStripSave.Enabled = enabled;
                     toolStripSaveToFlash.Enabled = enabled;
                     toolStripReset.Enabled = enabled;

@@ -1,7 +1,7 @@
 namespace DalteLin.Properties
 {
     /// <summary>
-    /// User settings of the program: the session box values that SaveSettings and LoadSettings (frmMain.10.cs) keep.
+    /// User settings of the program: the session box values that SaveSettings and LoadSettings (frmMain.FilesAndSettings.cs) keep.
     /// </summary>
     internal sealed partial class Settings : System.Configuration.ApplicationSettingsBase
     {

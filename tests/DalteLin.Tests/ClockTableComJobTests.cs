@@ -128,9 +128,9 @@ namespace DalteLin.Tests
                 s.Idle();
                 Assert.Equal("DL-STANDIN", s.Text("txtDeviceModel"));
                 Assert.Equal("115000", s.Text("numUpDownHighFreq"));
-                Assert.Equal("internet", s.Ui(() => s.Field<System.Data.DataTable>("gsm_table").Rows[(int)GSMMilitaryRows.APN_NAME]["GSMValue"]));
-                Assert.Equal("9600", s.Ui(() => s.Field<System.Data.DataTable>("rs485_table").Rows[(int)RS485MilitaryRows.COM_SPEED]["RS485Value"]));
-                Assert.Equal("192.168.0.10", s.Ui(() => s.Field<System.Data.DataTable>("ethernet_table").Rows[(int)EthernetMilitaryRows.ETH_CUR_IP]["EthernetValue"]));
+                Assert.Equal("internet", s.Ui(() => s.Field<System.Data.DataTable>("gsm_table").Rows[(int)GSMTableRows.APN_NAME]["GSMValue"]));
+                Assert.Equal("9600", s.Ui(() => s.Field<System.Data.DataTable>("rs485_table").Rows[(int)RS485TableRows.COM_SPEED]["RS485Value"]));
+                Assert.Equal("192.168.0.10", s.Ui(() => s.Field<System.Data.DataTable>("ethernet_table").Rows[(int)EthernetTableRows.ETH_CUR_IP]["EthernetValue"]));
                 Assert.Equal("1.50", s.Text("txtRFVersion"));
                 Assert.StartsWith(device.Clock.ToString("dd.MM.yyyy"), s.Text("txtDeviceTime"));
             }

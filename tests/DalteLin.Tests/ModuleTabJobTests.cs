@@ -63,13 +63,13 @@ namespace DalteLin.Tests
             {
                 s.Connect(1);
                 Tab(s, "tabGSM");
-                Assert.Equal("192.168.1.101", Cell(s, "gsm_table", (int)GSMMilitaryRows.ADDRESS_3, "GSMValue"));
-                s.Ui(() => s.Field<DataGridView>("gridGSM").Rows[(int)GSMMilitaryRows.APN_NAME].Cells[1].Value = "apn.new");
+                Assert.Equal("192.168.1.101", Cell(s, "gsm_table", (int)GSMTableRows.ADDRESS_3, "GSMValue"));
+                s.Ui(() => s.Field<DataGridView>("gridGSM").Rows[(int)GSMTableRows.APN_NAME].Cells[1].Value = "apn.new");
                 Run(s, "btnGSMWrite");
                 Assert.Equal("apn.new", Ascii(s.Device.Value(3, 7)));
                 s.Device.SetValue(3, 5, Encoding.ASCII.GetBytes("login2"));
                 Run(s, "btnGSMRead");
-                Assert.Equal("login2", Cell(s, "gsm_table", (int)GSMMilitaryRows.APN_LOGIN, "GSMValue"));
+                Assert.Equal("login2", Cell(s, "gsm_table", (int)GSMTableRows.APN_LOGIN, "GSMValue"));
             }
         }
 
@@ -96,12 +96,12 @@ namespace DalteLin.Tests
             {
                 s.Connect(1);
                 Tab(s, "tabRS485");
-                s.Ui(() => s.Field<DataGridView>("gridRS485").Rows[(int)RS485MilitaryRows.COM_DEVICE_ADDRESS].Cells[1].Value = "77");
+                s.Ui(() => s.Field<DataGridView>("gridRS485").Rows[(int)RS485TableRows.COM_DEVICE_ADDRESS].Cells[1].Value = "77");
                 Run(s, "btnRS485Write");
                 Assert.Equal(77u, BitConverter.ToUInt32(s.Device.Value(5, 3), 0));
                 s.Device.SetValue(5, 5, new byte[] { 9 });
                 Run(s, "btnRS485Read");
-                Assert.Equal("9", Cell(s, "rs485_table", (int)RS485MilitaryRows.COM_DELAY_TIME_RESPONSE, "RS485Value").ToString());
+                Assert.Equal("9", Cell(s, "rs485_table", (int)RS485TableRows.COM_DELAY_TIME_RESPONSE, "RS485Value").ToString());
             }
         }
 
@@ -112,12 +112,12 @@ namespace DalteLin.Tests
             {
                 s.Connect(1);
                 Tab(s, "tabEthernet");
-                s.Ui(() => s.Field<DataGridView>("gridEthernet").Rows[(int)EthernetMilitaryRows.ETH_CUR_IP].Cells[1].Value = "10.0.0.5");
+                s.Ui(() => s.Field<DataGridView>("gridEthernet").Rows[(int)EthernetTableRows.ETH_CUR_IP].Cells[1].Value = "10.0.0.5");
                 Run(s, "btnEthernetWrite");
                 Assert.Equal("10.0.0.5", Ascii(s.Device.Value(6, 3)));
                 s.Device.SetValue(6, 5, Encoding.ASCII.GetBytes("10.0.0.1"));
                 Run(s, "btnEthernetRead");
-                Assert.Equal("10.0.0.1", Cell(s, "ethernet_table", (int)EthernetMilitaryRows.ETH_CUR_GATEWAY, "EthernetValue"));
+                Assert.Equal("10.0.0.1", Cell(s, "ethernet_table", (int)EthernetTableRows.ETH_CUR_GATEWAY, "EthernetValue"));
             }
         }
 
@@ -148,19 +148,19 @@ namespace DalteLin.Tests
             {
                 s.Connect(1);
                 Tab(s, "tabGSM");
-                Pick(s, "gridGSM", "GSMModes", (int)GSMMilitaryRows.MODE_TYPE, "GPRS выключен, CSD включен(осн)");
-                Assert.Equal("GPRS выключен, CSD включен(осн)", Cell(s, "gsm_table", (int)GSMMilitaryRows.MODE_TYPE, "GSMValue"));
+                Pick(s, "gridGSM", "GSMModes", (int)GSMTableRows.MODE_TYPE, "GPRS выключен, CSD включен(осн)");
+                Assert.Equal("GPRS выключен, CSD включен(осн)", Cell(s, "gsm_table", (int)GSMTableRows.MODE_TYPE, "GSMValue"));
                 Assert.Equal(2, Obj(s, 3, 3)[0]);
-                Pick(s, "gridGSM", "GSMServer", (int)GSMMilitaryRows.GPRS_SERVER, "GSM Сервер");
-                Assert.Equal("GSM Сервер", Cell(s, "gsm_table", (int)GSMMilitaryRows.GPRS_SERVER, "GSMValue"));
+                Pick(s, "gridGSM", "GSMServer", (int)GSMTableRows.GPRS_SERVER, "GSM Сервер");
+                Assert.Equal("GSM Сервер", Cell(s, "gsm_table", (int)GSMTableRows.GPRS_SERVER, "GSMValue"));
                 Assert.Equal(1, Obj(s, 3, 17)[0]);
                 Tab(s, "tabRS485");
-                Pick(s, "gridRS485", "RS485BitRates", (int)RS485MilitaryRows.COM_SPEED, "57600");
-                Assert.Equal("57600", Cell(s, "rs485_table", (int)RS485MilitaryRows.COM_SPEED, "RS485Value"));
+                Pick(s, "gridRS485", "RS485BitRates", (int)RS485TableRows.COM_SPEED, "57600");
+                Assert.Equal("57600", Cell(s, "rs485_table", (int)RS485TableRows.COM_SPEED, "RS485Value"));
                 Assert.Equal(8, Obj(s, 5, 4)[0]);
                 Tab(s, "tabEthernet");
-                Pick(s, "gridEthernet", "EthernetDHCP", (int)EthernetMilitaryRows.ETH_DHCP, "Включён");
-                Assert.Equal("Включён", Cell(s, "ethernet_table", (int)EthernetMilitaryRows.ETH_DHCP, "EthernetValue"));
+                Pick(s, "gridEthernet", "EthernetDHCP", (int)EthernetTableRows.ETH_DHCP, "Включён");
+                Assert.Equal("Включён", Cell(s, "ethernet_table", (int)EthernetTableRows.ETH_DHCP, "EthernetValue"));
                 Assert.Equal(1, Obj(s, 6, 8)[0]);
             }
         }
@@ -191,12 +191,12 @@ namespace DalteLin.Tests
                     System.IO.File.WriteAllLines("profile2.txt", Profile);
                     Run(s, "btnProfile2");
                 });
-                Assert.Equal("papn", Cell(s, "gsm_table", (int)GSMMilitaryRows.APN_NAME, "GSMValue"));
-                Assert.Equal("10.1.1.1", Cell(s, "gsm_table", (int)GSMMilitaryRows.ADDRESS_1, "GSMValue"));
-                Assert.Equal("GPRS включен, CSD выключен", Cell(s, "gsm_table", (int)GSMMilitaryRows.MODE_TYPE, "GSMValue"));
-                Assert.Equal("GSM Сервер", Cell(s, "gsm_table", (int)GSMMilitaryRows.GPRS_SERVER, "GSMValue"));
+                Assert.Equal("papn", Cell(s, "gsm_table", (int)GSMTableRows.APN_NAME, "GSMValue"));
+                Assert.Equal("10.1.1.1", Cell(s, "gsm_table", (int)GSMTableRows.ADDRESS_1, "GSMValue"));
+                Assert.Equal("GPRS включен, CSD выключен", Cell(s, "gsm_table", (int)GSMTableRows.MODE_TYPE, "GSMValue"));
+                Assert.Equal("GSM Сервер", Cell(s, "gsm_table", (int)GSMTableRows.GPRS_SERVER, "GSMValue"));
                 Assert.Equal(1, Obj(s, 3, 17)[0]);
-                Assert.Equal("6000", Cell(s, "gsm_table", (int)GSMMilitaryRows.PORT, "GSMValue"));
+                Assert.Equal("6000", Cell(s, "gsm_table", (int)GSMTableRows.PORT, "GSMValue"));
                 // The profile can be written at once; object 15, which it skips, keeps the device's address.
                 Run(s, "btnGSMWrite");
                 Assert.Equal(6000, BitConverter.ToUInt16(s.Device.Value(3, 9), 0));
@@ -287,14 +287,14 @@ namespace DalteLin.Tests
             {
                 s.Connect(1);
                 Tab(s, "tabGSM");
-                s.Ui(() => s.Field<DataGridView>("gridGSM").Rows[(int)GSMMilitaryRows.ADDRESS_1].Cells[1].Value = "10.1.1");
+                s.Ui(() => s.Field<DataGridView>("gridGSM").Rows[(int)GSMTableRows.ADDRESS_1].Cells[1].Value = "10.1.1");
                 s.Click("btnGSMWrite");
                 Assert.Equal("Вкладка 'GSM', поле 'IP адрес TCP сервера' заполнено неверно", s.Message());
                 Tab(s, "tabRS485");
-                Edit(s, "gridRS485", (int)RS485MilitaryRows.COM_DEVICE_ADDRESS, "x1");
+                Edit(s, "gridRS485", (int)RS485TableRows.COM_DEVICE_ADDRESS, "x1");
                 Assert.Equal("Вкладка 'RS-485', поле 'Адрес устройства RS-485' заполнено неверно", s.Message());
                 Tab(s, "tabEthernet");
-                Edit(s, "gridEthernet", (int)EthernetMilitaryRows.ETH_CUR_SUBNET, "300.1.1");
+                Edit(s, "gridEthernet", (int)EthernetTableRows.ETH_CUR_SUBNET, "300.1.1");
                 Assert.Equal("Вкладка 'Ethernet', поле 'Маска подсети' заполнено неверно", s.Message());
                 Tab(s, "tabRF");
                 s.Type("txtNominalFrequency", "abc");

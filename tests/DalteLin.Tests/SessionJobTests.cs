@@ -21,9 +21,9 @@ namespace DalteLin.Tests
                 Assert.Equal("1.00", s.Text("txtMetrologyVersion"));
                 Assert.True(s.Ui(() => s.Field<CheckBox>("chkEthernetModuleEnable").Checked));
                 Assert.Equal("115000", s.Text("numUpDownHighFreq"));
-                Assert.Equal("internet", s.Ui(() => s.Field<System.Data.DataTable>("gsm_table").Rows[(int)GSMMilitaryRows.APN_NAME]["GSMValue"]));
-                Assert.Equal("9600", s.Ui(() => s.Field<System.Data.DataTable>("rs485_table").Rows[(int)RS485MilitaryRows.COM_SPEED]["RS485Value"]));
-                Assert.Equal("192.168.0.10", s.Ui(() => s.Field<System.Data.DataTable>("ethernet_table").Rows[(int)EthernetMilitaryRows.ETH_CUR_IP]["EthernetValue"]));
+                Assert.Equal("internet", s.Ui(() => s.Field<System.Data.DataTable>("gsm_table").Rows[(int)GSMTableRows.APN_NAME]["GSMValue"]));
+                Assert.Equal("9600", s.Ui(() => s.Field<System.Data.DataTable>("rs485_table").Rows[(int)RS485TableRows.COM_SPEED]["RS485Value"]));
+                Assert.Equal("192.168.0.10", s.Ui(() => s.Field<System.Data.DataTable>("ethernet_table").Rows[(int)EthernetTableRows.ETH_CUR_IP]["EthernetValue"]));
                 Assert.Equal("1.50", s.Text("txtRFVersion"));
                 Assert.StartsWith(s.Device.Clock.ToString("dd.MM.yyyy"), s.Text("txtDeviceTime"));
                 Assert.Contains("Rx:", s.Ui(() => s.Field<RichTextBox>("rtfLog").Text));
@@ -137,7 +137,7 @@ namespace DalteLin.Tests
             {
                 s.Connect(2);
                 s.Ui(() => s.Field<TabControl>("tabControl").SelectedTab = s.Field<TabPage>("tabGSM"));
-                s.Ui(() => s.Field<DataGridView>("gridGSM").Rows[(int)GSMMilitaryRows.APN_NAME].Cells[1].Value = "apn.example");
+                s.Ui(() => s.Field<DataGridView>("gridGSM").Rows[(int)GSMTableRows.APN_NAME].Cells[1].Value = "apn.example");
                 // Saved from the tab in front at start: the connect read every object the save sends.
                 s.Ui(() => s.Field<TabControl>("tabControl").SelectedTab = s.Field<TabPage>("tabData"));
                 s.Click("toolStripSave");
