@@ -39,7 +39,7 @@ namespace DalteLin
                 id_object >= ICObjects.Length)
                 return;
 
-            byte[] tmp = ICObjects[id_object].AsBytes;
+            byte[] table_bytes = ICObjects[id_object].AsBytes;
 
             switch ((ADR_Table_Iface)id_object)
             {
@@ -47,13 +47,13 @@ namespace DalteLin
                     // Only the first 4 bytes of data are written, at offset item * 4.
                     if (item >= 255) return;
 
-                    Array.Copy(data, 0, tmp, item * 4, 4);
+                    Array.Copy(data, 0, table_bytes, item * 4, 4);
 
-                    ICObjects[id_object].Value = tmp;
+                    ICObjects[id_object].Value = table_bytes;
                     break;
                 default:
-                    Array.Copy(data, tmp, data.Length);
-                    ICObjects[id_object].Value = tmp;
+                    Array.Copy(data, table_bytes, data.Length);
+                    ICObjects[id_object].Value = table_bytes;
                     break;
             }
         }

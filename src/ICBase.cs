@@ -56,8 +56,7 @@ namespace DalteLin
 			foreach (IfaceObj iObj in this.ICObjects)
 				if (iObj.Id == id_object)
 				{
-					byte[] arr = new byte[iObj.Len];
-					iObj.Value = arr;
+					iObj.Value = new byte[iObj.Len];
 				}
 		}
 

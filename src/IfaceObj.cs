@@ -149,7 +149,7 @@ namespace DalteLin
                     case DataType.Int4:
                         return BitConverter.ToInt32(val, 0);
                     case DataType.UInt1:
-                        return (byte)val[0];
+                        return val[0];
                     case DataType.UInt2:
                         return BitConverter.ToUInt16(val, 0);
                     case DataType.UInt3:
@@ -186,7 +186,7 @@ namespace DalteLin
                         rslt = BitConverter.ToInt32(val, 0);
                         break;
                     case DataType.UInt1:
-                        rslt = (byte)val[0];
+                        rslt = val[0];
                         break;
                     case DataType.UInt2:
                         rslt = BitConverter.ToUInt16(val, 0);
@@ -206,15 +206,15 @@ namespace DalteLin
                             return double.NaN;
                         // Decimal digits are read byte 3 first and low nibble first, e.g. bytes 21
                         // 43 65 87 give 12345678.
-                        uint tmp = ((source >> 24) & 0xF);
-                        tmp = tmp * 10 + ((source >> 28) & 0xF);
-                        tmp = tmp * 10 + ((source >> 16) & 0xF);
-                        tmp = tmp * 10 + ((source >> 20) & 0xF);
-                        tmp = tmp * 10 + ((source >> 8) & 0xF);
-                        tmp = tmp * 10 + ((source >> 12) & 0xF);
-                        tmp = tmp * 10 + ((source >> 0) & 0xF);
-                        tmp = tmp * 10 + ((source >> 4) & 0xF);
-                        rslt = tmp;
+                        uint decimal_value = ((source >> 24) & 0xF);
+                        decimal_value = decimal_value * 10 + ((source >> 28) & 0xF);
+                        decimal_value = decimal_value * 10 + ((source >> 16) & 0xF);
+                        decimal_value = decimal_value * 10 + ((source >> 20) & 0xF);
+                        decimal_value = decimal_value * 10 + ((source >> 8) & 0xF);
+                        decimal_value = decimal_value * 10 + ((source >> 12) & 0xF);
+                        decimal_value = decimal_value * 10 + ((source >> 0) & 0xF);
+                        decimal_value = decimal_value * 10 + ((source >> 4) & 0xF);
+                        rslt = decimal_value;
                         break;
                     default:
                         return double.NaN;
