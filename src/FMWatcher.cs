@@ -71,13 +71,13 @@ namespace DalteLin
             if ((watcher_list_array == null) || (list_array_new == null) || (list_array_new.Length != watcher_list_array.Length))
                 return false;
             bool result = false;
-            bool[] res = new bool[watcher_list_array.Length];
+            bool[] list_changed = new bool[watcher_list_array.Length];
             // Only the entry count is compared, so a list whose entries changed but whose count
             // stayed the same is not copied.
             for (int i = 0; i < watcher_list_array.Length; i++)
                 if (watcher_list_array[i].Count != list_array_new[i].Count)
                 {
-                    res[i] = true;
+                    list_changed[i] = true;
                     result = true;
                     // Entries are copied into the existing list object, so watcher_list_array
                     // keeps pointing at the fields declared above.
