@@ -188,22 +188,22 @@ namespace DalteLin
                 // EndReceive returns 0 when the peer closes the connection, which is handled
                 // below.
                 client.received_len = client.server.EndReceive(ar); // Фиксируем длину поступившего пакета
-                byte[] bufd = new byte[client.received_len];
+                byte[] received_data = new byte[client.received_len];
                 // Only the received bytes are copied, since received_buffer keeps older bytes past
                 // received_len.
                 for (int i = 0; i < client.received_len; i++)
-                    bufd[i] = client.received_buffer[i];
-                if (bufd.Length == 0)
+                    received_data[i] = client.received_buffer[i];
+                if (received_data.Length == 0)
                 {
                     tcp_connection_status = TCPClient.tcp_connection_state.disconnect;
                     server.Close();
                     return;
                 }
-                string hex_st = BitConverter.ToString(bufd).Replace('-', ' ');
-                string res_data = System.Text.Encoding.ASCII.GetString(bufd).TrimEnd(new char[] { ' ', '\0' });
+                string hex_st = BitConverter.ToString(received_data).Replace('-', ' ');
+                string received_text = System.Text.Encoding.ASCII.GetString(received_data).TrimEnd(new char[] { ' ', '\0' });
                 // An exact match of the 9-byte request gets the fixed reply and releases the wait
                 // in tcp_connection_init.
-                if (request_serial_msg(bufd))
+                if (request_serial_msg(received_data))
                 {
                     answer_request_serial_msg.CopyTo(transmit_buffer, 0);
                     transmit_len = answer_request_serial_msg.Length;
@@ -217,30 +217,30 @@ namespace DalteLin
                 }
                 else
                 {
-                    if (res_data.IndexOf(server_client_numbers_exceeded_message) >= 0)
+                    if (received_text.IndexOf(server_client_numbers_exceeded_message) >= 0)
                     {
                         server.Close();
-                        MessageBox.Show(res_data.Replace("<INFO>", "").Replace("</INFO>", ""), "TCP Server Message",
+                        MessageBox.Show(received_text.Replace("<INFO>", "").Replace("</INFO>", ""), "TCP Server Message",
                             MessageBoxButtons.OK, MessageBoxIcon.Error);
                         Delete();
                         return;
                     }
                     // ping_timeout is in minutes, e.g. 2 gives 120000 ms; 0 leaves the ping timer
                     // stopped.
-                    UInt32 ping_ms = Convert.ToUInt32(ping_timeout) * 60000;
+                    UInt32 ping_ms = ping_timeout * 60000;
                     if (ping_ms != 0)
                     {
                         ping_timer.Stop();
                         ping_timer.Start();
                     }
-                    byte[] s = System.Text.Encoding.ASCII.GetBytes(answer_ping);
-                    if ((bufd.Length == 2) && (bufd[0] == s[0]))
+                    byte[] answer_ping_bytes = System.Text.Encoding.ASCII.GetBytes(answer_ping);
+                    if ((received_data.Length == 2) && (received_data[0] == answer_ping_bytes[0]))
                     {
-                        byte r = bufd[1];
-                        byte d = s[1];
+                        byte received_second = received_data[1];
+                        byte expected_second = answer_ping_bytes[1];
                     }
-                    List<byte> list_buffer = new List<byte>(bufd.Length);
-                    list_buffer.AddRange(bufd);
+                    List<byte> list_buffer = new List<byte>(received_data.Length);
+                    list_buffer.AddRange(received_data);
                     if (DataChange != null)
                         DataChange(list_buffer, false);
                 }
@@ -284,11 +284,11 @@ namespace DalteLin
                 ping_timer.Stop();
                 ping_timer.Start();
             }
-            byte[] s = System.Text.Encoding.ASCII.GetBytes(ping_command);
-            if ((transmit_len == 2) && (transmit_buffer[0] == s[0]))
+            byte[] ping_command_bytes = System.Text.Encoding.ASCII.GetBytes(ping_command);
+            if ((transmit_len == 2) && (transmit_buffer[0] == ping_command_bytes[0]))
             {
-                byte r = transmit_buffer[1];
-                byte d = s[1];
+                byte sent_second = transmit_buffer[1];
+                byte ping_second = ping_command_bytes[1];
             }
             // Начинаем передавать данные в TCP-сервер
             server.BeginSend(transmit_buffer, 0, transmit_len, SocketFlags.None, new AsyncCallback(WriteTcpServerCallback), this);
@@ -362,9 +362,9 @@ namespace DalteLin
             timerReceive.Stop();
             if ((this != null) && (server != null) && server.Connected)
             {
-                byte[] tr = new byte[1];
-                List<byte> list_buffer = new List<byte>(tr.Length);
-                list_buffer.AddRange(tr);
+                byte[] timeout_marker = new byte[1];
+                List<byte> list_buffer = new List<byte>(timeout_marker.Length);
+                list_buffer.AddRange(timeout_marker);
                 if (DataChange != null)
                     DataChange(list_buffer, true);
             }
