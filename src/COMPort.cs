@@ -126,9 +126,9 @@ namespace DalteLin
                 }
                 // Before any write last_send_packet is null; the catch in filtered_packet then
                 // returns the data unchanged.
-                byte[] res = filtered_packet(this.data.ToArray());
+                byte[] filtered_data = filtered_packet(this.data.ToArray());
                 this.data.Clear();
-                this.data.AddRange(res.ToList());
+                this.data.AddRange(filtered_data.ToList());
                 if (DataChange != null)
                     DataChange(this.data, false);
             }
@@ -151,9 +151,9 @@ namespace DalteLin
                     byte[] buf = new byte[BytesToRead];
                     Read(buf, 0, buf.Length);
                     this.data.AddRange(buf);
-                    byte[] res = filtered_packet(this.data.ToArray());
+                    byte[] filtered_data = filtered_packet(this.data.ToArray());
                     this.data.Clear();
-                    this.data.AddRange(res.ToList());
+                    this.data.AddRange(filtered_data.ToList());
                     if (DataChange != null)
                         DataChange(this.data, true);
                 }
@@ -195,9 +195,9 @@ namespace DalteLin
                     received_data.CopyTo(result, 0);
                     return result;
                 }
-                byte[] result2 = new byte[received_data_crop_len];
-                Array.Copy(received_data, i, result2, 0, received_data_crop_len);
-                return result2;
+                byte[] cropped_data = new byte[received_data_crop_len];
+                Array.Copy(received_data, i, cropped_data, 0, received_data_crop_len);
+                return cropped_data;
             }
             catch
             {   byte[] result = new byte[received_data.Length];
