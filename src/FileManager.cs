@@ -210,11 +210,11 @@ public struct UploadAttribs
                                 break;
                             }
 
-                            UInt16 total_file_size = BitConverter.ToUInt16(data, 2 + (3 * i + 1));
+                            UInt16 item_count = BitConverter.ToUInt16(data, 2 + (3 * i + 1));
 
                             // These are placeholders only; fl_item_props replies fill them in by
                             // index.
-                            for (int j = 0; j < total_file_size; j++)
+                            for (int j = 0; j < item_count; j++)
                             {
                                 FMGR fmgr = new FMGR();
                                 fmgr.fmgr_type = ext;
@@ -322,7 +322,6 @@ public struct UploadAttribs
                             this.dlAttr.file_attributes = (FileAttributes)data[5];
                             this.dlAttr.file_size = BitConverter.ToUInt32(data, 6);
                             this.dlAttr.file_crc32 = BitConverter.ToUInt32(data, 10);
-                            this.dlAttr.file_crc32 = BitConverter.ToUInt32(data, 10);
                             // A zero sector size skips the division and keeps the previous counts.
                             // Example: size 1000 with sector 256 gives 3 full sectors and a last
                             // sector of 232 bytes.
@@ -379,9 +378,7 @@ public struct UploadAttribs
 
                             Array.Copy(data, 5, content, 0, content.Length);
 
-                            List<byte> list = new List<byte>(content);
-
-                            this.file_content.AddRange(list);
+                            this.file_content.AddRange(new List<byte>(content));
 
                             // The CRC is checked only once the byte count equals the announced
                             // file size. Until then the task is left unchanged.
@@ -392,9 +389,9 @@ public struct UploadAttribs
                                 // The hash bytes are taken most significant first, giving a UInt32
                                 // comparable with the CRC parsed from the header. For example,
                                 // hash bytes 12 34 56 78 give 0x12345678.
-                                UInt32 res_crc32 = (UInt32)(hash[3] | (hash[2] << 8) | (hash[1] << 16) | (hash[0] << 24));
+                                UInt32 computed_crc32 = (UInt32)(hash[3] | (hash[2] << 8) | (hash[1] << 16) | (hash[0] << 24));
 
-                                if (res_crc32 == this.dlAttr.file_crc32)
+                                if (computed_crc32 == this.dlAttr.file_crc32)
                                 {
                                     task = FmTask.SAVE_FILE_TO_DISK;
                                 }
