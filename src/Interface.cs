@@ -1415,11 +1415,11 @@ namespace DalteLin
                 
             // While a frame is being retried, a reply with service byte 128 or this error pattern
             // is let through to the matching checks below rather than closing the session.
-            bool rezise_frame = ((queue.Count > 0) && (retransmission > 0) && ((data[4] == 128) || ((data[4] == 255) && (data[5] == 0xFF) && (data[8] == 0x01))));
+            bool let_through_on_retry = ((queue.Count > 0) && (retransmission > 0) && ((data[4] == 128) || ((data[4] == 255) && (data[5] == 0xFF) && (data[8] == 0x01))));
             // The low six bits of the service byte hold the reply code, and 0x02 means success.
             // Any other code ends the session with the matching text from exception_message, or
             // with a generic text for a code beyond that table.
-            if ( !rezise_frame && ( (data[4] & 0x3F) != device_ok_reply ) )
+            if ( !let_through_on_retry && ( (data[4] & 0x3F) != device_ok_reply ) )
             {
                 //discard frame, closesession
 
@@ -1462,7 +1462,7 @@ namespace DalteLin
                         // the data starts at 10. Every other object has a one-byte length at 8 and
                         // data from 9. For example, a Files 52 reply with length bytes 0x00 0x02
                         // carries 512 data bytes from offset 10.
-                        if ((data[5] == (byte)(IClasses.ICFiles)) && (data[6] >= (byte)48 && data[6] <= (byte)54)) 
+                        if ((data[5] == (byte)IClasses.ICFiles) && (data[6] >= 48 && data[6] <= 54)) 
                         {
                             buffer = new byte[length];
                         }
@@ -1470,14 +1470,14 @@ namespace DalteLin
                         {
                             buffer = new byte[data[8]];
                         }
-                        int data_offset = ((data[5] == (byte)(IClasses.ICFiles)) && (data[6] >= (byte)48 && data[6] <= (byte)54))
+                        int data_offset = ((data[5] == (byte)IClasses.ICFiles) && (data[6] >= 48 && data[6] <= 54))
                             ? (int)FrameStruct.FS_DATA + 1 : (int)FrameStruct.FS_DATA;
                         if (!frame_holds(data, data_offset, buffer.Length))
                         {
                             return;
                         }
                         //
-                        if ((data[5] == (byte)(IClasses.ICFiles)) && (data[6] >= (byte)48 && data[6] <= (byte)54) )
+                        if ((data[5] == (byte)IClasses.ICFiles) && (data[6] >= 48 && data[6] <= 54) )
                         {
                             Array.Copy(data, (int)FrameStruct.FS_DATA + 1, buffer, 0, buffer.Length);
                         }
@@ -1596,7 +1596,7 @@ namespace DalteLin
                 retransmission = 0;   		
                 
                 if (QueueChange != null)
-                    QueueChange(session_type, access_level, (Int32)queue.Count);
+                    QueueChange(session_type, access_level, queue.Count);
 
                 if (queue.Count == 0)
                 {
@@ -1621,7 +1621,7 @@ namespace DalteLin
             {
                 // The request is left queued, and the mismatch is only logged, so timer_send
                 // resends the same frame. A reply with nothing queued (a late one) is dropped.
-                String ex_exception_message = "Ошибка не идентифицирована";
+                String unknown_error_message = "Ошибка не идентифицирована";
                 
                 if (data[5] != ((queue.Peek())[4] & 0x3F))
                 {
@@ -1645,40 +1645,40 @@ namespace DalteLin
                     String files_exception_message = "";
                     switch (data[6])
                     {
-                        case (byte)48:
+                        case 48:
                             {
-                                files_exception_message = (files_exception_obj48.Length <= data[10]) ? ex_exception_message : files_exception_obj48[data[10]];
+                                files_exception_message = (files_exception_obj48.Length <= data[10]) ? unknown_error_message : files_exception_obj48[data[10]];
                                 break;
                             }
 
-                        case (byte)49:
+                        case 49:
                             {
-                                files_exception_message = (files_exception_obj49.Length <= data[10]) ? ex_exception_message : files_exception_obj49[data[10]];
+                                files_exception_message = (files_exception_obj49.Length <= data[10]) ? unknown_error_message : files_exception_obj49[data[10]];
                                 break;
                             }
-                        case (byte)50:
+                        case 50:
                             {
-                                files_exception_message = (files_exception_obj50.Length <= data[10]) ? ex_exception_message : files_exception_obj50[data[10]];
+                                files_exception_message = (files_exception_obj50.Length <= data[10]) ? unknown_error_message : files_exception_obj50[data[10]];
                                 break;
                             }
-                        case (byte)51:
+                        case 51:
                             {
-                                files_exception_message = (files_exception_obj51.Length <= data[10]) ? ex_exception_message : files_exception_obj51[data[10]];
+                                files_exception_message = (files_exception_obj51.Length <= data[10]) ? unknown_error_message : files_exception_obj51[data[10]];
                                 break;
                             }
-                        case (byte)52:
+                        case 52:
                             {
-                                files_exception_message = (files_exception_obj52.Length <= data[10]) ? ex_exception_message : files_exception_obj52[data[10]];
+                                files_exception_message = (files_exception_obj52.Length <= data[10]) ? unknown_error_message : files_exception_obj52[data[10]];
                                 break;
                             }
-                        case (byte)53:
+                        case 53:
                             { 
-                                files_exception_message = (files_exception_obj53.Length <= data[10]) ? ex_exception_message : files_exception_obj53[data[10]];
+                                files_exception_message = (files_exception_obj53.Length <= data[10]) ? unknown_error_message : files_exception_obj53[data[10]];
                                 break;
                             }
-                        case (byte)54:
+                        case 54:
                             { 
-                                files_exception_message = (files_exception_obj54.Length <= data[10]) ? ex_exception_message : files_exception_obj54[data[10]];
+                                files_exception_message = (files_exception_obj54.Length <= data[10]) ? unknown_error_message : files_exception_obj54[data[10]];
                                 break;
                             }
                     }
