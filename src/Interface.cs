@@ -1754,26 +1754,26 @@ namespace DalteLin
                                 System.Console.WriteLine("device_config = " + device_config);
                                 if (obj.Id != 0)
                                 {
-                                    if ((id_class == (byte)IClasses.ICData) && (obj.Id == (byte)7))
+                                    if ((id_class == (byte)IClasses.ICData) && (obj.Id == 7))
                                     {
                                         continue;
                                     }
-                                    if ((id_class == (byte)IClasses.ICPlc) && (obj.Id == (byte)3))
+                                    if ((id_class == (byte)IClasses.ICPlc) && (obj.Id == 3))
                                     {
                                         continue;
                                     }
-                                    if ((id_class == (byte)IClasses.ICATBL) && (obj.Id == (byte)1))
+                                    if ((id_class == (byte)IClasses.ICATBL) && (obj.Id == (byte)ADR_Table_Iface.GET_SINGLE_TABLE))
                                     {
                                         continue;
                                     }
                                     if (frmMain.g_Mode == "GSM")
                                     {
-                                        if ((id_class == (byte)IClasses.ICGsm) && (((obj.Id == (byte)0xC) && (id_method == (byte)IMethods.ISet))
-                                            || (obj.Id == (byte)13) || (obj.Id == (byte)18)))
+                                        if ((id_class == (byte)IClasses.ICGsm) && (((obj.Id == 0xC) && (id_method == (byte)IMethods.ISet))
+                                            || (obj.Id == 13) || (obj.Id == 18)))
                                         {
                                             continue;
                                         }
-                                        if ((id_class == (byte)IClasses.ICGsm) && (obj.Id == (byte)2) && (id_method == (byte)IMethods.ISet)
+                                        if ((id_class == (byte)IClasses.ICGsm) && (obj.Id == 2) && (id_method == (byte)IMethods.ISet)
                                             && ((access_level == 0) || (access_level == 1)))
                                         {
                                             continue;
@@ -1783,8 +1783,8 @@ namespace DalteLin
                                     {
                                         // Outside GSM mode, GSM object 18 is never sent in bulk,
                                         // and objects 2 and 12 are not written.
-                                        if ((id_class == (byte)IClasses.ICGsm) && ((obj.Id == (byte)18)
-                                            || (((obj.Id == (byte)0xC) || (obj.Id == (byte)2) || (obj.Id == (byte)18)) && (id_method == (byte)IMethods.ISet))))
+                                        if ((id_class == (byte)IClasses.ICGsm) && ((obj.Id == 18)
+                                            || (((obj.Id == 0xC) || (obj.Id == 2) || (obj.Id == 18)) && (id_method == (byte)IMethods.ISet))))
                                         {
                                             continue;
                                         }
@@ -1857,7 +1857,7 @@ namespace DalteLin
 
                             // For this object only the opto-port frame is queued, and no request
                             // frame follows it.
-                            if (( id_class == (byte)IClasses.ICGsm ) && ( id_object == (byte)18 ))
+                            if (( id_class == (byte)IClasses.ICGsm ) && ( id_object == 18 ))
                             {
                                 if (frmMain.g_Mode == "GSM")
                                 {
@@ -1869,7 +1869,7 @@ namespace DalteLin
 
                             // Get and GetFlash on the address table also send data_to_write, which
                             // lets the caller pass a row selector.
-                            if ( ( id_class == (byte)IClasses.ICATBL ) && ( id_object == (byte)1 ) )
+                            if ( ( id_class == (byte)IClasses.ICATBL ) && ( id_object == (byte)ADR_Table_Iface.GET_SINGLE_TABLE ) )
                             {
                                 if (id_method == (byte)IMethods.IClear)
                                 {
@@ -1929,19 +1929,19 @@ namespace DalteLin
             
             // Entries for interfaces that are present stay 0. Entries for absent ones hold the
             // request service byte of class i + 2, so frames to those classes are dropped.
-            byte[] data_frame = new byte[5];
+            byte[] absent_class_service = new byte[5];
             int i;
             for (i = 0; i < 5; i++)
             {
                 if ( (device_config & ( 1 <<  i) ) == 0 )
                 {
-                    data_frame[i] = (byte)( (byte)IServices.ISARequest | (byte) (i + 2) );
+                    absent_class_service[i] = (byte)( (byte)IServices.ISARequest | (byte) (i + 2) );
                 }
             }
 
             for (int k = 0; k < 5; k++)
             {
-                while ((queue.Count > 0) && (queue.Peek()[4] == data_frame[k]))
+                while ((queue.Count > 0) && (queue.Peek()[4] == absent_class_service[k]))
                 {
                     queue.Dequeue();
                 }
@@ -1956,7 +1956,7 @@ namespace DalteLin
                 {
                     foreach (IfaceObj obj in iface_objects)
                     {
-                        if ((queue.Count > 0) && ((queue.Peek())[4] == ((byte)IServices.ISARequest | (byte)index_class)) && ((queue.Peek())[5] == obj.Id))
+                        if ((queue.Count > 0) && ((queue.Peek())[4] == ((byte)IServices.ISARequest | index_class)) && ((queue.Peek())[5] == obj.Id))
                         {
                             if ((obj.GenerationInclude > generation) || (obj.GenerationExclude <= generation))
                             {
@@ -1967,14 +1967,14 @@ namespace DalteLin
                 }
             }
 
-            for (Byte index_class1 = (byte)IClasses.ICData; index_class1 < (byte)IClasses.IClasses_Len; index_class1++)
+            for (Byte index_class = (byte)IClasses.ICData; index_class < (byte)IClasses.IClasses_Len; index_class++)
             {
-                IfaceObj[] iface_objects = get_objects(index_class1);
+                IfaceObj[] iface_objects = get_objects(index_class);
                 if (iface_objects != null)
                 {
                     foreach (IfaceObj obj in iface_objects)
                     {
-                        if ((queue.Count > 0) && ((queue.Peek())[4] == ((byte)IServices.ISARequest | (byte)index_class1)) && ((queue.Peek())[5] == obj.Id))
+                        if ((queue.Count > 0) && ((queue.Peek())[4] == ((byte)IServices.ISARequest | index_class)) && ((queue.Peek())[5] == obj.Id))
                         {
                             if ((obj.GenerationInclude > generation) || (obj.GenerationExclude <= generation))
                             {
@@ -2099,8 +2099,7 @@ namespace DalteLin
                             // the next device.
                             if (group_update_flag)
                             {
-                                byte[] data = new byte[] { 0x00, 0x01, 0x00, 0x01, 0x00 };
-                                GetFilesClass().set((byte)4, data);
+                                GetFilesClass().set((byte)FirmwareUpdate_Iface.OUTCOMING_BINARY_FILE_INFO, new byte[] { 0x00, 0x01, 0x00, 0x01, 0x00 });
                                 SessionAbortRequest = false;
                             }
 
