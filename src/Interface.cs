@@ -266,7 +266,6 @@ namespace DalteLin
         {
             public const byte GSM = (byte)IClasses.ICGsm, RS485 = (byte)IClasses.ICRS485, ETHERNET = (byte)IClasses.ICEthernet;
         }
-        public enum TableType { TABLE_PLC = 0x02, TABLE_GSM = 0x03 }
         public enum BLOCK_IDENTIFIER { ETHERNET = 0x06 }
         #endregion
 
@@ -1768,13 +1767,13 @@ namespace DalteLin
                                     }
                                     if (frmMain.g_Mode == "GSM")
                                     {
-                                        if ((id_class == (byte)IClasses.ICGsm) && (((obj.Id == 0xC) && (id_method == (byte)IMethods.ISet))
-                                            || (obj.Id == 13) || (obj.Id == 18)))
+                                        if ((id_class == (byte)IClasses.ICGsm) && (((obj.Id == (byte)GSM_Iface.IMEI) && (id_method == (byte)IMethods.ISet))
+                                            || (obj.Id == (byte)GSM_Iface.SERVER_ACCOUNT) || (obj.Id == 18)))
                                         {
                                             continue;
                                         }
-                                        if ((id_class == (byte)IClasses.ICGsm) && (obj.Id == 2) && (id_method == (byte)IMethods.ISet)
-                                            && ((access_level == 0) || (access_level == 1)))
+                                        if ((id_class == (byte)IClasses.ICGsm) && (obj.Id == (byte)GSM_Iface.SERIAL_NUMBER) && (id_method == (byte)IMethods.ISet)
+                                            && ((access_level == (int)AccessLevel.USER) || (access_level == (int)AccessLevel.ADMIN)))
                                         {
                                             continue;
                                         }
@@ -1784,7 +1783,7 @@ namespace DalteLin
                                         // Outside GSM mode, GSM object 18 is never sent in bulk,
                                         // and objects 2 and 12 are not written.
                                         if ((id_class == (byte)IClasses.ICGsm) && ((obj.Id == 18)
-                                            || (((obj.Id == 0xC) || (obj.Id == 2) || (obj.Id == 18)) && (id_method == (byte)IMethods.ISet))))
+                                            || (((obj.Id == (byte)GSM_Iface.IMEI) || (obj.Id == (byte)GSM_Iface.SERIAL_NUMBER) || (obj.Id == 18)) && (id_method == (byte)IMethods.ISet))))
                                         {
                                             continue;
                                         }
@@ -2099,7 +2098,7 @@ namespace DalteLin
                             // the next device.
                             if (group_update_flag)
                             {
-                                GetFilesClass().set((byte)FirmwareUpdate_Iface.OUTCOMING_BINARY_FILE_INFO, new byte[] { 0x00, 0x01, 0x00, 0x01, 0x00 });
+                                GetFilesClass().set((byte)FirmwareUpdate_Iface.BINARY_FILE_WRITE, new byte[] { 0x00, 0x01, 0x00, 0x01, 0x00 });
                                 SessionAbortRequest = false;
                             }
 

@@ -218,10 +218,10 @@ namespace DalteLin
     /// </summary>
     enum FirmwareUpdate_Iface
     {
-        INCOMING_BINARY_FILE_INFO = 3,
-        OUTCOMING_BINARY_FILE_INFO = 4,
-        FILE_CONTENT = 5,
-        INCOMING_BINARY_FILE_START = 6
+        BINARY_FILE_PREPARE = 3,
+        BINARY_FILE_WRITE = 4,
+        INFO_FILE_PREPARE = 5,
+        INFO_FILE_WRITE = 6
     }
 
     /// <summary>

@@ -201,10 +201,10 @@ namespace DalteLin
 			// These four handlers form the transfer sequence. File content, the start and info of
 			// an incoming binary file, and the info of an outgoing one each pass their raw bytes
 			// to the matching send step.
-			iface_firmware_update_objects[(int)FirmwareUpdate_Iface.FILE_CONTENT].Change += (obj) => Invoke(new MethodInvoker(() => { send_info_file(obj.AsBytes); }));
-			iface_firmware_update_objects[(int)FirmwareUpdate_Iface.INCOMING_BINARY_FILE_START].Change += (obj) => Invoke(new MethodInvoker(() => { send_prepare_binary_file(obj.AsBytes); }));
-			iface_firmware_update_objects[(int)FirmwareUpdate_Iface.INCOMING_BINARY_FILE_INFO].Change += (obj) => Invoke(new MethodInvoker(() => { begin_send_binary_file(obj.AsBytes); }));
-			iface_firmware_update_objects[(int)FirmwareUpdate_Iface.OUTCOMING_BINARY_FILE_INFO].Change += (obj) => Invoke(new MethodInvoker(() => { send_binary_file(obj.AsBytes); }));
+			iface_firmware_update_objects[(int)FirmwareUpdate_Iface.INFO_FILE_PREPARE].Change += (obj) => Invoke(new MethodInvoker(() => { send_info_file(obj.AsBytes); }));
+			iface_firmware_update_objects[(int)FirmwareUpdate_Iface.INFO_FILE_WRITE].Change += (obj) => Invoke(new MethodInvoker(() => { send_prepare_binary_file(obj.AsBytes); }));
+			iface_firmware_update_objects[(int)FirmwareUpdate_Iface.BINARY_FILE_PREPARE].Change += (obj) => Invoke(new MethodInvoker(() => { begin_send_binary_file(obj.AsBytes); }));
+			iface_firmware_update_objects[(int)FirmwareUpdate_Iface.BINARY_FILE_WRITE].Change += (obj) => Invoke(new MethodInvoker(() => { send_binary_file(obj.AsBytes); }));
 
 			// The queue count drives the file controls. Zero means everything queued has been sent
 			// and the controls are unlocked. 65534 (ushort.MaxValue - 1) is a separate code that

@@ -397,7 +397,7 @@ namespace DalteLin {
             try {
                 byte[] data = new byte[8];
                 data[0] = 0xD4;     // идентификатор протокола обновления
-                data[1] = (byte)FirmwareUpdate_Iface.FILE_CONTENT;     // идентификатор объекта - файл контрольных данных образа прошивки
+                data[1] = (byte)FirmwareUpdate_Iface.INFO_FILE_PREPARE;     // идентификатор объекта - файл контрольных данных образа прошивки
                 data[2] = (byte)Interface.IMethods.ISet;     // команда ВПО - подготовиться к приему файла контрольных данных образа прошивки f.update.prepare
                 data[3] = 0x04;     // длина данных
                 // The hex CRC string is parsed back into a number. BitConverter then emits it in
@@ -446,7 +446,7 @@ namespace DalteLin {
                     fw_update.info_block_size = dev_block_size;
                 }
                 // Создать очередь на передачу файла контрольных данных образа прошивки
-                create_update_queue((byte)FirmwareUpdate_Iface.INCOMING_BINARY_FILE_START, info_file_data, fw_update.info_block_size);         // 6 - это f.update.info.file
+                create_update_queue((byte)FirmwareUpdate_Iface.INFO_FILE_WRITE, info_file_data, fw_update.info_block_size);         // 6 - это f.update.info.file
                 progress_bar_init(device_interface.GetQueueCount());
             }
             catch (Exception exc) {
@@ -470,7 +470,7 @@ namespace DalteLin {
                 if (received_data == accepted_data) {
                     byte[] cmd = new byte[8];
                     cmd[0] = 0xD4;          // идентификатор протокола обновления
-                    cmd[1] = (byte)FirmwareUpdate_Iface.INCOMING_BINARY_FILE_INFO;          // идентификатор объекта - файл образа прошивки
+                    cmd[1] = (byte)FirmwareUpdate_Iface.BINARY_FILE_PREPARE;          // идентификатор объекта - файл образа прошивки
                     cmd[2] = (byte)Interface.IMethods.ISet;          // команда ВПО - подготовиться к приему файла f.update.prepare
                     cmd[3] = 0x04;          // длина данных
                     // Same CRC encoding as for the control file, but applied to the firmware image
@@ -517,7 +517,7 @@ namespace DalteLin {
                     fw_update.binary_block_size = dev_block_size;
                 }
                 // Создать очередь на передачу файла образа прошивки
-                create_update_queue((byte)FirmwareUpdate_Iface.OUTCOMING_BINARY_FILE_INFO, binary_file_data, fw_update.binary_block_size);        // 4 - это f.update.binary.file
+                create_update_queue((byte)FirmwareUpdate_Iface.BINARY_FILE_WRITE, binary_file_data, fw_update.binary_block_size);        // 4 - это f.update.binary.file
                 progress_bar_init(device_interface.GetQueueCount());
             }
             catch (Exception exc) {
