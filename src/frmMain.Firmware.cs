@@ -12,12 +12,12 @@ namespace DalteLin {
         /// <summary>
         /// Результат обновления устройства при массовом обновлении
         /// </summary>
-        private Action<int, bool> dc;
+        private Action<int, bool> update_finish_handlers;
         private event Action<int, bool> UpdateFinish {
-            // Handlers are stored in dc. send_binary_file invokes dc directly with the device
-            // number and the result.
-            add { dc += value; }
-            remove { dc -= value; }
+            // send_binary_file invokes the stored handlers directly with the device number and the
+            // result.
+            add { update_finish_handlers += value; }
+            remove { update_finish_handlers -= value; }
         }
 
         private void group_update_init() {
@@ -560,7 +560,7 @@ namespace DalteLin {
                         progress_bar_init(device_interface.GetQueueCount());
                         // Отправить результат обновления текущего устройства
                         if (group_update_flag)
-                            dc(current_update_device, true);
+                            update_finish_handlers(current_update_device, true);
                         return;
                     }
                     // Ошибка обновления устройства
@@ -568,7 +568,7 @@ namespace DalteLin {
                     device_interface.interface_logger.add_spacing_to_rtf();
                     // Отправить результат обновления текущего устройства
                     if (group_update_flag)
-                        dc(current_update_device, false);
+                        update_finish_handlers(current_update_device, false);
                 }
             }
             catch (Exception exc) {
